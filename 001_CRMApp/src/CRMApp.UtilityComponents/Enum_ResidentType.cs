@@ -1,0 +1,11 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum ResidentType
+    {
+        Own,
+        Rented,
+        Leased,
+        Parental,
+        Anscestral,
+    }
+}

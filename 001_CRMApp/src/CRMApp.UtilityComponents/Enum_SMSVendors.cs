@@ -1,0 +1,9 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum SMSVendors
+    {
+        AllCloud,
+        TextLocal,
+        Custom,
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum SubSegmentStatus
+    {
+        Active,
+        Deleted
+    }
+}

@@ -1,0 +1,12 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum TaggingType
+    {
+        Finance,
+        [System.ComponentModel.Description("Deposit Interest")]
+        DepositInterest,
+        General,
+        GST,
+        FinanceReceipt
+    }
+}

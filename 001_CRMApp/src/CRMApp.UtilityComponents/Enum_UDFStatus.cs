@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum UDFStatus
+    {
+        Active,
+        Deleted
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CRMApp.Views.ContactViewDetails
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CreditCheckPage : ContentPage
+    {
+        public CreditCheckPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.Views.DetailViewContact
+{
+    public partial class ContactDetailsPage : Xamarin.Forms.ContentPage {
+        public ContactDetailsPage() {
+            InitializeComponent();
+        }
+    }
+}

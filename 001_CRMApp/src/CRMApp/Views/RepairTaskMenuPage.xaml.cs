@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CRMApp.Views
+{
+    public partial class RepairTaskMenuPage : ContentPage
+    {
+        public RepairTaskMenuPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum ChargeInterest
+    {
+        Yes = 1,
+        No = 2
+    }
+}

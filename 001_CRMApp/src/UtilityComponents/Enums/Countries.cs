@@ -1,0 +1,11 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum Countries
+    {
+        INDIA = 0,
+        TANZANIA,
+        PHILIPPINES,
+        NIGERIA,
+        SENEGAL
+    }
+}

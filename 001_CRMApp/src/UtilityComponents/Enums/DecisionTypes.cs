@@ -1,0 +1,9 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum DecisionTypes
+    {
+        Positive = 0,
+        Negative,
+        Inconclusive
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace CRMApp.UtilityComponents
+{
+    public enum EMITypes
+    {
+        [Description("Flat")]
+        Fixed = 1,
+        Diminishing
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum EnumAssetYesOrNo
+    {
+        Yes = 1,
+        No = 2
+    }
+}

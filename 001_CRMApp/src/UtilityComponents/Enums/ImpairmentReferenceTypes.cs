@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum ImpairmentReferenceTypes
+    {
+        Yes = 1,
+        No 
+    }
+}

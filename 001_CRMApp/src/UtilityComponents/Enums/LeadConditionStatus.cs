@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum LeadConditionStatus
+    {
+        Hot = 0,
+        Cold,
+    }
+}

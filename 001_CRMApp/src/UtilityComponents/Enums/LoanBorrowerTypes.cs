@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum LoanBorrowerTypes
+    {
+        Customer = 0,
+        Guarantor
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum LocationTypes
+    {
+        Urban = 1,
+        Rural = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum OrganizationUDFStatus
+    {
+        Active = 0,
+        Deleted = 1
+    }
+}

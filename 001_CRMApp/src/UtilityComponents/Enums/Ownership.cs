@@ -1,0 +1,10 @@
+using System;
+
+namespace CRMApp.UtilityComponents
+{
+    public enum Ownership
+    {
+        Single = 1,
+        Partnership = 2
+    }
+}

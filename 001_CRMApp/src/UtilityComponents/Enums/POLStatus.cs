@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum POLStatus
+    {
+        Active = 0,
+        Deleted = 1
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CRMApp.Views.DetailViewContact
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BusinessAddressDetails : ContentPage
+    {
+        public BusinessAddressDetails()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CRMApp.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InvestigationListPage : ContentPage
+    {
+        public InvestigationListPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
