@@ -115,7 +115,7 @@ namespace CRMApp.ServiceCalls
         {
             try
             {
-                return await restService.GetRequestRawAsync(AppConstants.BaseUrl + "LeadDetail/GetVehicleCreationScreen?LeadDetailId=" + LeadId.ToString() + "&LoanTypeId=" + 1.ToString());
+                return await restService.GetRequestRawAsync(AppConstants.BaseUrl + "LeadDetail/GetVehicleCreationScreen?LeadDetailId=" + LeadId.ToString() + "&LoanTypeId=" + LoanTypeId.ToString());
             }
             catch (Exception ex)
             {
@@ -124,7 +124,7 @@ namespace CRMApp.ServiceCalls
             return null;
         }
 
-        public static async Task<string> GetVehicleClassInfo(int MakeId)
+        public static async Task<string> GetVehicleClassInfo(string MakeId)
         {
             try
             {
@@ -137,7 +137,7 @@ namespace CRMApp.ServiceCalls
             return null;
         }
 
-        public static async Task<string> GetVehicleVariantsByClassId(int VehClassId)
+        public static async Task<string> GetVehicleVariantsByClassId(string VehClassId)
         {
             try
             {
@@ -328,11 +328,11 @@ namespace CRMApp.ServiceCalls
             return null;
         }
 
-        public static string GetCollateralCategoryTypes(int CollateralTypeId)
+        public static string GetCollateralCategoryTypes(int collateralId)
         {
             try
             {
-                return restService.GetRequestRaw($"{AppConstants.BaseUrl}LeadDetail/GetCollateralCategoryTypes?CollateralTypeId=" + CollateralTypeId);
+                return restService.GetRequestRaw($"{AppConstants.BaseUrl}LeadDetail/GetCollateralCategoryTypes?CollateralTypeId=" + collateralId);
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using CRMApp.Models;
-using CRMApp.Services;
 using Prism.Navigation;
 using System;
 using Xamarin.Forms;
@@ -14,6 +13,7 @@ namespace CRMApp.Views
 		public EnquiryDetailsViewPage ()
 		{
 			InitializeComponent ();
+			listQuestions.ItemTemplate = new DataTemplate(LoadDataTemplate);
 		}
 
 		private void CallCustomer(Object sender, EventArgs e)

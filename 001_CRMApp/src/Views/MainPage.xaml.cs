@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using CRMApp.Model;
 using CRMApp.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Prism.Navigation;
 using Prism;
 using Prism.Ioc;
-using CRMApp.ControlTemplates;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
 namespace CRMApp.Views

@@ -13,11 +13,6 @@ namespace CRMApp.Views.CRM
 {
     public partial class Manufacturing : ContentPage
     {
-        public Manufacturing()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateProductItemTemplate()
         {
             return new DataTemplate(() =>

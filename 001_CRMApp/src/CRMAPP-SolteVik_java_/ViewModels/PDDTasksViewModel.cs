@@ -1,4 +1,5 @@
 using CRMApp.Models;
+using CRMApp.Models.CRM;
 using CRMApp.ServiceCalls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -10,6 +10,7 @@ namespace CRMApp.Models.CRM
     {
         public List<BulkDocViewModel> lstbulkDocViewModels { get; set; }
         public List<int> lstPDDDocuments { get; set; }
+        public List<int> lstPreDocuments { get; set; }
     }
     public class PDDTaskDocuments
     {

@@ -1,6 +1,5 @@
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
-using CRMApp.Models.Tasks;
 using CRMApp.ServiceCalls;
 using CRMApp.UtilityComponents;
 using Plugin.Media;

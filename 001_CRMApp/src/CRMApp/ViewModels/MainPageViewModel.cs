@@ -131,7 +131,7 @@ namespace CRMApp.ViewModels
             {
                 NavigationParameters param = new NavigationParameters();
                 param.Add("IsBulkDoc", true);
-                await _navigationService.NavigateAsync(nameof(Pages.TaskTodoListPage), param);
+                await _navigationService.NavigateAsync(nameof(Views.CRM.TaskTodoListPage), param);
             }
             catch (Exception)
             {
@@ -143,7 +143,7 @@ namespace CRMApp.ViewModels
         {
             try
             {
-                await _navigationService.NavigateAsync(nameof(Pages.VendorListPage));
+                await _navigationService.NavigateAsync(nameof(Views.Vendor.VendorListPage));
             }
             catch (Exception)
             {
@@ -156,7 +156,7 @@ namespace CRMApp.ViewModels
                 bool confirm = await Application.Current.MainPage.DisplayAlert("", "Are you sure you want to logout?", "Yes", "No");
                 if (confirm)
                 {
-                    await _navigationService.NavigateAsync($"myapp:///NavigationPage/{nameof(Pages.LoginNewPage)}");
+                    await _navigationService.NavigateAsync($"myapp:///NavigationPage/{nameof(Views.LoginNewPage)}");
                 }
             }
 
@@ -207,7 +207,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{nameof(Pages.ContactsMainPage)}");
+                await _navigationService.NavigateAsync($"{nameof(Views.ContactsMainPage)}");
                 IsLoading = false;
 
             }
@@ -217,7 +217,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{nameof(Pages.LeadListPage)}");
+                await _navigationService.NavigateAsync($"{nameof(Views.CRM.LeadListPage)}");
                 IsLoading = false;
             }
         }
@@ -226,7 +226,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync(nameof(Pages.TaskTypeSelectionPage));
+                await _navigationService.NavigateAsync(nameof(Views.CRM.TaskTypeSelectionPage));
                 IsLoading = false;
 
             }
@@ -242,7 +242,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{nameof(Pages.CRMDashbordPage)}");
+                await _navigationService.NavigateAsync($"{nameof(Views.CRMDashbordPage)}");
                 IsLoading = false;
             }
         }
@@ -257,7 +257,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{nameof(Pages.EnquiryDetailsPage)}");
+                await _navigationService.NavigateAsync($"{nameof(Views.EnquiryDetailsPage)}");
                 IsLoading = false;
             }
         }
@@ -272,7 +272,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{nameof(Pages.TaskCountPage)}");
+                await _navigationService.NavigateAsync($"{nameof(Views.CRM.TaskCountPage)}");
                 IsLoading = false;
             }
         }
@@ -282,7 +282,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync($"{ nameof(Pages.EMICalculator)}");
+                await _navigationService.NavigateAsync($"{ nameof(Views.EMICalculator)}");
                 IsLoading = false;
             }
         }
@@ -326,7 +326,7 @@ namespace CRMApp.ViewModels
                 if (!IsLoading)
                 {
                     IsLoading = true;
-                    await _navigationService.NavigateAsync($"{ nameof(Pages.CustomerPreferencePage)}");
+                    await _navigationService.NavigateAsync($"{ nameof(Views.CustomerPreferencePage)}");
                     IsLoading = false;
                 }
             }
@@ -341,7 +341,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync(nameof(Pages.WorkflowTasksCountPage));
+                await _navigationService.NavigateAsync(nameof(Views.CRM.WorkflowTasksCountPage));
                 IsLoading = false;
             }
         }
@@ -351,7 +351,7 @@ namespace CRMApp.ViewModels
             if (!IsLoading)
             {
                 IsLoading = true;
-                await _navigationService.NavigateAsync(nameof(Pages.RepairTaskMenuPage));
+                await _navigationService.NavigateAsync(nameof(Views.RepairTaskMenuPage));
                 IsLoading = false;
             }
         }
@@ -448,7 +448,7 @@ namespace CRMApp.ViewModels
                 IsLoading = true;
                 try
                 {
-                    await _navigationService.NavigateAsync(nameof(Pages.MultipleUsersPage));
+                    await _navigationService.NavigateAsync(nameof(Views.MultipleUsersPage));
                 }
                 catch(Exception)
                 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CRMApp.ViewModels;
 using CRMApp.Models;
+using CRMApp.Models.CRM;
 using CRMApp.ServiceCalls;
 using CRMApp.ViewComponents;
 using CRMApp.UtilityComponents;

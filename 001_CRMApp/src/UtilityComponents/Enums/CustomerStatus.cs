@@ -5,6 +5,7 @@ namespace CRMApp.UtilityComponents
         Active = 0,
         Deleted = 1,
         PendingApproval = 2,
-        Repair = 3
+        Repair = 3,
+        PendingForApproval = PendingApproval
     }
 }

@@ -14,6 +14,12 @@ namespace CRMApp.UtilityComponents
         [Description("Referral")] Referral,
         [Description("Tele Calling")] TeleCalling,
         Others,
-        [Description("Money Lender")] MoneyLender
+        [Description("Money Lender")] MoneyLender,
+        Branch,
+        Hardware,
+        [Description("Email")] EmailId,
+        WhatsApp,
+        [Description("Camp / Meetup")] CampMeetup,
+        [Description("CRM App")] CrmppApp
     }
 }

@@ -12,6 +12,8 @@ namespace CRMApp.UtilityComponents
         [Description("Under Repair")] Repair = 5,
         [Description("BSP Draft")] BSPDraft = 6,
         [Description("BSP Repair")] BSPRepair = 7,
+        [Description("Waiting")] Waiting = 8,
+        [Description("Waiting For Documentation")] WaitingForDocumentation = 9,
         [Description("Delete")] Delete = 99
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CRMApp.Exceptions;
 using CRMApp.ViewModels.CRM;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Input.AutoComplete;
@@ -10,6 +9,7 @@ using Xamarin.Forms.Xaml;
 using System.Linq;
 using CRMApp.UtilityComponents;
 using CRMApp.Models;
+using Microsoft.AppCenter.Crashes;
 
 namespace CRMApp.Views.CRM
 {
@@ -31,83 +31,30 @@ namespace CRMApp.Views.CRM
             try
             {
                 AssetInputModel data = AssetPage.assetPageViewModel.assetInputModel;
-                assetPageViewModel.PolicyListData = new List<Models.PolicyListing>();
-                data.HidVehicleId = (e.DataItem as AssetSearchResponseModel).VehicleId;
-                data.RegistrationNumber = (e.DataItem as AssetSearchResponseModel).RegistrationNumber;
-
-                if (data == null || !CRMApp.UtilityComponents.AppConstants.isConnected)
+                AssetInputModel asset = e.DataItem as AssetInputModel;
+                if (data == null || !CheckInternet.DoIHaveInternet())
                 {
                     ShowNoInternetError(data == null);
                     return;
                 }
-
-                Assets asset = await Assets.GetAssetDetails((e.DataItem as AssetSearchResponseModel).VehicleId);
 
                 if (asset == null)
                 {
                     lblError.Text = "Failed to get asset details";
                     return;
                 }
-
-                if (asset.PolicyDetails != null)
-                {
-                    data.HidPolicyId = asset.PolicyDetails.HidPolicyId;
-                    data.PolicyNo = asset.PolicyDetails.PolicyNo;
-                    data.ChassisNumber = asset.PolicyDetails.ChassisNumber;
-                    data.PUW = asset.PolicyDetails.PUW;
-                    data.TW = asset.PolicyDetails.TW;
-                    data.ProductName = asset.PolicyDetails.ProductName;
-                    data.NCBPercentage = asset.PolicyDetails.NCBPercentage;
-                    data.PARelationship = asset.PolicyDetails.PARelationship;
-                    data.PAName = asset.PolicyDetails.PAName;
-                    data.PolicyExpiryDate = asset.PolicyDetails.PolicyExpiryDate;
-                    data.PolicyStartDate = asset.PolicyDetails.PolicyStartDate;
-                    data.PolicyIssueDate = asset.PolicyDetails.PolicyIssueDate;
-                }
-
-                if (asset.LstVehicleType != null)
-                {
-                    data.VehicleTypeState.ListItemsSource = asset.LstVehicleType;
-                    data.VehicleTypeState.SelectedItem = asset.LstVehicleType.Select((x, index) => index).FirstOrDefault(x => asset.LstVehicleType[x].VehicleTypeId == data.VehicleTypeId);
-                }
-
-                if (asset.LstVehicleMake != null)
-                {
-                    data.VehicleMakeState.ListItemsSource = asset.LstVehicleMake;
-                    data.VehicleMakeState.SelectedItem = asset.LstVehicleMake.Select((x, idx) => idx).FirstOrDefault(x => asset.LstVehicleMake[x].VehicleMakeId == data.VehicleMakeId);
-                }
-
-                if (asset.LstVehicleClass != null)
-                {
-                    data.VehicleClassState.ListItemsSource = asset.LstVehicleClass;
-                    data.VehicleClassState.SelectedItem = asset.LstVehicleClass.Select((x, idx) => idx).FirstOrDefault(x => asset.LstVehicleClass[x].VehicleClassId == data.VehicleClassId);
-                }
-
-                if (asset.LstVehicleClassVariant != null)
-                {
-                    data.VehicleClassVariantState.ListItemsSource = asset.LstVehicleClassVariant;
-                    data.VehicleClassVariantState.SelectedItem = asset.LstVehicleClassVariant.Select((x, idx) => idx).FirstOrDefault(x => asset.LstVehicleClassVariant[x].VehicleClassVariantId == data.VehicleClassVariantId);
-                }
-
-                if (asset.VehicleDetails != null)
-                {
-                    data.HidVehicleType = asset.VehicleDetails.HidVehicleType;
-                    data.HidVehicleMake = asset.VehicleDetails.HidVehicleMake;
-                    data.HidVehicleClass = asset.VehicleDetails.HidVehicleClass;
-                    data.HidVehicleClassVariant = asset.VehicleDetails.HidVehicleClassVariant;
-                    data.VehicleDetailsFetched = true;
-                }
-                
-                if(asset.PolicyDetails == null)
-                {
-                    await Assets.GetPolicyDetails(data);
-                }
+                data.VehicleId = asset.VehicleId;
+                assetPageViewModel.RegistrationNumber = asset.RegistrationNo;
+                assetPageViewModel.OwnerName = asset.OwnerName;
+                assetPageViewModel.ManufacturingYear = asset.MfgYear.ToString();
+                assetPageViewModel.RegistrationDate = asset.DateOfReg;
+                assetPageViewModel.InvoiceAmount = asset.InvoiceAmount.ToString();
+                assetPageViewModel.VehicleTypeIndex = data.lstVehicleTypes?.FindIndex(x => x.VehicleTypeId == asset.VehicleTypeId) ?? -1;
+                assetPageViewModel.VehicleMakeIndex = data.lstVehicleMakes?.FindIndex(x => x.VehicleMakeId == asset.VehicleMakeId) ?? -1;
             }
             catch (Exception ex)
             {
-                ErrorHandling errorHandling = new ErrorHandling(CRMForm: "Asset Details",
-                    AdditionalInformation:"Registration No getting selected",Exception:ex);
-                errorHandling.sendErrorMail();
+                Crashes.TrackError(ex, new Dictionary<string, string> { { "Asset Details", "Registration No getting selected" } });
             }
         }
 
@@ -118,7 +65,7 @@ namespace CRMApp.Views.CRM
                 lblError.Text = "Error setting selected suggestion";
             }
 
-            if (!CRMApp.UtilityComponents.AppConstants.isConnected)
+            if (!CheckInternet.DoIHaveInternet())
             {
                 lblError.Text = "No Internet";
             }
@@ -144,9 +91,7 @@ namespace CRMApp.Views.CRM
             }
             catch (Exception ex)
             {
-                AppConstants.IsloginSuccess = false;
-                ErrorHandling errorHandling = new ErrorHandling(CRMForm: "AssetPage", AdditionalInformation: "Fails to  Disappear",Exception: ex);
-                errorHandling.sendErrorMail();
+                Crashes.TrackError(ex, new Dictionary<string, string> { { "AssetPage", "Fails to  Disappear" } });
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using CRMApp.ViewModels.CRM;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Constants.Enums;
 
 namespace CRMApp.Views.CRM
 {
@@ -15,7 +14,7 @@ namespace CRMApp.Views.CRM
         {
             InitializeComponent();
             viewModel = BindingContext as ContactsListPageViewModel;
-            MessagingCenter.Subscribe<ContactsListPageViewModel>(this, ButtonType.Yes.ToString(),
+            MessagingCenter.Subscribe<ContactsListPageViewModel>(this, "Yes",
                 async (s) =>
                 {
                     if (viewModel.contactsSource != null && viewModel.contactsSource.Count == 0)

@@ -10,7 +10,7 @@ namespace CRMApp.Views.CRM
 
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class LeadDetailsTabbedPage : TabbedPage
+    public partial class LeadDetailsTabbedPage : Xamarin.Forms.TabbedPage
     {
         public static INavigationParameters parameters;
         public LeadDetailsTabbedPage()

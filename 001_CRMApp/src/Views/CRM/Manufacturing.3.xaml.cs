@@ -3,15 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace CRMApp.Views.CRM
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\CRM\\Manufacturing.xaml")]
     public partial class Manufacturing : ContentPage
     {
-        public Manufacturing()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateSemiFinishedProductTemplate()
         {
             return new DataTemplate(() =>

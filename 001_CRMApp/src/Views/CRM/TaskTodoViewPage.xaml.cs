@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static Xamarin.Forms.VisualElement;
+using DocType = CRMApp.UtilityComponents.UploadDocumentTypes;
 
 namespace CRMApp.Views.CRM
 {

@@ -17,15 +17,8 @@ namespace CRMApp.Views.CRM
 {
 	// Learn more about making custom code visible in the Xamarin.Forms previewer
 	// by visiting https://aka.ms/xamarinforms-previewer
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TradingSegmentPage : ContentPage
 	{
-		public TradingSegmentPage()
-		{
-			InitializeComponent();
-			DatagridColumnsResource.Instance.AddTradingSegmentDatagridColumns(PurchaseDataGrid, false);
-		}
-
 		private DataTemplate CreatePurchaseRowTemplate()
 		{
 			return new DataTemplate(() =>

@@ -9,6 +9,10 @@ namespace CRMApp.Views.CRM
         public TradingSegmentPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(stkSales, CreateIncomeSalesItemTemplate());
+            BindableLayout.SetItemTemplate(stkPurchases, CreatePurchaseRowTemplate());
+            BindableLayout.SetItemTemplate(stkSeasonality, CreateSeasonalityTemplate());
+            BindableLayout.SetItemTemplate(stkLoanTypes, new DataTemplate(CreateLoanTypeRow));
         }
 
 

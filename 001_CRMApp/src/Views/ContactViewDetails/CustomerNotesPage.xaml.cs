@@ -1,5 +1,4 @@
 using CRMApp.CustomControls;
-using CRMApp.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

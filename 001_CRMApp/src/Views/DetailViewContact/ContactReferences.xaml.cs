@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Prism.Navigation;
-using CRMApp.PageModels;
 using CRMApp.CustomControls;
 using Prism.Mvvm;
 using CRMApp.ViewComponents;

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Input.AutoComplete;
 using static Telerik.XamarinForms.Input.RadAutoCompleteView;
 

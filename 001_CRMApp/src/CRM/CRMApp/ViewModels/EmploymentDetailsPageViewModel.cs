@@ -11,7 +11,6 @@ using CRMApp.UtilityComponents;
 using CRMApp.Models;
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
-using CRMApp.Pages;
 using Microsoft.AppCenter.Crashes;
 
 namespace CRMApp.ViewModels
@@ -609,7 +608,7 @@ namespace CRMApp.ViewModels
                     AppConstants.customerData.objPLAssetDetail.PLOrganizationBorrower = model.objPLAssetDetail.PLOrganizationBorrower;
                     IsLeave = true;
                     navigationParams.Add("Regex", lstValidations);
-                    await _navigationService.NavigateAsync(nameof(Pages.ContactDetailsPage), navigationParams);
+                    await _navigationService.NavigateAsync(nameof(Views.DetailViewContact.ContactDetailsPage), navigationParams);
                     IsLoading = false;
                 }
             }

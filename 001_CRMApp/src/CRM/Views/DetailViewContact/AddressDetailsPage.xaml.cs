@@ -4,9 +4,9 @@ namespace CRMApp.Views.DetailViewContact
     using CRMApp.Models;
     using CRMApp.Models.CRM;
     using CRMApp.ServiceCalls;
-    using CRMApp.Utility;
     using CRMApp.UtilityComponents;
     using CRMApp.ViewModels;
+    using Address = CRMApp.UtilityComponents.AddressFieldKey;
     using Newtonsoft.Json;
     using Prism.Navigation;
     using System;

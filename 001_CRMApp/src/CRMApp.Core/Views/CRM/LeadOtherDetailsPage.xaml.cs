@@ -17,7 +17,6 @@ using ZXing.Common;
 using System.Text.RegularExpressions;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms.Internals;
-using CRMApp.Helpers;
 using CRMApp.CustomControls;
 
 namespace CRMApp.Views.CRM

@@ -13,7 +13,6 @@ using Prism.Mvvm;
 using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static CRMApp.UtilityComponents.Constants;
 
 namespace CRMApp.ViewModels
 {

@@ -1,6 +1,5 @@
 using CRMApp.Models;
 using CRMApp.Models.CRM;
-using CRMApp.Services.CRMMasterDataServices;
 using CRMApp.UtilityComponents;
 using CRMApp.Views;
 using Prism.Commands;

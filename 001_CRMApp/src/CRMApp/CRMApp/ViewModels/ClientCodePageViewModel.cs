@@ -1,4 +1,3 @@
-using CRMApp.Services.LocationServices;
 using CRMApp.UtilityComponents;
 using CRMApp.Views;
 using Prism.Commands;
@@ -6,7 +5,6 @@ using Prism.Mvvm;
 using Prism.Navigation;
 using System.Windows.Input;
 using Xamarin.Forms;
-using static CRMApp.Services.LocationServices.GooglePlacesServices;
 
 namespace CRMApp.ViewModels
 {

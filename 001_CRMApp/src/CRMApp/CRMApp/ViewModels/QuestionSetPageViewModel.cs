@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using Prism.Mvvm;
 using System.Windows.Input;
 using CRMApp.Models.FI;
-using CRMApp.Models.Returns;
 using Newtonsoft.Json;
 using CRMApp.ServiceCalls;
 using CRMApp.Models.CRM;

@@ -39,7 +39,7 @@ namespace CRMApp.ViewModels
                 IsLoading = true;
                 NavigationParameters param = new NavigationParameters();
                 param.Add("RepairTasks", true);
-                await _navigationService.NavigateAsync(nameof(Views.LeadListPage), param);
+                await _navigationService.NavigateAsync(nameof(Views.CRM.LeadListPage), param);
                 IsLoading = false;
             }
         }
@@ -70,7 +70,7 @@ namespace CRMApp.ViewModels
                         {
                             NavigationParameters param = new NavigationParameters();
                             param.Add("ContactEditModel", list);
-                            await _navigationService.NavigateAsync(nameof(Views.ContactRepairTaskListPage), param);
+                            await _navigationService.NavigateAsync(nameof(Views.CRM.ContactRepairTaskListPage), param);
                         }
                     }
                 }

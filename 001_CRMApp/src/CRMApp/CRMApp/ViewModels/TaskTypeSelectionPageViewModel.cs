@@ -49,7 +49,7 @@ namespace CRMApp.ViewModels
                 NavigationParameters parameters = new NavigationParameters();
                 parameters.Add("Finance", WorkflowDataEntityTypes.Lead);
                 parameters.Add("IsFromFI", true);
-                await _navigationService.NavigateAsync(nameof(Views.TaskTodoListPage), parameters);
+                await _navigationService.NavigateAsync(nameof(Views.CRM.TaskTodoListPage), parameters);
                 IsLoading = false;
             }
 
@@ -63,7 +63,7 @@ namespace CRMApp.ViewModels
                 NavigationParameters parameters = new NavigationParameters();
                 parameters.Add("Finance", WorkflowDataEntityTypes.Finance);
                 parameters.Add("IsFromFI", true);
-                await _navigationService.NavigateAsync(nameof(Views.TaskTodoListPage), parameters);
+                await _navigationService.NavigateAsync(nameof(Views.CRM.TaskTodoListPage), parameters);
                 IsLoading = false;
             }
         }
@@ -75,7 +75,7 @@ namespace CRMApp.ViewModels
                 NavigationParameters parameters = new NavigationParameters();
                 parameters.Add("Finance", WorkflowDataEntityTypes.CreditAssessmentMemo);
                 parameters.Add("IsFromFI", true);
-                await _navigationService.NavigateAsync(nameof(Views.TaskTodoListPage), parameters);
+                await _navigationService.NavigateAsync(nameof(Views.CRM.TaskTodoListPage), parameters);
                 IsLoading = false;
             }
         }

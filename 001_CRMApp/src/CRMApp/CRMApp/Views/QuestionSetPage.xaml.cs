@@ -1,12 +1,8 @@
-using CRMApp.ApiService;
 using CRMApp.CustomControls;
-using CRMApp.Helpers;
-using CRMApp.Helpers.Constants;
 using CRMApp.Models;
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
 using CRMApp.ServiceCalls;
-using CRMApp.Styles;
 using CRMApp.UtilityComponents;
 using CRMApp.ViewModels;
 using Newtonsoft.Json;

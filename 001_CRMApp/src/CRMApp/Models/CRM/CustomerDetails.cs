@@ -61,7 +61,7 @@ namespace CRMApp.Models.CRM
         public int? BankDetailId { get; set; }
         public string BankNo { get; set; }
         public int? BankAccountType { get; set; }
-        public string AccountTypeName { get { return BankAccountType != null ? ((UtilityComponents.AccountType)BankAccountType).GetEnumDescription() : null; } }
+        public string AccountTypeName { get { return BankAccountType != null ? ((UtilityComponents.BankAccountType)BankAccountType).GetEnumDescription() : null; } }
         public int? ResidentTypeId { get; set; }
 
 

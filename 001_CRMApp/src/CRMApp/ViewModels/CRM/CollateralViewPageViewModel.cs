@@ -1,6 +1,4 @@
-using CRMApp.Infrastructure;
 using CRMApp.Models.CRM;
-using CRMApp.Service.Services;
 using CRMApp.UtilityComponents;
 using CRMApp.Views.CRM;
 using Prism.Navigation;
@@ -314,7 +312,7 @@ namespace CRMApp.ViewModels.CRM
                     CollateralItem = parameters["CollateralList"] as Collateral;
 
 
-                    CollateralItem.OwnerShipName = CollateralItem.DecrCollateralDetails.OwnerShip == (int)Ownership.None ? string.Empty : AppConstants.GetEnumDescription(((Ownership)CollateralItem.DecrCollateralDetails.OwnerShip)).ToString();
+                    CollateralItem.OwnerShipName = CollateralItem.DecrCollateralDetails.OwnerShip == 0 ? string.Empty : AppConstants.GetEnumDescription(((Ownership)CollateralItem.DecrCollateralDetails.OwnerShip)).ToString();
 
                     if (CollateralItem.OwnerShipName != "Single")
                     {
@@ -340,14 +338,14 @@ namespace CRMApp.ViewModels.CRM
                     BondsValues = CollateralItem.DecrCollateralDetails.objCollateralBonds;
 
                     ShareValues = CollateralItem.DecrCollateralDetails.objCollateralShares;
-                    if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Property && PropertyDtls != null)
+                    if (CollateralItem.CollateralTypeId == (int)CollateralTypes.Property && PropertyDtls != null)
                     {
-                        PropertyDtls.PropertyStatusName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropertyStatus == (int)PropertyStatus.None ? string.Empty : AppConstants.GetEnumDescription(((PropertyStatus)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropertyStatus)).ToString();
-                        PropertyDtls.ImpairmentName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.ImpairmentReference == (int)ImpairmentReferenceTypes.None ? string.Empty : AppConstants.GetEnumDescription(((ImpairmentReferenceTypes)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.ImpairmentReference)).ToString();
-                        PropertyDtls.RegisteredByName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PattaIssuingProperty == (int)PattaIssuingProperty.None ? string.Empty : AppConstants.GetEnumDescription(((PattaIssuingProperty)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PattaIssuingProperty));
-                        PropertyDtls.CompletionStatusName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.CompletionStatusId == (int)CompletionStatus.None ? string.Empty : AppConstants.GetEnumDescription(((CompletionStatus)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.CompletionStatusId)).ToString();
-                        PropertyDtls.StateName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.StateId == (int)States.None ? string.Empty : AppConstants.GetEnumDescription(((States)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.StateId)).ToString();
-                        PropertyDtls.LocationName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Location == (int)LocationTypes.None ? string.Empty : AppConstants.GetEnumDescription(((LocationTypes)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Location)).ToString();
+                        PropertyDtls.PropertyStatusName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropertyStatus == 0 ? string.Empty : AppConstants.GetEnumDescription(((PropertyStatus)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropertyStatus)).ToString();
+                        PropertyDtls.ImpairmentName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.ImpairmentReference == 0 ? string.Empty : AppConstants.GetEnumDescription(((ImpairmentReferenceTypes)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.ImpairmentReference)).ToString();
+                        PropertyDtls.RegisteredByName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PattaIssuingProperty == 0 ? string.Empty : AppConstants.GetEnumDescription(((PattaIssuingProperty)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PattaIssuingProperty));
+                        PropertyDtls.CompletionStatusName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.CompletionStatusId == 0 ? string.Empty : AppConstants.GetEnumDescription(((CompletionStatus)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.CompletionStatusId)).ToString();
+                        PropertyDtls.StateName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.StateId == 0 ? string.Empty : AppConstants.GetEnumDescription(((States)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.StateId)).ToString();
+                        PropertyDtls.LocationName = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Location == 0 ? string.Empty : AppConstants.GetEnumDescription(((LocationTypes)CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Location)).ToString();
                         PropertyDtls.ConsiderForValuation = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.IsConsiderForValuation ? "Yes" : "No";
                         if (CollateralItem?.DecrCollateralDetails?.objCollateralPropertyDetails?.lstCollateralPropertyOwner != null)
                         {
@@ -359,58 +357,58 @@ namespace CRMApp.ViewModels.CRM
                         PropertyDtls.PropBearingNo = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropBearingNo;
                         HasPropertyVal = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Insurance && InsuranceDtls != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.PolicyCertificates && InsuranceDtls != null)
                     {
-                        InsuranceDtls.PremiumName = CollateralItem.DecrCollateralDetails.objCollateralPolicyDetails.PremiumFrequency == (int)PremiumFrequencyTypes.None ? string.Empty : AppConstants.GetEnumDescription((PremiumFrequencyTypes)CollateralItem.DecrCollateralDetails.objCollateralPolicyDetails.PremiumFrequency).ToString();
+                        InsuranceDtls.PremiumName = CollateralItem.DecrCollateralDetails.objCollateralPolicyDetails.PremiumFrequency == 0 ? string.Empty : AppConstants.GetEnumDescription((PremiumFrequencyTypes)CollateralItem.DecrCollateralDetails.objCollateralPolicyDetails.PremiumFrequency).ToString();
                         HasInsuranceVal = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.ThirdPartyGuarantee && ThirdParty != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.ThirdPartyGuarantee && ThirdParty != null)
                     {
-                        if (CollateralItem.CollateralCategoryTypeId == (int)Constants.CollateralCategoryName.Bank)
+                        if (CollateralItem.CollateralCategoryTypeId == (int)ThirdPartyGuaranteeTypes.BankTypeGuarantee)
                         {
-                            ThirdParty.BankTypeName = CollateralItem.DecrCollateralDetails.objCollateralThirdPartyGuarantee.BankTypeId == (int)BankTypes.None ? string.Empty : AppConstants.GetEnumDescription((BankTypes)CollateralItem.DecrCollateralDetails.objCollateralThirdPartyGuarantee.BankTypeId).ToString();
+                            ThirdParty.BankTypeName = CollateralItem.DecrCollateralDetails.objCollateralThirdPartyGuarantee.BankTypeId == 0 ? string.Empty : AppConstants.GetEnumDescription((BankTypes)CollateralItem.DecrCollateralDetails.objCollateralThirdPartyGuarantee.BankTypeId).ToString();
                             HasBankVal = true;
                         }
-                        else if (CollateralItem.CollateralCategoryTypeId == (int)Constants.CollateralCategoryName.Personal)
+                        else if (CollateralItem.CollateralCategoryTypeId == (int)ThirdPartyGuaranteeTypes.PersonalGuaranteeTypes)
                         {
                             HasPersonalVal = true;
                         }
-                        else if (CollateralItem.CollateralCategoryTypeId == (int)Infrastructure.Constants.CollateralCategoryName.Corporate)
+                        else if (CollateralItem.CollateralCategoryTypeId == (int)ThirdPartyGuaranteeTypes.CorporateGuaranteeTypes)
                         {
                             HasCorporateVal = true;
                         }
-                        else if (CollateralItem.CollateralCategoryTypeId == (int)Constants.CollateralCategoryName.Government)
+                        else if (CollateralItem.CollateralCategoryTypeId == (int)ThirdPartyGuaranteeTypes.GovernmentTypeGuaranteeTypes)
                         {
                             HasGovVal = true;
                         }
-                        else if (CollateralItem.CollateralCategoryTypeId == (int)Constants.CollateralCategoryName.Select)
+                        else if (CollateralItem.CollateralCategoryTypeId == 0)
                         {
                             HasCorporateVal = HasGovVal = HasPersonalVal = HasBankVal = false;
                         }
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Debtors && Debtors != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.Debtors && Debtors != null)
                     {
-                        Debtors.TermName = CollateralItem.DecrCollateralDetails.objCollateralDebtors.Term == (int)DebtorTerm.None ? string.Empty : AppConstants.GetEnumDescription((DebtorTerm)CollateralItem.DecrCollateralDetails.objCollateralDebtors.Term).ToString();
+                        Debtors.TermName = CollateralItem.DecrCollateralDetails.objCollateralDebtors.Term == 0 ? string.Empty : AppConstants.GetEnumDescription((DebtorTerm)CollateralItem.DecrCollateralDetails.objCollateralDebtors.Term).ToString();
                         HasDebtors = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.PlantMutualMachinery && PMMEValues != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.PMME && PMMEValues != null)
                     {
-                        PMMEValues.TypeName = CollateralItem.DecrCollateralDetails.objCollateralPMME.Type == (int)PMMETypes.None ? string.Empty : AppConstants.GetEnumDescription((PMMETypes)CollateralItem.DecrCollateralDetails.objCollateralPMME.Type).ToString();
+                        PMMEValues.TypeName = CollateralItem.DecrCollateralDetails.objCollateralPMME.Type == 0 ? string.Empty : AppConstants.GetEnumDescription((PMMETypes)CollateralItem.DecrCollateralDetails.objCollateralPMME.Type).ToString();
                         HasPMME = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.MutualFund && MutualFunds != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.MutualFunds && MutualFunds != null)
                     {
                         HasMutualFunds = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Fd && FDValues != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.FD && FDValues != null)
                     {
                         HasFD = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Bonds && BondsValues != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.Bonds && BondsValues != null)
                     {
                         HasBonds = true;
                     }
-                    else if (CollateralItem.CollateralTypeId == (int)Infrastructure.Constants.CollateralTypeId.Shares && ShareValues != null)
+                    else if (CollateralItem.CollateralTypeId == (int)CollateralTypes.Shares && ShareValues != null)
                     {
                         HasShares = true;
                     }

@@ -4,7 +4,7 @@ namespace CRMApp.Views.CRM
 {
     public partial class Manufacturing : ContentPage
     {
-        private DataTemplate CreateRawMaterialTemplate()
+        private DataTemplate CreateRawMaterialProductTemplate()
         {
             return new DataTemplate(() =>
             {

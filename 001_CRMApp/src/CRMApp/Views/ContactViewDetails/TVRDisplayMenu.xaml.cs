@@ -1,8 +1,6 @@
 #nullable disable
 using CRMApp.Models;
-using CRMApp.PopUpServices;
 using CRMApp.ViewModels;
-using CRMApp.ViewModels.ContactViewModels;
 using Prism.Navigation;
 using Telerik.XamarinForms.Common.Sorting;
 using Xamarin.Forms;

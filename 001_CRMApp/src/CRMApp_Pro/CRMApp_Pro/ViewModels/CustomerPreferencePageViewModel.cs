@@ -1,4 +1,3 @@
-using CRMApp.CustomRenderers;
 using CRMApp.Models;
 using CRMApp.UtilityComponents;
 using CRMApp.Views;

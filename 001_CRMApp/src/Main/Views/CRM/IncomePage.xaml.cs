@@ -1,8 +1,4 @@
-using CRMApp.Helpers;
 using CRMApp.Models;
-using CRMApp.Models.CRM.Components;
-using CRMApp.Services;
-using CRMApp.Services.CRM;
 using CRMApp.ViewModels.CRM;
 using Microsoft.AppCenter.Crashes;
 using Plugin.Media;
@@ -12,8 +8,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using ZXing;
 using ZXing.Common;
-using static CRMApp.Models.Constatns.Common;
-using LeadItemEdit = CRMApp.Models.CRM.Components.LeadItemEdit;
 
 
 namespace CRMApp.Views.CRM
@@ -23,6 +17,8 @@ namespace CRMApp.Views.CRM
 		public IncomePage ()
 		{
 			InitializeComponent ();
+			BindableLayout.SetItemTemplate(listBuyers, CreateBuyerItemTemplate());
+			BindableLayout.SetItemTemplate(listSuppliers, new DataTemplate(LoadDataTemplate));
 		}
 
         private DataTemplate CreateBuyerItemTemplate()

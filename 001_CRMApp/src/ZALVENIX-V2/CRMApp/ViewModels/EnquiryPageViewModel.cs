@@ -510,7 +510,7 @@ namespace CRMApp.ViewModels
                     leadSources.Remove((int)LeadSource.EmailId);
                     leadSources.Remove((int)LeadSource.WhatsApp);
                     leadSources.Remove((int)LeadSource.CampMeetup);
-                    leadSources.Remove((int)LeadSource.Other);
+                    leadSources.Remove((int)LeadSource.Others);
                 }
                 SourceTypes = new ObservableCollection<string>(leadSources.Select(a => a.Value));
             }

@@ -5,6 +5,7 @@ using Android.Support.V4.Content;
 using Android.Util;
 
 
+[assembly: ResolutionGroupName("Gradient")]
 [assembly: ExportEffect(typeof(GradientButton), nameof(GradientButton))]
 namespace CRMApp.Droid.CustomRenderers
 {

@@ -20,6 +20,8 @@ using CRMApp.Droid.DependencyServices;
 using System.IO;
 
 [assembly: Xamarin.Forms.Dependency(typeof(MediaService))]
+[assembly: Xamarin.Forms.Dependency(typeof(ToastService))]
+[assembly: Xamarin.Forms.Dependency(typeof(TextToSpeechImplementation))]
 namespace CRMApp.Droid.DependencyServices
 {
     public class MediaService : IMediaService

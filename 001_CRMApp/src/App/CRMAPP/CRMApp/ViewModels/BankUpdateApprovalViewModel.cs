@@ -12,6 +12,7 @@ using Prism.Mvvm;
 using System.Windows.Input;
 using Xamarin.Forms;
 using CRMApp.Models;
+using AccountType = CRMApp.UtilityComponents.BankAccountType;
 
 namespace CRMApp.ViewModels
 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using CRMApp.UtilityComponents;
 
 namespace CRMApp.Models.CRM
@@ -42,6 +43,11 @@ namespace CRMApp.Models.CRM
         public int IsRequired { get; set; }
         public String DataURL { get; set; }
         public String userAns { get; set; }
+        public String DataType { get; set; }
+        public List<String> DataOptions { get; set; }
+        public bool IsMandatory { get; set; }
+        public String PickList { get; set; }
+        public UDF UDF { get; set; }
     }
     public class AddrDDl
     {

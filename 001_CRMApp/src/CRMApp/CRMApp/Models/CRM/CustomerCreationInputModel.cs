@@ -5,6 +5,7 @@ namespace CRMApp.Models.CRM
 {
     public class OrganizationProduct
     {
+        public int ProductId { get; set; }
         public string ProductName { get; set; }
     }
     public class CustomerCreationInputModel

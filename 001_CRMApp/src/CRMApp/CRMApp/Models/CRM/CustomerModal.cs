@@ -25,6 +25,8 @@ namespace CRMApp.Models.CRM
         public int? BankDetailId { get; set; }
         public string BankNameDisplay { get; set; }
         public Object AccountType { get; set; }
+        public string AccountNo { get; set; }
+        public string AccountName { get; set; }
     }
 
     public class ContactReference

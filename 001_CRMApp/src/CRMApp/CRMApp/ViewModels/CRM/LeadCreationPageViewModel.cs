@@ -1,15 +1,12 @@
 using CRMApp.Interfaces;
 using CRMApp.Models;
-using CRMApp.Models.Banking;
 using CRMApp.Models.Centers;
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
-using CRMApp.Models.LMS;
 using CRMApp.ServiceCalls;
 using CRMApp.UtilityComponents;
 using CRMApp.Views;
 using CRMApp.Views.CRM;
-using CRMApp.Views.Qualifications;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -10,10 +10,9 @@ using Formatting = Newtonsoft.Json.Formatting;
 
 namespace CRMApp.Views.CRM
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class KiranaSegmentPage : ContentPage
     {
-        private DataTemplate CreateSegmentRowTemplate()
+        private DataTemplate CreateIncomeInventoryRowTemplate()
         {
             return new DataTemplate(() =>
             {

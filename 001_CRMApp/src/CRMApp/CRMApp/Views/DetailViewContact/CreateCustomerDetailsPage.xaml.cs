@@ -1,5 +1,6 @@
 using CRMApp.Models;
 using CRMApp.ViewModels;
+using CRMApp.Views.CRM;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Xamarin.Forms;
 using CRMApp.Models.CRM;
-using CRMApp.Models.Tasks;
 using CRMApp.Models.FI;
 using CRMApp.ServiceCalls;
 using CRMApp.UtilityComponents;

@@ -7,8 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.IO;
 using System.Linq;
-using CRMApp.Models.PostLogin.Collateral;
-using CRMApp.Repositories.Interfaces;
 using CRMApp.Models.FI;
 using Prism.Mvvm;
 using CRMApp.Interfaces;

@@ -8,7 +8,8 @@ namespace CRMApp.Models.FI
         Checkbox=2,
         DropDown=3,
         Textbox=4,
-        RadioButton=5
+        RadioButton=5,
+        Text=Input, ONOrOFF=Checkbox, TextArea=Textbox, YesOrNo=RadioButton, Date=6
     }
     public enum QuestionStatus
     {

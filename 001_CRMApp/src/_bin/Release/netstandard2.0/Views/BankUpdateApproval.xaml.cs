@@ -1,5 +1,4 @@
 using CRMApp.Models.CRM;
-using CRMApp.Models.UserData;
 using CRMApp.ViewComponents;
 using CRMApp.ViewModels;
 using Prism.Mvvm;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Windows.Input;
 using System.Xml;
-using CRMApp.InputFieldValidations;
 using CRMApp.Interfaces;
 using CRMApp.Models;
 using CRMApp.Models.CRM;
@@ -215,7 +214,7 @@ namespace CRMApp.ViewModels.CRM
                         a.Customer.FullName = a.Customer.objCustomerCorporateDetail?.OrganizationName;
                         return a;
                     }).ToList();
-                     Borrowers = new ObservableCollection<LeadCustomerDetailsModel>(details.Where(a => a.BorrowerTypeId == BorrowerTypeId && int.Parse(a.Customer.StatusId) != (int)Status.PendingforApproval));
+                     Borrowers = new ObservableCollection<LeadCustomerDetailsModel>(details.Where(a => a.BorrowerTypeId == BorrowerTypeId && int.Parse(a.Customer.StatusId) != (int)CustomerStatus.PendingForApproval));
                     foreach (var item in Borrowers)
                     {
                         if (LeadStatusId == (int)LeadStatus.Waiting || LeadStatusId == (int)LeadStatus.WaitingForDocumentation || Isfromenquiry)
@@ -307,7 +306,7 @@ namespace CRMApp.ViewModels.CRM
                                 {
                                         Models.CRM.CustomerDetails customerresult = JsonConvert.DeserializeObject<Models.CRM.CustomerDetails>(jResult);
 
-                                        if (customerresult.StatusId == (int)Status.PendingforApproval)
+                                        if (customerresult.StatusId == (int)CustomerStatus.PendingForApproval)
                                         {
                                             await App.Current.MainPage.DisplayAlert("", "A customer with this Aadhaar Number already exists and it's in Pending for Approval", "Ok");
                                         }
@@ -467,7 +466,7 @@ namespace CRMApp.ViewModels.CRM
         }
         private void TapRelationMethod(LeadCustomerDetailsModel Item)
         {
-            if (Item.BorrowerTypeId == (int)BorrowersType.Borrowers && Item.OrderTypeId == 0)
+            if (Item.BorrowerTypeId == (int)LoanBorrowerTypes.Customer && Item.OrderTypeId == 0)
             {
                 return;
             }
@@ -575,7 +574,7 @@ namespace CRMApp.ViewModels.CRM
                         if (!result)
                         {
                             bool guarres = Borrowers.Any(a => a.Guarantor == RelationCheck);
-                            if(BorrowerTypeId != (int)BorrowersType.Borrowers && guarres)
+                            if(BorrowerTypeId != (int)LoanBorrowerTypes.Customer && guarres)
                             {
                                 await App.Current.MainPage.DisplayAlert("", "Please Select Guarantor Type", "Ok");
                                 IsLoading = false;
@@ -594,7 +593,7 @@ namespace CRMApp.ViewModels.CRM
 
                                     NavigationParameters navigationParameters = new NavigationParameters();
                                     navigationParameters.Add("LeadId", LeadId);
-                                    navigationParameters.Add("BorrowerTypeId", (int)BorrowersType.Guarantors);
+                                    navigationParameters.Add("BorrowerTypeId", (int)LoanBorrowerTypes.Guarantor);
                                     navigationParameters.Add("ProductTypeId", ProductTypeId);
                                     navigationParameters.Add("LoanType", SelectedLoanType);
                                     navigationParameters.Add("LeadStatus", LeadStatusId);
@@ -615,7 +614,7 @@ namespace CRMApp.ViewModels.CRM
                             }
                             else 
                             {
-                                if (ProductTypeId == (int)Products.BusinessLoan)
+                                if (ProductTypeId == (int)LoanTypes.BusinessLoan)
                                 {
                                     NavigationParameters navigationParameters = new NavigationParameters();
                                     navigationParameters.Add("LeadId", LeadId);
@@ -623,7 +622,7 @@ namespace CRMApp.ViewModels.CRM
                                     await _navigationService.NavigateAsync("AssetPage", navigationParameters);
                                 }
                                 else
-                                if (ProductTypeId != (int)Products.PropertyLoan)
+                                if (ProductTypeId != (int)LoanTypes.PropertyLoan)
                                 {
                                     NavigationParameters navigationParameters = new NavigationParameters();
                                     navigationParameters.Add("LeadId", LeadId);
@@ -704,7 +703,7 @@ namespace CRMApp.ViewModels.CRM
                 LeadId = int.Parse(parameters["LeadId"].ToString());
                 if (parameters.Count >= 2)
                         BorrowerTypeId = int.Parse(parameters["BorrowerTypeId"].ToString());
-                if (BorrowerTypeId == (int)BorrowersType.Borrowers)
+                if (BorrowerTypeId == (int)LoanBorrowerTypes.Customer)
                     Title = "Borrowers";
                 else
                     Title = "Guarantors";

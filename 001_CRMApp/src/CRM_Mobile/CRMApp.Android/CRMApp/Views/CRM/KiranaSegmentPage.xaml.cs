@@ -14,6 +14,10 @@ namespace CRMApp.Views.CRM
         public KiranaSegmentPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(stkBusinessInventory, CreateSegmentRowTemplate());
+            BindableLayout.SetItemTemplate(stkIncomeInventory, CreateIncomeInventoryRowTemplate());
+            BindableLayout.SetItemTemplate(stkPurchases, CreatePurchaseSegmentRowTemplate());
+            BindableLayout.SetItemTemplate(stkLoanTypes, new DataTemplate(LoadLoanTypeTemplate));
 
         }
 

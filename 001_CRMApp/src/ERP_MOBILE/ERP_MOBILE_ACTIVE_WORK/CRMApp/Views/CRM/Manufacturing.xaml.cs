@@ -10,6 +10,15 @@ namespace CRMApp.Views.CRM
         public Manufacturing()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(stkProducts, CreateProductItemTemplate());
+            BindableLayout.SetItemTemplate(stkSales, CreateSalesTemplate());
+            BindableLayout.SetItemTemplate(stkWages, CreateBillItemTemplate());
+            BindableLayout.SetItemTemplate(stkRawMaterialProducts, CreateRawMaterialProductTemplate());
+            BindableLayout.SetItemTemplate(stkSeasonality, CreateSeasonalityTemplate());
+            BindableLayout.SetItemTemplate(stkFinished, CreateFinishedProductTemplate());
+            BindableLayout.SetItemTemplate(stkLiabilities, CreateLiabilityItemTemplate());
+            BindableLayout.SetItemTemplate(stkRawMaterials, CreateRawMaterialTemplate());
+            BindableLayout.SetItemTemplate(stkSemiFinished, CreateSemiFinishedProductTemplate());
         }
         protected override bool OnBackButtonPressed()
         {

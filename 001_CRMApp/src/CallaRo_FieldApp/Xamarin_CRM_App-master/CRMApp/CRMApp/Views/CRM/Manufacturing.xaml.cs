@@ -3,10 +3,6 @@ namespace CRMApp.Views.CRM
 {
     public partial class Manufacturing : ContentPage
     {
-        public Manufacturing()
-        {
-            InitializeComponent();
-        }
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);

@@ -12,14 +12,8 @@ using CRMApp.Models;
 
 namespace CRMApp.Views.CRM
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradingSegmentPage : ContentPage
     {
-        public TradingSegmentPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateSeasonalityTemplate()
         {
             return new DataTemplate(() =>

@@ -10,7 +10,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
-using DataService = CRMApp.ServiceCalls.DataAccessService;
 
 namespace CRMApp.ViewModels
 {

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Prism.Mvvm;
 using CRMApp.ServiceCalls;
-using DataService = CRMApp.ServiceCalls.DataAccessService;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Microsoft.AppCenter.Analytics;

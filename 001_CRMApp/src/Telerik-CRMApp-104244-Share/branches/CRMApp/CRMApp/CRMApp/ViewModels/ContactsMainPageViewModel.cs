@@ -16,7 +16,6 @@ using Xamarin.Forms;
 using ZXing;
 using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
-using DataService = CRMApp.ServiceCalls.DataAccessService;
 
 namespace CRMApp.ViewModels
 {

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CRMApp.Views
+{
+    public partial class SettingsPage : ContentPage
+    {
+        public SettingsPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

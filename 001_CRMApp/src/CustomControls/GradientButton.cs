@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace CRMApp.CustomControls
+{
+    public class GradientButton : RoutingEffect
+    {
+        public GradientButton() : base("Gradient.GradientButton")
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CRMApp.Interfaces
+{
+    public interface IAppInfo
+    {
+        void GetDeviceInfo();
+    }
+}

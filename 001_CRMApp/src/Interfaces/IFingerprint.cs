@@ -1,0 +1,8 @@
+namespace CRMApp.Interfaces
+{
+    public interface IFingerprint
+    {
+        void Authenticate();
+        void CancelCipher();
+    }
+}

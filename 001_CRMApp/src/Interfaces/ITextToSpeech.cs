@@ -1,0 +1,7 @@
+namespace CRMApp.Interfaces
+{
+    public interface ITextToSpeech
+    {
+        void Speak(string text);
+    }
+}

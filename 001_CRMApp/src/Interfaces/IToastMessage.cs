@@ -1,0 +1,7 @@
+namespace CRMApp.Interfaces
+{
+    public interface IToastMessage
+    {
+        void DisplayToast(string Message, string length);
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum SourceCloudApplicationMenu
+    {
+        LeadManagement = MenuAccess.LeadApprovalTask,
+        Documentupload = MenuAccess.BulkDocumentTasks
+    }
+}

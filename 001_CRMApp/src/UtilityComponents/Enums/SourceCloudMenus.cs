@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum SourceCloudMenus
+    {
+        UploadDocuments = MenuAccess.UploadDocuments,
+        ApproveDocuments = MenuAccess.ApproveDocumentTask
+    }
+}

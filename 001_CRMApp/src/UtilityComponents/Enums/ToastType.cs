@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum ToastType
+    {
+        Short,
+        NotShort
+    }
+}

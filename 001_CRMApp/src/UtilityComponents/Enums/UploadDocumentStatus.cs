@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum UploadDocumentStatus
+    {
+        Active = 0,
+        Delete = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum enumTVRResult
+    {
+        Positive = 1,
+        Negative = 2
+    }
+}

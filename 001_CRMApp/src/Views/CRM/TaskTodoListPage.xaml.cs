@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CRMApp.Views.CRM
+{
+    public partial class TaskTodoListPage : ContentPage
+    {
+        public TaskTodoListPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
