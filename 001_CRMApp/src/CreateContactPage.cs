@@ -152,6 +152,8 @@ namespace CRMApp.Views.CRM
             }
         }
 
+        private void SaveAnswers() => objContactViewModel.lstAnsOrgUDF = objOrgUDF.ToList();
+
         private void BindUDF()
         {
             try

@@ -57,7 +57,7 @@ namespace CRMApp.Phone
 				for (int i = 0; i < tabs.Children.Count; i++)
 					sb.AppendLine($"  {Id(null, tabs.Children[i])}  Tab \"{tabs.Children[i].Title}\"{(tabs.Children[i] == tabs.CurrentPage ? " (current)" : "")}");
 			foreach (var item in Chain(main).SelectMany(p => p.ToolbarItems).Distinct())
-				sb.AppendLine($"  {Id(item.StyleId, item)}  ToolbarItem \"{item.Text}\"");
+				sb.AppendLine($"  {Id(item.StyleId, item)}  ToolbarItem \"{(string.IsNullOrEmpty(item.Text) ? item.IconImageSource?.ToString() : item.Text)}\"");
 			Walk(page, sb, "  ");
 			var alert = Host.CurrentAlert;
 			if (alert != null)
@@ -90,7 +90,10 @@ namespace CRMApp.Phone
 			var line = Describe(element);
 			if (line != null) sb.AppendLine($"{indent}{Id(element.StyleId, element)}  {line}");
 			if (element is RadAutoCompleteView || element is Picker) return;
-			foreach (var child in element.LogicalChildren) Walk(child, sb, indent);
+			if (element is View tappable && tappable.GestureRecognizers.Count > 0)
+				foreach (var child in element.LogicalChildren) WalkInner(child, sb, indent + "  ");
+			else
+				foreach (var child in element.LogicalChildren) Walk(child, sb, indent);
 		}
 
 		// Inside a row only what can be touched gets its own line.

@@ -97,6 +97,7 @@ namespace Prism.Navigation
 			var nav = page as NavigationPage ?? NavParent(page);
 			bool modal = nav == null || nav.CurrentPage == nav.RootPage && !(nav.Parent is Page) && nav != Application.Current.MainPage;
 			var target = GoBackTarget(page, modal);
+			Invoke<INavigatingAware>(target, a => a.OnNavigatingTo(parameters ?? new NavigationParameters()));
 			var popped = modal ? await page.Navigation.PopModalAsync() : await page.Navigation.PopAsync();
 			if (popped == null) return false;
 			NavigatedFrom(page, parameters);
@@ -111,6 +112,7 @@ namespace Prism.Navigation
 			var pages = page.Navigation.NavigationStack.Reverse().ToList();
 			var root = pages.Last();
 			pages.Remove(root);
+			Invoke<INavigatingAware>(root, a => a.OnNavigatingTo(parameters ?? new NavigationParameters()));
 			await page.Navigation.PopToRootAsync();
 			foreach (var p in pages) { NavigatedFrom(p, parameters); Destroy(p); }
 			NavigatedTo(root, parameters);

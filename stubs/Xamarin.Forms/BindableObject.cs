@@ -177,8 +177,8 @@ namespace Xamarin.Forms
 			s.FromStyle = fromStyle;
 			if (!same)
 			{
+				if (pushToSource) s.Binding?.UpdateSource(value);   // as Xamarin.Forms: the source is updated before the change events
 				property.PropertyChanged?.Invoke(this, old, value);
-				if (pushToSource) s.Binding?.UpdateSource(value);
 				OnPropertyChanged(property.PropertyName);
 			}
 		}

@@ -12,5 +12,10 @@ namespace CRMApp.CustomControls
             get { return (string)GetValue(ImageProperty); }
             set { SetValue(ImageProperty, value); }
         }
+
+        public Color BorderColor { get; set; }
+        public bool IsMandatory { get; set; }
+        public string Header { get; set; }
+        public Color RequiredColor { get; set; }
     }
 }

@@ -134,6 +134,7 @@ namespace CrmServer
             var photo = (long?)c["lstCustomerDocuments"]?.FirstOrDefault(d => (int)d["DocumentTypeId"] == 1)?["UploadDocumentId"];
             o["PhotoURL"] = photo is long p ? S.FileUrl(p) : null;
             o["CustomerPhotoExists"] = photo != null;
+            o["CustomerDetail"] ??= new JObject();
             o["lstCentreNames"] = Arr(new[] { (long?)c["CentreId"] ?? 0 }.Concat((c["lstCustomerCenterIds"] ?? new JArray()).Select(x => (long)x)).Distinct()
                 .Select(x => S.Name("centres", x, "CentreName")).Where(n => n != null).Select(n => new JValue(n)));
             o["lstCustomerTags"] = Arr((c["CustomerTags"] ?? new JArray()).Select(t => S.Find("tags", (long)t)).Where(t => t != null).Select(t => new JObject

@@ -1,13 +1,9 @@
 using Xamarin.Forms;
 using System.Net.Http;
 using CRMApp.CustomControls;
-using CRMApp.Services.DataService;
 using Newtonsoft.Json;
 using CRMApp.Models;
-using CRMApp.Services.AppState;
 using CRMApp.ViewModels.CRM;
-using CRMApp.Services.Log;
-using Helper.Processor.Helper;
 
 namespace CRMApp.Views.CRM
 {

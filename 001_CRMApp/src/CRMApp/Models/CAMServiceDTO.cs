@@ -87,7 +87,7 @@ namespace CRMApp.Models.CRM
         public int SizeofBusinessPremise { get; set; }
         public string WorkingHours { get; set; }
         public int WorkingDaysperWeek { get; set; }
-        public enumWeeklyOffDay WeeklyOffDay { get; set; }
+        public UtilityComponents.Days WeeklyOffDay { get; set; }
         public int Employees { get; set; }
         public int NoOfOwnerFamily { get; set; }
         public enumEmployeePaid EmployeePaid { get; set; }
@@ -96,7 +96,7 @@ namespace CRMApp.Models.CRM
         public int NoOfMachines { get; set; }
         public int NoOfCustPerDay { get; set; }
         public int AmtSpendByCust { get; set; }
-        public enumWeeklyOffDay MaxNoOfCustDay { get; set; }
+        public UtilityComponents.Days MaxNoOfCustDay { get; set; }
         public int NoOfCust { get; set; }
         public enumTradingBusiness enTradingBusiness { get; set; }
         public int NoOfCylinders { get; set; }

@@ -5,7 +5,6 @@ namespace CRMApp.Models
 {
     public class OrganizationUDF
     {
-        public int OrganizationUDFId { get; set; }
         public UDF UDF { get; set; }
         public string UDFLabel { get; set; }
         public enumRequired Required { get; set; }

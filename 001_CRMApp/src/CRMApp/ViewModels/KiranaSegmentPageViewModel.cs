@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CRMApp.Models.CRM;
-using CRMApp.Navigation;
-using CRMApp.Services.CRMService;
 using CRMApp.UtilityComponents;
 using Microsoft.AppCenter.Crashes;
 using Prism.Mvvm;

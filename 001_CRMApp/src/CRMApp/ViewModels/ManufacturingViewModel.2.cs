@@ -1,7 +1,4 @@
-using CRMApp.Entities;
 using CRMApp.Models.CRM;
-using CRMApp.Services.Interfaces;
-using CRMApp.Utilities.Constant;
 using Microcharts;
 using Microsoft.AppCenter.Crashes;
 using Prism.Commands;

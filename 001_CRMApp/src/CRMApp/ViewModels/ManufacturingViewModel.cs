@@ -1,6 +1,3 @@
-using CRMApp.Functions;
-using CRMApp.CoreComponents.Services;
-using CRMApp.Models.CodeValidations;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Prism.Services;
@@ -16,11 +13,8 @@ using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using CRMApp.UtilityComponents;
-using CRMApp.CoreComponents.Managers;
-using CRMApp.Models.UIModels;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using CRMApp.Pages;
 using CRMApp.Models.CRM;
 using CRMApp.Views.CRM;
 using Xamarin.Essentials;

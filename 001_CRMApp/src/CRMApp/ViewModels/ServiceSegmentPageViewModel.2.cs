@@ -1,5 +1,3 @@
-using CRMApp.Common;
-using CRMApp.Helper;
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
 using CRMApp.ServiceCalls;
@@ -207,7 +205,7 @@ namespace CRMApp.ViewModels
                     FieldObservationServiceDTO.SizeofBusinessPremise = !string.IsNullOrEmpty(BusPremiseSize) ? Convert.ToInt32(BusPremiseSize) : 0;
                     FieldObservationServiceDTO.WorkingHours = WorkingHours;
                     FieldObservationServiceDTO.WorkingDaysperWeek = !string.IsNullOrEmpty(WorkingDays) ? Convert.ToInt32(WorkingDays) : 0;
-                    FieldObservationServiceDTO.WeeklyOffDay = (enumWeeklyOffDay)WeeklyOffDay;
+                    FieldObservationServiceDTO.WeeklyOffDay = (UtilityComponents.Days)WeeklyOffDay;
                     FieldObservationServiceDTO.Employees = !string.IsNullOrEmpty(NoOfEmployees) ? Convert.ToInt32(NoOfEmployees) : 0;
                     FieldObservationServiceDTO.NoOfOwnerFamily = !string.IsNullOrEmpty(NoOfOwnerFamilyMem) ? Convert.ToInt32(NoOfOwnerFamilyMem) : 0;
                     FieldObservationServiceDTO.EmployeePaid = (enumEmployeePaid)PaymentIndex;
@@ -216,7 +214,7 @@ namespace CRMApp.ViewModels
                     FieldObservationServiceDTO.NoOfMachines = !string.IsNullOrEmpty(NoOfMachines) ? Convert.ToInt32(NoOfMachines) : 0;
                     FieldObservationServiceDTO.NoOfCustPerDay = !string.IsNullOrEmpty(AvgCustPerDay) ? Convert.ToInt32(AvgCustPerDay) : 0;
                     FieldObservationServiceDTO.AmtSpendByCust = !string.IsNullOrEmpty(CustSpendAmt) ? Convert.ToInt32(CustSpendAmt) : 0;
-                    FieldObservationServiceDTO.MaxNoOfCustDay = (enumWeeklyOffDay)MaxCustVisit;
+                    FieldObservationServiceDTO.MaxNoOfCustDay = (UtilityComponents.Days)MaxCustVisit;
                     FieldObservationServiceDTO.NoOfCust = !string.IsNullOrEmpty(CustPerDay) ? Convert.ToInt32(CustPerDay) : 0;
                     FieldObservationServiceDTO.enTradingBusiness = (enumTradingBusiness)BusTradingIndex;
                     if(IsEatery)

@@ -1,6 +1,4 @@
 using CRMApp.Models.CRM;
-using CRMApp.Repository;
-using CRMApp.Repository.CRM;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using Prism.Navigation;

@@ -483,17 +483,17 @@ namespace CRMApp.ViewModels.CRM
                     businessLeadDetailDTO.BuyerData.TotalNoofBuyers = TotNoOfbuyers;
                     if (CountryIndex == 0)
                     {
-                        businessLeadDetailDTO.BuyerData.CountryId = enumCountries.INDIA;
+                        businessLeadDetailDTO.BuyerData.CountryId = Countries.INDIA;
                         businessLeadDetailDTO.BuyerData.CountryName = "INDIA";
                     }
                     else if (CountryIndex == 1)
                     {
-                        businessLeadDetailDTO.BuyerData.CountryId = enumCountries.TANZANIA;
+                        businessLeadDetailDTO.BuyerData.CountryId = Countries.TANZANIA;
                         businessLeadDetailDTO.BuyerData.CountryName = "TANZANIA";
                     }
                     else if (CountryIndex == 2)
                     {
-                        businessLeadDetailDTO.BuyerData.CountryId = enumCountries.NIGERIA;
+                        businessLeadDetailDTO.BuyerData.CountryId = Countries.NIGERIA;
                         businessLeadDetailDTO.BuyerData.CountryName = "NIGERIA";
                     }
                     businessLeadDetailDTO.BuyerData.StateId = BuyerStateIndex + 1;
@@ -750,17 +750,17 @@ namespace CRMApp.ViewModels.CRM
                     businessLeadDetailDTO.SupplierData.TotalNoofSuppliers = TotNoOfSupplier;
                     if (CountryIndex == 0)
                     {
-                        businessLeadDetailDTO.SupplierData.CountryId = enumCountries.INDIA;
+                        businessLeadDetailDTO.SupplierData.CountryId = Countries.INDIA;
                         businessLeadDetailDTO.SupplierData.CountryName = "INDIA";
                     }
                     else if (CountryIndex == 1)
                     {
-                        businessLeadDetailDTO.SupplierData.CountryId = enumCountries.TANZANIA;
+                        businessLeadDetailDTO.SupplierData.CountryId = Countries.TANZANIA;
                         businessLeadDetailDTO.SupplierData.CountryName = "TANZANIA";
                     }
                     else if (CountryIndex == 2)
                     {
-                        businessLeadDetailDTO.SupplierData.CountryId = enumCountries.NIGERIA;
+                        businessLeadDetailDTO.SupplierData.CountryId = Countries.NIGERIA;
                         businessLeadDetailDTO.SupplierData.CountryName = "NIGERIA";
                     }
                     businessLeadDetailDTO.SupplierData.StateId = SupplierStateIndex + 1;
@@ -1005,17 +1005,17 @@ namespace CRMApp.ViewModels.CRM
                     businessLeadDetailDTO.PersonalData.NameofPersonalReference = PerName;
                     if (CountryIndex == 0)
                     {
-                        businessLeadDetailDTO.PersonalData.CountryId = enumCountries.INDIA;
+                        businessLeadDetailDTO.PersonalData.CountryId = Countries.INDIA;
                         businessLeadDetailDTO.PersonalData.CountryName = "INDIA";
                     }
                     else if (CountryIndex == 1)
                     {
-                        businessLeadDetailDTO.PersonalData.CountryId = enumCountries.TANZANIA;
+                        businessLeadDetailDTO.PersonalData.CountryId = Countries.TANZANIA;
                         businessLeadDetailDTO.PersonalData.CountryName = "TANZANIA";
                     }
                     else if (CountryIndex == 2)
                     {
-                        businessLeadDetailDTO.PersonalData.CountryId = enumCountries.NIGERIA;
+                        businessLeadDetailDTO.PersonalData.CountryId = Countries.NIGERIA;
                         businessLeadDetailDTO.PersonalData.CountryName = "NIGERIA";
                     }
                     businessLeadDetailDTO.PersonalData.StateId = PerStateIndex + 1;

@@ -100,7 +100,7 @@ namespace CRMApp.Views.CRM
                     else
                     {
                         var paramType = new NavigationParameters();
-                        paramType.Add("IsView", false);
+                        if (childIndex == 3) paramType.Add("LeadDetails", LeadDetails); else paramType.Add("IsView", false);
 
                         (child as INavigatingAware)?.OnNavigatingTo(paramType);
                         (child.BindingContext as INavigatingAware)?.OnNavigatingTo(paramType);

@@ -1,4 +1,5 @@
 using CRMApp.ViewModels.CRM;
+using CRMApp.ViewModels;
 using System;
 using Xamarin.Forms;
 

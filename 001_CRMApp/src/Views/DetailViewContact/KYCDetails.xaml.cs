@@ -48,7 +48,7 @@ namespace CRMApp.Views.DetailViewContact
                     };
                     entry.TextChanged += (s, e) => {
                         item.UserAns = entry.Text;
-                        if (objCountryAddrUDF.Count == 0 || objCountryAddrUDF.FirstOrDefault().CountryId == Countries.India)
+                        if (objCountryAddrUDF.Count == 0 || objCountryAddrUDF.FirstOrDefault().CountryId == Countries.INDIA)
                         {
                             if (item.UDF.Name == "AadarCard")
                             {

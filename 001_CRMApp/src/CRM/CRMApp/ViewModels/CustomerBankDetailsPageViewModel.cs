@@ -61,7 +61,7 @@ namespace CRMApp.ViewModels
             _pageDialogService = pageDialogService;
             NextContactCommand = new Command(NextCommand);
             TapLogoutCommand = new Command(LogOut);
-            foreach (AccountType c in Enum.GetValues(typeof(AccountType)))
+            foreach (BankAccountType c in Enum.GetValues(typeof(BankAccountType)))
             {
                 accountTypeSource.Add((int)c, AppConstants.GetEnumDescription(c).ToString());
             }

@@ -1,13 +1,10 @@
 using Telerik.XamarinForms.DataGrid;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CRMApp.Constants;
 using CRMApp.UtilityComponents;
 using CRMApp.ViewComponents;
 using CRMApp.CustomControls;
 using Telerik.XamarinForms.Input;
-using CRMApp.Constants.Enums;
-using CRMApp.ViewModels.Homepage;
 
 namespace CRMApp.Views.CRM
 {

@@ -1,6 +1,4 @@
-using CRMApp.Helpers;
 using CRMApp.Models.CRM;
-using CRMApp.Services.Crm;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;

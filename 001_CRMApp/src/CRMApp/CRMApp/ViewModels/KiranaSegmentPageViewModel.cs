@@ -6,7 +6,6 @@ using Prism.Mvvm;
 using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using CRMApp.Resx;
 using CRMApp.Models.CRM;
 using Telerik.XamarinForms.DataGridInternal;
 

@@ -1,10 +1,5 @@
-using CRMApp.Constants;
 using CRMApp.Models;
 using CRMApp.Models.CRM;
-using CRMApp.Prism.Events;
-using CRMApp.Services.CRM;
-using CRMApp.Services.LeadCAMServices;
-using CRMApp.Utility;
 using CRMApp.Views;
 using Microcharts;
 using Newtonsoft.Json;

@@ -345,7 +345,7 @@ namespace CRMApp.ViewModels
             }
             lstLoanType = LoanType.Select(a => a.Value).ToList();
 
-            foreach (enumWeeklyOffDay res in System.Enum.GetValues(typeof(enumWeeklyOffDay)))
+            foreach (Days res in System.Enum.GetValues(typeof(Days)))
             {
                 weeklyOffDay.Add((int)res, res.GetEnumDescription().ToString());
             }

@@ -1,5 +1,4 @@
 using CRMApp.CustomControls;
-using CRMApp.Enumerations;
 using CRMApp.ViewModels;
 using Prism.Mvvm;
 using Xamarin.Forms;

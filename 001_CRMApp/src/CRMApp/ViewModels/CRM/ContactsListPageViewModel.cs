@@ -255,15 +255,13 @@ namespace CRMApp.ViewModels.CRM
                       .Cast<KYCIndividualDocs>()
                       .ToDictionary(x => (int)x, x => x.ToString());
 
-            var listKyc = items.Where(x => x.Key == (int)UploadDocumentTypes.PAN ||
-                                    x.Key == (int)UploadDocumentTypes.VOTER_ID ||
-                                    x.Key == (int)UploadDocumentTypes.PASSPORT ||
-                                    x.Key == (int)UploadDocumentTypes.UID ||
-                                    x.Key == (int)UploadDocumentTypes.EMPLOYEEID ||
-                                    x.Key == (int)UploadDocumentTypes.SSNNumber ||
-                                    x.Key == (int)UploadDocumentTypes.DLNumber ||
+            var listKyc = items.Where(x => x.Key == (int)UploadDocumentTypes.PANCard ||
+                                    x.Key == (int)UploadDocumentTypes.VoterId ||
+                                    x.Key == (int)UploadDocumentTypes.Passport ||
+                                    x.Key == (int)UploadDocumentTypes.Aadhar ||
+                                    x.Key == (int)UploadDocumentTypes.EmployeeId ||
+                                    x.Key == (int)UploadDocumentTypes.DrivingLicense ||
                                     x.Key == 50 || x.Key == 51 ||
-                                    x.Key == (int)UploadDocumentTypes.DIN ||
                                     x.Key == 120 || x.Key == 137 || x.Key == 141 || x.Key == 142 || x.Key == 143 || x.Key == 144 || x.Key == 145).ToDictionary(x => x.Key, x => x.Value);
 
             uploadDocumentTypes = listKyc.Where(i => lstKYCDocumentTypes.Any(x => x.Value.Equals(i.Value, StringComparison.InvariantCultureIgnoreCase))).ToDictionary(x => x.Key, x => x.Value);
@@ -606,15 +604,15 @@ namespace CRMApp.ViewModels.CRM
             }
             foreach (var item in AppConstants.loginModel.lstSourceCloudMenus)
             {
-                if (item == (int)LeadCloudMenus.SearchContact)
+                if (item == (int)MenuAccess.SearchContact)
                 {
                     MenuSearchContact = true;
                 }
-                else if (item == (int)LeadCloudMenus.Contact)
+                else if (item == (int)MenuAccess.Contacts)
                 {
                     HasMenuAccess = true;
                 }
-                else if (item == (int)LeadCloudMenus.ViewContact)
+                else if (item == (int)MenuAccess.ViewContact)
                 {
                     toViewContact = true;
                 }

@@ -52,7 +52,7 @@ namespace CRMApp.Views.CRM
                             item.UserAns = (view as XfxEntry).Text;
                             if (item.UDF.Name == "AadarCard")
                             {
-                                if (objCountryAddrUDF.Count != 0 && objCountryAddrUDF.FirstOrDefault()?.CountryId != Countries.IN)
+                                if (objCountryAddrUDF.Count != 0 && objCountryAddrUDF.FirstOrDefault()?.CountryId != Countries.INDIA)
                                 {
                                     objContactViewModel.AadarCard = item.UserAns;
                                     return;
@@ -72,7 +72,7 @@ namespace CRMApp.Views.CRM
                             }
                             else if (item.UDF.Name == "PANCard")
                             {
-                                if (objCountryAddrUDF.Count != 0 && objCountryAddrUDF.FirstOrDefault()?.CountryId != Countries.IN)
+                                if (objCountryAddrUDF.Count != 0 && objCountryAddrUDF.FirstOrDefault()?.CountryId != Countries.INDIA)
                                 {
                                     objContactViewModel.PANCard = item.UserAns;
                                     return;

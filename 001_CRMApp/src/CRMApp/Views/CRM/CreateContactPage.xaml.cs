@@ -132,6 +132,36 @@ namespace CRMApp.Views.CRM
             }
         }
 
+        private void UpdateLocation(int key, string value, string pickList, string label)
+        {
+            var ordered = lstAddrCountryResult.OrderBy(x => x.Order).ToList();
+            var item = ordered.First(x => x.LabelName == label);
+            if (value != null || !new[] { 7, 4, 2, 1 }.Contains(item.AddressKey))
+            {
+                item.userAns = value;
+                return;
+            }
+            // pickers: the chosen value, then the next picker's list (after the pickers are all on the page)
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Picker PickerOf(int k) => CountryAddrUdf.Children.ElementAtOrDefault(ordered.FindIndex(x => x.AddressKey == k)) as Picker;
+                var picker = PickerOf(item.AddressKey);
+                item.userAns = picker?.SelectedItem?.ToString();
+                if (item.AddressKey == 4)
+                    item.userAns = objContactViewModel.lstCountryStates?.FirstOrDefault(x => x.Name == item.userAns)?.Id;
+                if (picker == null || item.userAns == null || item.AddressKey == 1)
+                    return;
+                var json = ServiceCalls.CRMCalls.GetCountryAddrAreas(item.AddressKey == 7 ? picker.SelectedIndex : -1, item.AddressKey == 4 ? int.Parse(item.userAns) : -1, item.AddressKey == 2 ? item.userAns : "");
+                var list = json != null ? Newtonsoft.Json.JsonConvert.DeserializeObject<List<Models.CRM.AddrDDl>>(json) : null;
+                if (item.AddressKey == 7) objContactViewModel.lstCountryStates = list;
+                else if (item.AddressKey == 4) objContactViewModel.lstCountryTowns = list;
+                else objContactViewModel.lstCountryAreas = list;
+                var next = PickerOf(item.AddressKey == 7 ? 4 : item.AddressKey == 4 ? 2 : 1);
+                if (next != null)
+                    next.ItemsSource = list?.Select(x => x.Name).ToList();
+            });
+        }
+
         private void DocumentsToBeUploaded()
         {
             try

@@ -47,10 +47,6 @@ namespace CRMApp.Views.ContactViewDetails
         {
             try
             {
-                PinchToZoomContainer.currentScale = 1;
-                PinchToZoomContainer.startScale = 1;
-                PinchToZoomContainer.xOffset = 0;
-                PinchToZoomContainer.yOffset = 0;
             }
             catch (Exception e)
             {

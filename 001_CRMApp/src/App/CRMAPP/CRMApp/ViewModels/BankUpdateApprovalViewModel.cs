@@ -140,7 +140,7 @@ namespace CRMApp.ViewModels
                         BankAccountName=AccountName,
                         BranchName = BranchName
                     };
-                    if (objBankUpdateCustomer.PennyDropSettingData != null && objBankUpdateCustomer.PennyDropSettingData.StatusId == PennyDropStatus.Enable)
+                    if (objBankUpdateCustomer.PennyDropSettingData != null && objBankUpdateCustomer.PennyDropSettingData.StatusId == PennyDropSettingStatus.Active)
                     {
                         try
                         {

@@ -24,7 +24,7 @@ namespace CRMApp.Models.CRM
 
     public class PennyDropSettingData
     {
-        public PennyDropStatus StatusId { get; set; }
+        public PennyDropSettingStatus StatusId { get; set; }
     }
 
     public class BankUpdateInput

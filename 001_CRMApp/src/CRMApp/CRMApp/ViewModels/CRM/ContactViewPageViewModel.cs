@@ -809,7 +809,7 @@ namespace CRMApp.ViewModels.CRM
             }
             if (parameters.ContainsKey("Flag"))
                 MakebuttonVisible = false;
-            if (AppConstants.loginModel.lstSourceCloudMenus != null && !AppConstants.loginModel.lstSourceCloudMenus.Contains((int)LstModuleKey.LEADOFFLINEFORM))
+            if (AppConstants.loginModel.lstSourceCloudMenus != null && !AppConstants.loginModel.lstSourceCloudMenus.Contains((int)MenuAccess.MakeLead))
                 MakebuttonVisible = false;
             if (!IsLoading)
             {
@@ -932,27 +932,27 @@ namespace CRMApp.ViewModels.CRM
                                 }
                                 foreach (var item in lstAddr)
                                 {
-                                    if (item.AddressKey == (int)CountryAddressElements.country)
+                                    if (item.AddressKey == (int)AddressFieldKey.Country)
                                     {
                                         CountryName = ((Countries)contactDetailsModel?.CountryAddress?.CountryId).GetEnumDescription();
                                     }
-                                    else if (item.AddressKey == (int)CountryAddressElements.Addressline1)
+                                    else if (item.AddressKey == (int)AddressFieldKey.MainAddress)
                                     {
                                         AddrLinetext = item.LabelName;
                                     }
-                                    else if (item.AddressKey == (int)CountryAddressElements.Area)
+                                    else if (item.AddressKey == (int)AddressFieldKey.Area)
                                     {
                                         Areatext = item.LabelName;
                                     }
-                                    else if (item.AddressKey == (int)CountryAddressElements.City)
+                                    else if (item.AddressKey == (int)AddressFieldKey.Town)
                                     {
                                         Citytext = item.LabelName;
                                     }
-                                    else if (item.AddressKey == (int)CountryAddressElements.Postalcode)
+                                    else if (item.AddressKey == (int)AddressFieldKey.POBox)
                                     {
                                         Postaltext = item.LabelName;
                                     }
-                                    else if (item.AddressKey == (int)CountryAddressElements.State)
+                                    else if (item.AddressKey == (int)AddressFieldKey.State)
                                     {
                                         Statetext = item.LabelName;
                                     }

@@ -1,8 +1,5 @@
 using Plugin.Media;
-using CRMApp.Commons;
-using CRMApp.Helpers;
 using CRMApp.Models;
-using CRMApp.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DependencyService = Xamarin.Forms.DependencyService;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CRMApp.ViewModels.CRM;
-using CRMApp.ValidationRules;
 using CRMApp.Models;
 
 namespace CRMApp.Views

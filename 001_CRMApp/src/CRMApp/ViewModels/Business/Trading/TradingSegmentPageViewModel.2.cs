@@ -22,6 +22,9 @@ namespace CRMApp.ViewModels
         ObservableCollection<TradingBillsDTO> _lstTPurchasesBillDTO = new ObservableCollection<TradingBillsDTO>();
         ObservableCollection<TradingSeasonilityDTO> _lstTSeasonilityDTOData = new ObservableCollection<TradingSeasonilityDTO>();
         ObservableCollection<TradingFixedDTO> _lstTradingFixedDTO = new ObservableCollection<TradingFixedDTO>();
+        ObservableCollection<TradingInventoryDTO> _lstTBusinessInventorysheetDTOData = new ObservableCollection<TradingInventoryDTO>();
+        ObservableCollection<TradingMonthlySaleDTO> _lstTMonthlySaleDTOData = new ObservableCollection<TradingMonthlySaleDTO>();
+        DateTime _TDate = DateTime.Today;
         #endregion
 
         #region Properties

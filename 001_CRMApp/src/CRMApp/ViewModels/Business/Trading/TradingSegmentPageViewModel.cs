@@ -1,7 +1,4 @@
-using CRMApp.Helpers;
 using CRMApp.Models.CRM;
-using CRMApp.Service.Business;
-using CRMApp.Service.CRM;
 using CRMApp.Views;
 using Prism.Mvvm;
 using Prism.Navigation;
@@ -11,9 +8,6 @@ using Telerik.XamarinForms.Primitives;
 using XLabs.Ioc;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
-using CRMApp.Controls.CustomFrame;
-using static CRMApp.Models.CommonMasterInputs;
-using CRMApp.Service;
 using System.Net.Http;
 
 namespace CRMApp.ViewModels

@@ -28,7 +28,7 @@ namespace CRMApp.Models.CRM
     {
         public string NameofBuyer { get; set; } 
         public int? TotalNoofBuyers { get; set; }
-        public enumCountries CountryId { get; set; }
+        public UtilityComponents.Countries CountryId { get; set; }
         public string CountryName { get; set; }
         public int StateId { get; set; }
         public string AddressDetail { get; set; }
@@ -48,7 +48,7 @@ namespace CRMApp.Models.CRM
     {
         public string NameofSupplier { get; set; } 
         public int? TotalNoofSuppliers { get; set; }
-        public enumCountries CountryId { get; set; }
+        public UtilityComponents.Countries CountryId { get; set; }
         public string CountryName { get; set; }
         public int StateId { get; set; }
         public string AddressDetail { get; set; }
@@ -66,7 +66,7 @@ namespace CRMApp.Models.CRM
     public class PersonalLeadDetailDTO
     {
         public string NameofPersonalReference { get; set; }
-        public enumCountries CountryId { get; set; }
+        public UtilityComponents.Countries CountryId { get; set; }
         public string CountryName { get; set; }
         public int StateId { get; set; }
         public string Address { get; set; }

@@ -43,16 +43,6 @@ namespace CRMApp.Models.CRM
         [Description("Vegetables")] Vegetables = 3,
         [Description("Others")] Others = 4
     }
-    public enum enumWeeklyOffDay
-    {
-        Sunday = 0,
-        Monday = 1,
-        Tuesday = 2,
-        Wednesday = 3,
-        Thursday = 4,
-        Friday = 5,
-        Saturday = 6
-    }
     public enum enumUnitTypes
     {
         [Description("Nos")] Nos = 0,

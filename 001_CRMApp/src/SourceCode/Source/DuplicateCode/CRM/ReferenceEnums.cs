@@ -18,16 +18,10 @@ namespace CRMApp.Models.CRM
         [Description("Verified")] Verified = 1,
         [Description("Not Verified")] NotVerified = 2
     }
-    public enum enumCountries
-    {
-        INDIA = 0,
-        TANZANIA = 1,
-        NIGERIA = 2
-    }
     public enum enumBloodRelations
     {
         Husband = 1,
-        wife = 2
+        [Description("Wife")] wife = 2
     }
     public enum IsDocumentMandatory
     {

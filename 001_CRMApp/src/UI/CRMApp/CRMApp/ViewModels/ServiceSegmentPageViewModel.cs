@@ -1,13 +1,8 @@
 #region Using NameSpaces
-using CRMApp.Constants;
 using CRMApp.Interfaces;
 using CRMApp.Models;
 using CRMApp.Models.CRM;
 using CRMApp.Models.FI;
-using CRMApp.Services.CRM;
-using CRMApp.Services.CRM.Abstarct;
-using CRMApp.Services.FSA;
-using CRMApp.Services.FSA.Abstract;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Prism.Navigation;

@@ -22,9 +22,7 @@ namespace CRMApp.Views.DetailViewContact
         {
             this.bankDetails = e.DataItem as BankDetails;
             _customerBankDetailsPageViewModel = (this.BindingContext as CustomerBankDetailsPageViewModel);
-            _customerBankDetailsPageViewModel.AccountTypeSource.ForEach(x => x.IsSelected = false);
-            _customerBankDetailsPageViewModel.AccountTypeSource.Find(x => x.Name == bankDetails.AccountType).IsSelected = true;
-            _customerBankDetailsPageViewModel.AcntTypeIndex = _customerBankDetailsPageViewModel.AccountTypeSource.FindIndex(x => x.IsSelected == true);
+            _customerBankDetailsPageViewModel.AcntTypeIndex = _customerBankDetailsPageViewModel.AccountTypeSource.FindIndex(x => x == bankDetails.AccountType?.ToString());
             _customerBankDetailsPageViewModel.AccountNo = bankDetails.AccountNo;
             _customerBankDetailsPageViewModel.AccountName = bankDetails.AccountName;
             _customerBankDetailsPageViewModel.IFSCCode = bankDetails.IFSCCode;

@@ -1,4 +1,3 @@
-using CRMApp.Models.User;
 using CRMApp.CustomControls;
 using CRMApp.ViewModels.CRM;
 using Prism.Navigation;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using CRMApp.ViewModels.CRM;
 using Prism.Mvvm;
 using Microcharts;
-using CRMApp.Helpers;
 using CRMApp.ViewComponents;
 using SkiaSharp;
 using Xamarin.Essentials;

@@ -1,0 +1,7 @@
+namespace CRMApp.UtilityComponents
+{
+    public enum CustomerType
+    {
+        Individual = 0
+    }
+}

@@ -1,8 +1,0 @@
-namespace CRMApp.UtilityComponents
-{
-    public enum PennyDropStatus
-    {
-        Enable = 0,
-        Disable = 1
-    }
-}
