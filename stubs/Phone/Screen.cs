@@ -59,6 +59,8 @@ namespace CRMApp.Phone
 			foreach (var item in Chain(main).SelectMany(p => p.ToolbarItems).Distinct())
 				sb.AppendLine($"  {Id(item.StyleId, item)}  ToolbarItem \"{(string.IsNullOrEmpty(item.Text) ? item.IconImageSource?.ToString() : item.Text)}\"");
 			Walk(page, sb, "  ");
+			foreach (var md in Chain(main).OfType<MasterDetailPage>().Where(m => !m.IsPresented && m.Master != null))
+				sb.AppendLine($"  {Id("menu", md)}  Menu \"{md.Master.Title}\" (side menu)");
 			var alert = Host.CurrentAlert;
 			if (alert != null)
 				sb.AppendLine($"  ALERT \"{alert.Title}\" {alert.Message}  [{string.Join("] [", alert.Buttons)}]");
@@ -126,8 +128,10 @@ namespace CRMApp.Phone
 				case CheckBox c: return $"CheckBox {(c.IsChecked ? "[x]" : "[ ]")}";
 				case RadAutoCompleteView a:
 					return $"AutoComplete [{a.Text}] ({a.Watermark})  suggestions: {string.Join(" | ", a.FilteredItems.Cast<object>().Take(8).Select(o => Display(o, a.TextSearchPath)))}";
+				case Image ti when ti.GestureRecognizers.Count > 0: return $"Tap Image {ti.Source}";
 				case View v when v.GestureRecognizers.Count > 0: return $"Tap \"{Texts(v)}\"";
 				case Image i: return $"Image {i.Source}";
+				case Microcharts.Forms.ChartView cv: return $"Chart {string.Join(" | ", (cv.Chart?.Entries ?? Enumerable.Empty<Microcharts.Entry>()).Select(x => $"{x.Label} {x.ValueLabel}"))}";
 				default: return null;
 			}
 		}
@@ -225,6 +229,7 @@ namespace CRMApp.Phone
 				case MenuItem m: m.Activate(); return;
 				case CheckBox c: c.IsChecked = !c.IsChecked; return;
 				case Page tab when tab.Parent is TabbedPage tabs: tabs.CurrentPage = tab; return;
+				case MasterDetailPage md: md.IsPresented = true; return;
 			}
 			for (var e = target as Element; e != null; e = e.Parent)
 				if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())

@@ -277,8 +277,15 @@ namespace Xamarin.Forms
 	public class Image : View
 	{
 		public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(Image), null,
-			propertyChanged: (b, o, n) => { if (o is Element eo) eo.Parent = null; if (n is Element en) en.Parent = (Image)b; });
+			propertyChanged: (b, o, n) => { if (o is Element eo) eo.Parent = null; if (n is Element en) en.Parent = (Image)b; if (n is StreamImageSource s) Load(s); });
 		public static readonly BindableProperty AspectProperty = BindableProperty.Create(nameof(Aspect), typeof(Aspect), typeof(Image), Aspect.AspectFit);
+
+		// As the platform's image handler does when it shows the image: it reads the stream once.
+		static void Load(StreamImageSource source) => Device.BeginInvokeOnMainThread(async () =>
+		{
+			try { (await source.Stream(System.Threading.CancellationToken.None))?.Dispose(); }
+			catch (Exception e) { lock (StandIn.Host.Log) StandIn.Host.Log.Add("Image: could not load the stream: " + e.Message); }
+		});
 
 		public ImageSource Source { get => (ImageSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
 		public Aspect Aspect { get => (Aspect)GetValue(AspectProperty); set => SetValue(AspectProperty, value); }

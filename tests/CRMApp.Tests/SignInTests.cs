@@ -1,5 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CRMApp.Droid;
+using CRMApp.Models;
+using CRMApp.UtilityComponents;
 using CRMApp.Views;
+using Newtonsoft.Json;
 using Xamarin.Forms;
+using Xamarin.Forms.StandIn;
 using Xunit;
 
 namespace CRMApp.Tests
@@ -49,5 +57,143 @@ namespace CRMApp.Tests
 			phone.Do("type epin1 4", "type epin2 3", "type epin3 2", "type epin4 1");
 			phone.WaitForPage<MainPage>();
 		}
+
+		// A4: add a second account behind the PIN, switch to it from the saved list, make it the default and remove the other.
+		[Fact]
+		public void ManageSavedAccounts()
+		{
+			using var phone = SignedIn();
+			phone.Do("tap 1").WaitForPage<MultipleUsersPage>();
+			phone.Do($"tap {IdOf(phone, "Button \"Add User\"")}").Do("type entryPassword 1234", $"tap {IdOf(phone, "Button \"Verify\"")}");
+			phone.SignIn("agent1", "Agent@123").WaitForPage<MainPage>();
+			phone.Do("tap 1").WaitForText("Meena Devi | agent1");
+			Assert.Equal(new[] { "1234", "1234" }, Accounts().Select(a => a.Pin));
+			phone.Do($"tap {IdOf(phone, "agent1")}").WaitForText("Welcome back Meena Devi");
+			phone.Do("type epin1 1", "type epin2 2", "type epin3 3", "type epin4 4").WaitForPage<MainPage>();
+			Assert.DoesNotContain("Tasks Count", phone.Shown);
+			phone.Do("tap 1").WaitForPage<MultipleUsersPage>();
+			phone.Do($"tap {RowAction(phone, "agent1", "unchecked.png")}", $"tap {RowAction(phone, "officer1", "remove.png")}");
+			Assert.Equal("Are you sure to delete this user", phone.WaitForAlert().Message);
+			phone.Do("alert Yes").WaitForText("List (1 rows)");
+			var left = Assert.Single(Accounts());
+			Assert.True(left.UserId == "agent1" && left.IsDefault);
+		}
+
+		[Fact]
+		public void SavedAccountRulesHoldTheListTogether()
+		{
+			using var phone = SignedIn();
+			phone.Do("tap 1").WaitForPage<MultipleUsersPage>();
+			phone.Do($"tap {RowAction(phone, "officer1", "remove.png")}");
+			Assert.Equal("Cannot delete this user. Atleast one user must exists", phone.WaitForAlert().Message);
+			phone.Do("alert Ok", $"tap {IdOf(phone, "Button \"Add User\"")}").Do("type entryPassword 9999", $"tap {IdOf(phone, "Button \"Verify\"")}");
+			Assert.Equal("Incorrect Pin", phone.WaitForAlert().Message);
+			phone.Do("alert Ok", "type entryPassword 1234", $"tap {IdOf(phone, "Button \"Verify\"")}");
+			phone.SignIn();
+			Assert.Equal("This user already exists", phone.WaitForAlert().Message);
+			Assert.Single(Accounts());
+		}
+
+		// A5: "Forgot pin" forgets every saved account and goes back to the full login.
+		[Fact]
+		public void ForgetAllAccountsGoesBackToLogin()
+		{
+			string data;
+			using (var first = SignedIn()) data = first.DataDir;
+			using var phone = new PhoneSession(data);
+			phone.WaitForText("Welcome back Ravi Kumar");
+			phone.Do($"tap {IdOf(phone, "Forgot pin")}");
+			Assert.Equal("This will delete all existing user accounts from app", phone.WaitForAlert().Message);
+			phone.Do("alert Cancel");
+			Assert.IsType<LoginNewPage>(phone.Page);
+			phone.Do($"tap {IdOf(phone, "Forgot pin")}", "alert Continue").WaitForPage<LoginPage>();
+			Assert.Null(Application.Current.Properties["MultiUserList"]);
+		}
+
+		// A6: the gear on the login page sets the client code; an unknown code is refused.
+		[Fact]
+		public void SetClientCode()
+		{
+			try
+			{
+				using var phone = new PhoneSession();
+				phone.WaitForPage<LoginPage>();
+				phone.Do("tap settingImage").WaitForPage<SettingsPage>();
+				phone.Do("type 1 nosuch", "tap 4");
+				Assert.Equal("Sorry, we couldn't reach our servers, please try again later", phone.WaitForAlert().Message);
+				phone.Do("alert Ok");
+				Assert.IsType<SettingsPage>(phone.Page);
+				Assert.Equal("enterprise", AppConstants.ClientCode);
+				phone.Do("type 1 Demo", "tap 4");
+				Assert.Equal("Settings Configured Successfully", phone.WaitForAlert().Message);
+				phone.Do("alert Ok").WaitForPage<LoginPage>();
+				Assert.Equal("demo", Application.Current.Properties["Code"]);
+				Assert.Equal(PhoneSession.Store.BaseUrl + "/api/", AppConstants.BaseUrl);
+				phone.SignIn().WaitForText("Enter 4 digit Pin");
+			}
+			finally { AppConstants.ClientCode = "enterprise"; }
+		}
+
+		// A7 (+ A8 close): a newer version on the backend shows the out-of-date banner; Yes opens the store, No closes the app.
+		[Fact]
+		public void ExpiredVersionOffersTheStoreOrClosesTheApp()
+		{
+			var versions = PhoneSession.Store.Org["AppVersions"];
+			var open = Host.OpenUri;
+			Uri opened = null;
+			try
+			{
+				versions["1"] = AppConstants.AppVersion + 1;
+				Host.OpenUri = u => opened = u;
+				using var phone = new PhoneSession();
+				phone.WaitForText("Your app is out of date, would you like to update?");
+				phone.Do($"tap {IdOf(phone, "Label \"Yes\"")}");
+				Assert.Equal("https://play.google.com/store/apps/details?id=com.GardeTo.SourceCloud", opened?.ToString());
+				phone.Do($"tap {IdOf(phone, "Label \"No\"")}");
+				Assert.True(MainActivity.Instance.IsFinishing);
+			}
+			finally { versions["1"] = AppConstants.AppVersion; AppConstants.InValidVersion = false; Host.OpenUri = open; }
+		}
+
+		[Fact]
+		public void CurrentVersionShowsNoBanner()
+		{
+			using var phone = new PhoneSession();
+			phone.WaitForPage<LoginPage>();
+			Assert.DoesNotContain("out of date", phone.Shown);
+		}
+
+		// A8: log out from the home page asks first, then goes to the PIN page.
+		[Fact]
+		public void LogOutAsksThenGoesToPinPage()
+		{
+			using var phone = SignedIn();
+			phone.Do("tap 3");
+			Assert.Equal("Are you sure you want to logout?", phone.WaitForAlert().Message);
+			phone.Do("alert No");
+			Assert.IsType<MainPage>(phone.Page);
+			phone.Do("tap 3", "alert Yes").WaitForPage<LoginNewPage>();
+			phone.WaitForText("Welcome back Ravi Kumar");
+		}
+
+		// Signs in as officer1 and creates the PIN 1234: the home page is shown.
+		static PhoneSession SignedIn()
+		{
+			var phone = new PhoneSession();
+			phone.SignIn().WaitForText("Enter 4 digit Pin");
+			phone.Do("type npin1 1", "type npin2 2", "type npin3 3", "type npin4 4", "type cpin1 1", "type cpin2 2", "type cpin3 3", "type cpin4 4", "tap pncrtebtn", "alert Ok");
+			phone.WaitForPage<MainPage>();
+			return phone;
+		}
+
+		static List<MultipleUserModel> Accounts() => JsonConvert.DeserializeObject<List<MultipleUserModel>>(Application.Current.Properties["MultiUserList"].ToString());
+
+		// The id of the first element on the screen whose line holds the text.
+		internal static string IdOf(PhoneSession phone, string text) =>
+			phone.Shown.Split('\n').First(l => l.Contains(text)).Trim().Split(' ')[0];
+
+		// The id of a touchable element inside the list row that holds the text.
+		static string RowAction(PhoneSession phone, string row, string text) =>
+			phone.Shown.Split('\n').SkipWhile(l => !(l.Contains("#") && l.Contains(row))).Skip(1).First(l => l.Contains(text)).Trim().Split(' ')[0];
 	}
 }

@@ -191,7 +191,7 @@ namespace CrmServer
                     ["lstLeadCountByArea"] = Arr(leads.Select(l => Borrower((long)l["LeadDetailId"])).Where(c => c != null).GroupBy(c => ((string)c["Area"], (string)c["Town"]))
                         .Select(g => new JObject { ["Area"] = g.Key.Item1, ["City"] = g.Key.Item2, ["LeadCount"] = g.Count() })),
                     ["lstLeadDealsClosedByMonth"] = Arr(leads.Where(l => (int)l["StatusId"] == 4).Select(l => Store.Date(l["CreatedOn"]) ?? DateTime.Today).GroupBy(d => (d.Year, d.Month))
-                        .OrderBy(g => g.Key).Select(g => new JObject { ["DateMonth"] = CultureInfo.InvariantCulture.DateTimeFormat.GetAbbreviatedMonthName(g.Key.Month), ["DateYear"] = g.Key.Year, ["LeadCount"] = g.Count() }))
+                        .OrderBy(g => g.Key).Select(g => new JObject { ["DateMonth"] = g.Key.Month.ToString(), ["DateYear"] = g.Key.Year, ["LeadCount"] = g.Count() }))
                 };
             });
         }

@@ -86,7 +86,7 @@ namespace CrmServer
                     ["GenderName"] = (int?)c["Gender"] == 1 ? "Female" : "Male", ["strCustomerId"] = $"# {c["CustomerId"]}", ["AccountType"] = bank["AccountType"] ?? 0,
                     ["AccountNo"] = bank["AccountNo"], ["BankAccountName"] = bank["BankAccountName"], ["BankId"] = bd?["BankId"] ?? 0, ["BankDetailId"] = bd?["BankDetailId"],
                     ["BranchName"] = bd?["BranchName"], ["IFSCCode"] = bd?["IFSCCode"], ["lstBankDetailViewModel"] = bd == null ? new JArray() : new JArray(BankDetails(bd)),
-                    ["PennyDropSettingData"] = new JObject { ["StatusId"] = "Enable" }
+                    ["PennyDropSettingData"] = new JObject { ["StatusId"] = "Active" }
                 };
             });
             Post("LeadDetail/ApprovalCustomerBankUpdateTask", b =>

@@ -162,11 +162,12 @@ namespace CRMApp.ViewModels
 
         }
 
-        private void gotoPrintPage()
+        private async void gotoPrintPage()
         {
             if (!IsLoading)
             {
                 IsLoading = true;
+                await _navigationService.NavigateAsync(nameof(Views.PrinterSettingsPage));
                 IsLoading = false;
             }
         }

@@ -229,8 +229,8 @@ namespace CRMApp.Views.DetailViewContact
                             UDFentry.IsEnabled = false;
                         }
                     }
-                    CountryAddrUdf.Children.Add(gd);
                 }
+                CountryAddrUdf.Children.Add(gd);
             }
             catch (Exception ex)
             {

@@ -34,6 +34,15 @@ namespace CRMApp.Views
 
         }
 
+        private void BankSelected(object sender, Telerik.XamarinForms.Input.AutoComplete.SuggestionItemSelectedEventArgs e)
+        {
+            bankDetails = e.DataItem as BankDetails;
+            bankUpdateApprovalViewModel.BankId = bankDetails.BankId;
+            bankUpdateApprovalViewModel.BankDetailId = bankDetails.BankDetailId;
+            bankUpdateApprovalViewModel.IFSCCode = bankDetails.IFSCCode;
+            bankUpdateApprovalViewModel.BranchName = bankDetails.BranchName;
+        }
+
         private async void RadAutoCompleteView_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
