@@ -95,7 +95,22 @@ namespace CRMApp.Phone
 			if (element is View tappable && tappable.GestureRecognizers.Count > 0)
 				foreach (var child in element.LogicalChildren) WalkInner(child, sb, indent + "  ");
 			else
-				foreach (var child in element.LogicalChildren) Walk(child, sb, indent);
+				foreach (var child in Uncovered(element)) Walk(child, sb, indent);
+		}
+
+		// A visible child of an AbsoluteLayout laid over the whole layout and filling it (an overlay: loading, expiry banner, profile card)
+		// hides and blocks the children before it, as on the device.
+		static IEnumerable<Element> Uncovered(Element element)
+		{
+			var children = element.LogicalChildren.ToList();
+			if (element is AbsoluteLayout)
+			{
+				int top = children.FindLastIndex(c => c is VisualElement v && v.IsVisible
+					&& AbsoluteLayout.GetLayoutFlags(v) == AbsoluteLayoutFlags.All && AbsoluteLayout.GetLayoutBounds(v).Equals(new Rectangle(0, 0, 1, 1))
+					&& v is View o && o.VerticalOptions.Alignment == LayoutAlignment.Fill && o.HorizontalOptions.Alignment == LayoutAlignment.Fill);
+				if (top > 0) return children.Skip(top);
+			}
+			return children;
 		}
 
 		// Inside a row only what can be touched gets its own line.

@@ -86,9 +86,9 @@ namespace CRMApp.Tests
 			phone.Do("tap 1").WaitForPage<MultipleUsersPage>();
 			phone.Do($"tap {RowAction(phone, "officer1", "remove.png")}");
 			Assert.Equal("Cannot delete this user. Atleast one user must exists", phone.WaitForAlert().Message);
-			phone.Do("alert Ok", $"tap {IdOf(phone, "Button \"Add User\"")}").Do("type entryPassword 9999", $"tap {IdOf(phone, "Button \"Verify\"")}");
+			phone.Do("alert Ok").Do($"tap {IdOf(phone, "Button \"Add User\"")}").Do("type entryPassword 9999", $"tap {IdOf(phone, "Button \"Verify\"")}");
 			Assert.Equal("Incorrect Pin", phone.WaitForAlert().Message);
-			phone.Do("alert Ok", "type entryPassword 1234", $"tap {IdOf(phone, "Button \"Verify\"")}");
+			phone.Do("alert Ok", "type entryPassword 1234").Do($"tap {IdOf(phone, "Button \"Verify\"")}");
 			phone.SignIn();
 			Assert.Equal("This user already exists", phone.WaitForAlert().Message);
 			Assert.Single(Accounts());
@@ -147,6 +147,7 @@ namespace CRMApp.Tests
 				Host.OpenUri = u => opened = u;
 				using var phone = new PhoneSession();
 				phone.WaitForText("Your app is out of date, would you like to update?");
+				Assert.DoesNotContain("btnLogin", phone.Shown);
 				phone.Do($"tap {IdOf(phone, "Label \"Yes\"")}");
 				Assert.Equal("https://play.google.com/store/apps/details?id=com.GardeTo.SourceCloud", opened?.ToString());
 				phone.Do($"tap {IdOf(phone, "Label \"No\"")}");
@@ -190,7 +191,7 @@ namespace CRMApp.Tests
 
 		// The id of the first element on the screen whose line holds the text.
 		internal static string IdOf(PhoneSession phone, string text) =>
-			phone.Shown.Split('\n').First(l => l.Contains(text)).Trim().Split(' ')[0];
+			phone.WaitForText(text).Split('\n').First(l => l.Contains(text)).Trim().Split(' ')[0];
 
 		// The id of a touchable element inside the list row that holds the text.
 		static string RowAction(PhoneSession phone, string row, string text) =>
