@@ -134,7 +134,9 @@ namespace CrmServer
             var photo = (long?)c["lstCustomerDocuments"]?.FirstOrDefault(d => (int)d["DocumentTypeId"] == 1)?["UploadDocumentId"];
             o["PhotoURL"] = photo is long p ? S.FileUrl(p) : null;
             o["CustomerPhotoExists"] = photo != null;
-            o["CustomerDetail"] ??= new JObject();
+            // what the backend's tables never hold as null
+            foreach (var (k, v) in new (string, JToken)[] { ("CustomerDetail", new JObject()), ("LanguageId", 0), ("AddressId", 0), ("StateId", 0), ("CountryId", 0), ("EntityType", 0), ("EnquiryId", 0) })
+                if ((o[k]?.Type ?? JTokenType.Null) == JTokenType.Null) o[k] = v;
             o["lstCentreNames"] = Arr(new[] { (long?)c["CentreId"] ?? 0 }.Concat((c["lstCustomerCenterIds"] ?? new JArray()).Select(x => (long)x)).Distinct()
                 .Select(x => S.Name("centres", x, "CentreName")).Where(n => n != null).Select(n => new JValue(n)));
             o["lstCustomerTags"] = Arr((c["CustomerTags"] ?? new JArray()).Select(t => S.Find("tags", (long)t)).Where(t => t != null).Select(t => new JObject
@@ -143,10 +145,11 @@ namespace CrmServer
             o["lstLeadNotes"] = Arr(S.Where("notes", "EntityId", id).Where(n => (int)n["EntityTypeId"] == 15));
             if (!details) return o;
             var fi = S.Where("fiAudits", "EntityId", id).ToList();
-            o["lstFieldInvestigationAudit"] = Arr(fi.Where(a => (bool)a["IsFI"]).Select(a => Store.Pick(a, "FIAuditId", "EntityId", "EntityType", "FIResult", "FIDate", "CreatedBy", "FIAuthority", "FIRemarks", "LocationInfo", "QuestionSetAnswerId", "TaskDataId")));
+            JObject By(JObject a) => Store.Pick(S.Find("users", (long?)a["CreatedBy"] ?? 0), "UserId", "username");
+            o["lstFieldInvestigationAudit"] = Arr(fi.Where(a => (bool)a["IsFI"]).Select(a => { var x = Store.Pick(a, "FIAuditId", "EntityId", "EntityType", "FIResult", "FIDate", "CreatedBy", "FIAuthority", "FIRemarks", "LocationInfo", "QuestionSetAnswerId", "TaskDataId"); x["objUserProfile"] = By(a); return x; }));
             o["lstTeleVerificationAudit"] = Arr(fi.Where(a => !(bool)a["IsFI"]).Select(a => new JObject { ["TVRAuditId"] = a["FIAuditId"], ["EntityId"] = id, ["EntityType"] = 19,
                 ["TVRResult"] = a["FIResult"], ["TVRDate"] = a["FIDate"], ["CreatedBy"] = a["CreatedBy"], ["TVRAuthority"] = a["FIAuthority"], ["TVRRemarks"] = a["FIRemarks"],
-                ["QuestionSetAnswerId"] = a["QuestionSetAnswerId"], ["TaskDataId"] = a["TaskDataId"] }));
+                ["QuestionSetAnswerId"] = a["QuestionSetAnswerId"], ["TaskDataId"] = a["TaskDataId"], ["VerificationTypeId"] = 2, ["objUserProfile"] = By(a) }));
             o["lstLeadHistoryModel"] = Arr(S.Where("leadCustomers", "CustomerId", id).Select(lc => (lc, l: S.Find("leads", (long)lc["LeadDetailId"]))).Where(x => x.l != null && (int)x.l["StatusId"] != 99)
                 .Select(x => new JObject { ["LeadDetailId"] = x.l["LeadDetailId"], ["LoanTypeId"] = x.l["ProductTypeId"], ["LoanNo"] = "", ["LoanAmount"] = x.l["LoanAmount"],
                     ["LeadStatus"] = x.l["StatusId"], ["CustomerTypeId"] = x.lc["BorrowerTypeId"], ["OrderType"] = x.lc["OrderTypeId"] ?? 1 }));

@@ -112,7 +112,13 @@ namespace CrmServer
             });
             Post("LeadDetail/AddorUpdateCollateral", b => S.Find("leads", (long?)b["LeadDetailId"] ?? 0) == null ? throw new Fail("Lead not found")
                 : S.Upsert("collaterals", (JObject)b.DeepClone())["CollateralId"]);
-            Get("LeadDetail/GetListOfCollateralsByLeadDetailId", q => Arr(S.Where("collaterals", "LeadDetailId", q.Long("LeadDetailId"))));
+            string[] collateralTypes = { "Property", "Insurance", "Third Party Guarantee", "Debtors", "PMME", "Mutual Funds", "FD", "Bonds", "Shares" };
+            Get("LeadDetail/GetListOfCollateralsByLeadDetailId", q => Arr(S.Where("collaterals", "LeadDetailId", q.Long("LeadDetailId")).Select(c => Merge(c, new JObject
+            {   // as the lender's API: the details decrypted, with the owner and the type and category names
+                ["DecrCollateralDetails"] = c["objCollateralDetails"], ["Name"] = c["objCollateralDetails"]?["OwnerName"],
+                ["CollateralTypeName"] = collateralTypes.ElementAtOrDefault(((int?)c["CollateralTypeId"] ?? 0) - 1),
+                ["CategoryTypeName"] = S.Name("collateralCategories", (long?)c["CollateralCategoryTypeId"] ?? 0, "Name")
+            }))));
 
             // Other details (UDF form) and submission for approval
             Get("LeadDetail/GetUDFFormJsonData", q =>

@@ -23,12 +23,14 @@ namespace CRMApp.ViewModels.CRM
         public List<ObjTagging> Tags { get { return _tags; } set { SetProperty(ref _tags, value); } }
         public List<LstLeadWFHistory> WFHistory { get { return _wfHistory; } set { SetProperty(ref _wfHistory, value); } }
         public ICommand TapLogoutCommand { get; set; }
+        public ICommand LeadStatusCommand { get; set; }
 
         public LeadDetailViewPageViewModel(INavigationService navigationService)
         {
             _navigationService = navigationService;
             Title = "Lead Details";
             TapLogoutCommand = new Command(LogOut);
+            LeadStatusCommand = new Command(async () => await _navigationService.NavigateAsync("LeadStatusPage", new NavigationParameters { { "ContactViewData", WFHistory } }));
         }
 
         public void OnNavigatedFrom(INavigationParameters parameters) { }

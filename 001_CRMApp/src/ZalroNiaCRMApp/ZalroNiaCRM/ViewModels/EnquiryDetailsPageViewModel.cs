@@ -144,6 +144,7 @@ namespace CRMApp.ViewModels
 
         public void OnNavigatingTo(INavigationParameters parameters)
         {
+            GetEnquiriesList();
 
         }
         private async void BindData()

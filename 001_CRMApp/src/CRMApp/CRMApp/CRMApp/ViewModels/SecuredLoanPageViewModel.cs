@@ -632,8 +632,8 @@ namespace CRMApp.ViewModels
             {
                 if (parameters.Count > 0)
                 {
-                    if (parameters.ContainsKey("TaskModel"))
-                        TaskDataId = (int)parameters["TaskModel"];
+                    if (parameters.ContainsKey("TaskDataId"))
+                        TaskDataId = (int)parameters["TaskDataId"];
                     if (parameters.ContainsKey("EntityID"))
                         EntityId = (int)parameters["EntityID"];
                     if (parameters.ContainsKey("SecuredData"))
