@@ -1223,6 +1223,7 @@ namespace CRMApp.ViewModels
                         DOBEnable = false;
                     }
                 }
+                IsLoading = false;
 
             }
             catch (Exception ex)

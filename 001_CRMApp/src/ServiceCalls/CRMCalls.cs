@@ -328,11 +328,11 @@ namespace CRMApp.ServiceCalls
             return null;
         }
 
-        public static string GetCollateralCategoryTypes(int collateralId)
+        public static string GetCollateralCategoryTypes(int CollateralTypeId)
         {
             try
             {
-                return restService.GetRequestRaw($"{AppConstants.BaseUrl}LeadDetail/GetCollateralCategoryTypes?CollateralTypeId=" + collateralId);
+                return restService.GetRequestRaw($"{AppConstants.BaseUrl}LeadDetail/GetCollateralCategoryTypes?CollateralTypeId=" + CollateralTypeId);
             }
             catch (Exception ex)
             {

@@ -153,7 +153,7 @@ namespace CrmServer
             o["lstLeadHistoryModel"] = Arr(S.Where("leadCustomers", "CustomerId", id).Select(lc => (lc, l: S.Find("leads", (long)lc["LeadDetailId"]))).Where(x => x.l != null && (int)x.l["StatusId"] != 99)
                 .Select(x => new JObject { ["LeadDetailId"] = x.l["LeadDetailId"], ["LoanTypeId"] = x.l["ProductTypeId"], ["LoanNo"] = "", ["LoanAmount"] = x.l["LoanAmount"],
                     ["LeadStatus"] = x.l["StatusId"], ["CustomerTypeId"] = x.lc["BorrowerTypeId"], ["OrderType"] = x.lc["OrderTypeId"] ?? 1 }));
-            o["lstCustomerhistory"] = new JArray();
+            o["lstCustomerhistory"] = c["lstCustomerhistory"] ?? new JArray();   // loans the lender booked for this customer
             return o;
         }
 

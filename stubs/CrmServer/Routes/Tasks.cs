@@ -44,7 +44,7 @@ namespace CrmServer
                 bool Given(JObject d) => Store.Text(d["UploadFile"]) != null || (d["lstUploadFile"] as JArray)?.Count > 0 || (d["lstTempUploadDTO"] as JArray)?.Count > 0;
                 if (status == 1 && (t["lstTaskDocuments"] ?? new JArray()).Any(req => (string)req["IsDocumentMandatory"] == "Yes"
                     && !sent.Any(d => (string)d["DocumentType"] == (string)req["DocumentType"] && Given(d)))) return false;
-                foreach (var d in sent) d["MemberId"] ??= t["EntityId"];
+                foreach (var d in sent) { if (((long?)d["MemberId"] ?? 0) == 0) d["MemberId"] = t["EntityId"]; d["TaskId"] = t["TaskDataId"]; }
                 SaveTaskDocs(new JArray(sent));
                 if (b["QuestionSetAnswer"]?["QuestionAnswers"] is JArray qa && qa.Count > 0)
                     t["QuestionSetAnswerId"] = SaveAnswers((long)t["EntityId"], (int)t["EntityType"], (long?)b["QuestionSetAnswer"]["QuestionSetsId"] ?? 0, qa)["QuestionSetAnswerId"];

@@ -127,8 +127,6 @@ namespace CRMApp.ViewModels.CRM
         public ICommand TapLogoutCommand { get; set; }
         public ICommand SearchCenterCommand { get; set; }
         public ICommand PincodeChanged { get; set; }
-        public ICommand AadharChangedCommand { get; set; }
-        public ICommand PanChangedCommand { get; set; }
         public ICommand CaptureCustomerCommand { get; set; }
         public ICommand CameraSelected { get; set; }
         public ICommand GallerySelected { get; set; }
@@ -143,8 +141,6 @@ namespace CRMApp.ViewModels.CRM
             TapLogoutCommand = new Command(LogOut);
             SearchCenterCommand = new Command(SearchCenter);
             PincodeChanged = new Command(AreaCitySearch);
-            AadharChangedCommand = new Command(() => { if (AadarCard?.Length == 12) ValidateAadhaar(); else DuplicateAadhaar = false; });
-            PanChangedCommand = new Command(() => { if (PANCard?.Length == 10) PanCardChanged(); else DuplicatePan = false; });
             CaptureCustomerCommand = new Command(() => CamAction = true);
             CameraSelected = new Command(() => PickPhoto(true));
             GallerySelected = new Command(() => PickPhoto(false));
@@ -424,11 +420,14 @@ namespace CRMApp.ViewModels.CRM
                 if (item.Required == 0 && string.IsNullOrEmpty(item.UserAns)) { Alert(item.UDFLabel); return; }
                 if (!string.IsNullOrEmpty(item.UserAns) && !string.IsNullOrEmpty(item.RegExpression) && !Regex.IsMatch(item.UserAns, item.RegExpression)) { Alert(item.UDFLabel + " not in correct format"); return; }
             }
-            if (DuplicateAadhaar) { Alert("A customer with this Aadhaar Number already exists"); return; }
-            if (DuplicatePan) { Alert("A customer with this PAN Number already exists"); return; }
+            string UDF(string name) => lstAnsOrgUDF.FirstOrDefault(x => x.UDF.Name == name)?.UserAns;
+            // the KYC numbers are organisation UDFs (the scanned Aadhaar fills its UDF)
+            AadarCard = UDF("AadarCard") ?? AadarCard;
+            PANCard = (UDF("PANCard") ?? PANCard)?.ToUpper();
+            if (await IsDuplicate(AadarCard, CustomerIdentifier.AadarCard, "Aadhaar") || await IsDuplicate(PANCard, CustomerIdentifier.PANCard, "PAN"))
+                return;
             if (string.IsNullOrEmpty(CustomerString)) { Alert("CustomerPhoto is mandatory"); return; }
 
-            string UDF(string name) => lstAnsOrgUDF.FirstOrDefault(x => x.UDF.Name == name)?.UserAns;
             string Key(int key) => lstCountryAddressUDF.FirstOrDefault(x => x.AddressKey == key)?.userAns;
             if (IsAddrUDF)
                 AccountModel.BC_CONTACTADDRESSCONCAT = AccountModel.BC_CONTACTADDRESSCONCAT ?? string.Join(", ", lstCountryAddressUDF.OrderBy(x => x.Order).Select(x => x.userAns).Where(a => !string.IsNullOrEmpty(a)));
@@ -456,7 +455,8 @@ namespace CRMApp.ViewModels.CRM
                     Email = Email,
                     AnnualIncome = !string.IsNullOrEmpty(Income) ? Convert.ToDecimal(Income) : 0,
                     AadharCard = AadarCard,
-                    PanCard = PANCard?.ToUpper(),
+                    PanCard = PANCard,
+                    VoterId = UDF("VoterId"),
                     Passport = Passport,
                     AddressLine1 = IsAddrUDF ? Key(0) : Address,
                     Area = IsAddrUDF ? Key(1) : Area,

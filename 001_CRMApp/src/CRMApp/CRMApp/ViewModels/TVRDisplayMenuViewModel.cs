@@ -96,6 +96,7 @@ namespace CRMApp.ViewModels
                 {
                     var navigationParams = new NavigationParameters();
                     navigationParams.Add("ContactViewData", CBAudit);
+                    navigationParams.Add("ContactId", CustomerId);
                     await _navigationService.NavigateAsync("CreditCheckPage", navigationParams);
                 }
                 catch (Exception ex)

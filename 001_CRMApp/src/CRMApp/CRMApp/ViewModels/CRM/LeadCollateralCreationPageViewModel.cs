@@ -961,7 +961,7 @@ namespace CRMApp.ViewModels.CRM
                 {
                     CollateralInfo = true;
                     IsComments = true;
-                    var info = CRMCalls.GetCollateralCategoryTypes(collateralId: lstcollateralTypes.ElementAt(CollateralIndex).Key);
+                    var info = CRMCalls.GetCollateralCategoryTypes(CollateralTypeId: lstcollateralTypes.ElementAt(CollateralIndex).Key);
                     if (info != null)
                     {
                         lstCategoryTypes = new Dictionary<int, string>();

@@ -296,7 +296,7 @@ namespace CRMApp.ViewModels.CRM
                             var data = AdrObj.PrintLetterBarcodeData;
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await _navigationService.GoBackAsync();
+                                await App.Current.MainPage.Navigation.PopAsync();
 
                                 IsLoading = true;
 

@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using CRMApp.Views;
+using CRMApp.Views.CRM;
+using Xamarin.Forms.StandIn;
+using Xunit;
+using static CRMApp.Tests.SignInTests;
+
+namespace CRMApp.Tests
+{
+	public class EnquiryTests
+	{
+		// E1: the Enquiry tile lists the backend's active enquiries; the filter keeps those of the lead type and follow-up date.
+		[Fact]
+		public void ListAndFilterEnquiries()
+		{
+			using var phone = Enquiries();
+			phone.WaitForText($"List ({PhoneSession.Store.Rows("enquiries").Count(e => (int)e["StatusId"] == 0)} rows)");
+			Assert.Contains("Fathima | Lead Type", phone.Shown);
+			phone.Do($"date {IdOf(phone, "Date ")} 2025-01-22").Do($"tap {IdOf(phone, "Button \"Get Enquiries\"")}");
+			phone.WaitForText("List (1 rows)");
+			Assert.Contains("Ganesh | Lead Type", phone.Shown);
+		}
+
+		// E2: tapping the mobile number dials it.
+		[Fact]
+		public void CallTheEnquiryCustomer()
+		{
+			var open = Host.OpenUri;
+			Uri opened = null;
+			try
+			{
+				Host.OpenUri = u => opened = u;
+				using var phone = Enquiries();
+				phone.Do($"tap {IdOf(phone, "Label \"9003012345\" (tap)")}");
+				Assert.True(phone.WaitFor(() => opened != null));
+				Assert.Equal("tel:///9003012345", opened.ToString());
+			}
+			finally { Host.OpenUri = open; }
+		}
+
+		// E3 + E4: a new enquiry with its questionnaire is saved to the backend, then the contacts hub opens.
+		[Fact]
+		public void CreateEnquiryWithQuestionnaire()
+		{
+			using var phone = Enquiries();
+			phone.Do($"tap {IdOf(phone, "Button \"New Enquiry\"")}").WaitForPage<EnquiryPage>();
+			phone.Do($"type {IdOf(phone, "(Name*)")} Arun", $"type {IdOf(phone, "(Mobile Number*)")} 9123456789", $"pick {IdOf(phone, "Product Type*")} Business Loan")
+				.Do($"pick {IdOf(phone, "Loan Type*")} Unsecured Loan").Do($"pick {IdOf(phone, "Business Segment*")} Kirana", $"pick {IdOf(phone, "Product Category*")} Term Loan",
+					$"type {IdOf(phone, "(Loan Amount*)")} 300000", $"type {IdOf(phone, "(Comfortable EMI*)")} 8000", $"pick {IdOf(phone, "Lead Source*")} Customer",
+					$"pick {IdOf(phone, "Lead Type*")} Hot", $"tap {IdOf(phone, "Button \"Next\"")}");
+			phone.WaitForPage<QuestionSetPage>();
+			phone.Do($"type {IdOf(phone, "Entry [] ()")} 120000", $"pick {IdOf(phone, "[Retail")} Retail", $"tap {IdOf(phone, "Button \"Save\"")}");
+			Assert.Equal("Enquiry Created Successfully", phone.WaitForAlert().Message);
+			phone.Do("alert Ok").WaitForPage<ContactsMainPage>();
+			var saved = PhoneSession.Store.Rows("enquiries").Last();
+			Assert.Equal("Arun", (string)saved["Name"]);
+			Assert.Equal(300000m, (decimal)saved["LoanAmount"]);
+			Assert.Contains(saved["lstQuestionAnswer"], a => (string)a["Answer"] == "120000");
+		}
+
+		// E5 + E6: the enquiry's details and answers are shown; Reject asks, then the backend marks it rejected.
+		[Fact]
+		public void ViewAndRejectEnquiry()
+		{
+			var fathima = PhoneSession.Store.Rows("enquiries").First(e => (string)e["Name"] == "Fathima");
+			try
+			{
+				using var phone = Enquiries();
+				phone.Do($"tap {IdOf(phone, "Tap \"Fathima")}").WaitForPage<EnquiryDetailsViewPage>();
+				phone.WaitForText("Name : Fathima");
+				phone.Do($"tap {IdOf(phone, "Button \"Reject\"")}");
+				Assert.Equal("Are you sure you want to reject the Enquiry?", phone.WaitForAlert().Message);
+				phone.Do("alert Yes");
+				Assert.Equal("Enquiry is Rejected", phone.WaitForAlert().Message);
+				Assert.Equal(2, (int)fathima["StatusId"]);
+			}
+			finally { fathima["StatusId"] = 0; }
+		}
+
+		// E7 (first step): "Make Contact" on an enquiry opens the contacts hub.
+		[Fact]
+		public void MakeContactFromEnquiry()
+		{
+			using var phone = Enquiries();
+			phone.Do($"tap {IdOf(phone, "Tap \"Ganesh")}").WaitForText("Name : Ganesh");
+			Assert.Contains("Monthly turnover (Rs) | 150000", phone.Shown);
+			phone.Do($"tap {IdOf(phone, "Button \"Make Contact\"")}").WaitForPage<ContactsMainPage>();
+		}
+
+		static PhoneSession Enquiries()
+		{
+			var phone = new PhoneSession();
+			phone.SignIn().WaitForText("Enter 4 digit Pin");
+			phone.Do("type npin1 1", "type npin2 2", "type npin3 3", "type npin4 4", "type cpin1 1", "type cpin2 2", "type cpin3 3", "type cpin4 4", "tap pncrtebtn", "alert Ok");
+			phone.WaitForPage<MainPage>();
+			phone.Do($"tap {IdOf(phone, "Tap \"Enquiry\"")}").WaitForPage<EnquiryDetailsPage>();
+			phone.WaitForText("Button \"New Enquiry\"");
+			return phone;
+		}
+	}
+}
