@@ -61,7 +61,8 @@ namespace CRMApp.Tests
 		}
 
 		// C5–C14: with "Detailed data entry" set, menu "Add Contact" runs the 10-step wizard and submits the customer with a KYC image.
-				public void CreateContactWithWizard()
+		[Fact]
+		public void CreateContactWithWizard()
 		{
 			try
 			{
@@ -104,6 +105,7 @@ namespace CRMApp.Tests
 				var c = PhoneSession.Store.Find("customers", id);
 				Assert.Equal("Meera", (string)c["FirstName"]);
 				Assert.Equal("567890123456", (string)c["AadharCard"]);
+				phone.Do("alert Ok").WaitForPage<MainPage>();
 			}
 			finally { CRMApp.UtilityComponents.AppConstants.IsDetailView = false; }
 		}
@@ -172,11 +174,12 @@ namespace CRMApp.Tests
 		}
 
 		// C22: the customer's leads with their status.
-				public void ViewLeadHistory()
+		[Fact]
+		public void ViewLeadHistory()
 		{
 			using var phone = ContactView();
 			phone.Do($"tap {IdOf(phone, "Button \"Lead History\"")}").WaitForPage<LeadHistoryPage>();
-			var shown = phone.WaitForText("List (2 rows)");
+			var shown = phone.WaitForText("Personal Loan | Borrower | Open | Draft");
 			Assert.Contains("Business Loan | Borrower | Open | Pending for Approval", shown);
 		}
 

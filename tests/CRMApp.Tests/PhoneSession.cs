@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using CRMApp.Phone;
 using Xamarin.Forms;
 using Xamarin.Forms.StandIn;
@@ -17,8 +19,14 @@ namespace CRMApp.Tests
 		public readonly string DataDir;
 		public MainLoop Loop { get; private set; }
 
+		// Each session is a fresh start of the app's process: its static settings begin as they were at the first start.
+		static readonly FieldInfo[] Settings = typeof(CRMApp.UtilityComponents.AppConstants).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+		static readonly object[] FirstValues = Settings.Select(f => f.GetValue(null)).ToArray();
+
 		public PhoneSession(string dataDir = null)
 		{
+			foreach (var (field, value) in Settings.Zip(FirstValues))
+				field.SetValue(null, value == null || value is string || value.GetType().IsValueType ? value : Activator.CreateInstance(value.GetType()));
 			Program.Quiet = TimeSpan.FromMilliseconds(150);
 			DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "crmapp-tests", Guid.NewGuid().ToString("N"));
 			lock (Host.Log) Host.Log.Clear();
@@ -32,7 +40,13 @@ namespace CRMApp.Tests
 		{
 			foreach (var c in commands)
 			{
-				Screen.Do(c);
+				// A slow backend answer may not have filled the screen yet: retry what isn't there until the wait runs out.
+				var until = DateTime.UtcNow.AddSeconds(15);
+				while (true)
+				{
+					try { Screen.Do(c); break; }
+					catch (ArgumentException) when (DateTime.UtcNow < until) { Loop.RunUntilIdle(Program.Quiet); }
+				}
 				Loop.RunUntilIdle(Program.Quiet);
 			}
 			return this;
@@ -69,7 +83,12 @@ namespace CRMApp.Tests
 
 		public void Dispose()
 		{
-			while (Host.CurrentAlert != null) Host.CurrentAlert.Answer(null);
+			// What the app still does after the test has seen enough runs out before it closes.
+			for (int i = 0; i < 10 && (i == 0 || Host.CurrentAlert != null); i++)
+			{
+				while (Host.CurrentAlert != null) Host.CurrentAlert.Answer(null);
+				Loop.RunUntilIdle(Program.Quiet);
+			}
 			Quit();
 		}
 	}

@@ -99,7 +99,7 @@ namespace CRMApp.Tests
 			Assert.Equal("Document uploaded sucessfully", phone.WaitForAlert().Message);
 			phone.Do("alert ok", "tap btnSave").WaitForPage<FIApprovalPage>();
 			phone.WaitForText("No.Of Docs:1");
-			Answer(phone, "Negative", "No", "Shop closed").Do("tap btnCreate", "alert Yes", "alert Ok").WaitForPage<InvestigationListPage>();
+			Submit(Answer(phone, "Negative", "No", "Shop closed"));
 			Assert.Equal(before + 1, S.Rows("documents").Count(d => (string)d["DocumentName"] == "FI.jpg" && (long)d["EntityId"] == 1005));
 		}
 
@@ -111,7 +111,8 @@ namespace CRMApp.Tests
 			using var phone = FIList(task, "Bulk Tele Verification");
 			Tap(phone, "Label \"Senthil Murugan\" (tap)").WaitForPage<TVRDisplayMenu>();
 			phone.WaitForText("Tap \"Verification Details\"");
-			Tap(phone, "Credit Details").WaitForText("742");
+			Tap(phone, "Credit Details").WaitForPage<CreditCheckPage>();
+			phone.WaitForText("742");
 			phone.Do("back").WaitForPage<TVRDisplayMenu>();
 			Tap(phone, "Verification Details").WaitForPage<TVRDisplayPage>();
 		}
@@ -123,7 +124,7 @@ namespace CRMApp.Tests
 			var task = NewTask(9003);
 			using var phone = FIList(task, "Bulk Tele Verification");
 			Tap(phone, "Tap \"# 1005").WaitForText("Applicant confirmed loan request?");
-			Answer(phone, "Negative", "No", "Called twice").Do("tap btnCreate", "alert Yes", "alert Ok").WaitForPage<InvestigationListPage>();
+			Submit(Answer(phone, "Negative", "No", "Called twice"));
 			Tap(phone, "Label \"Anitha Kumar\" (tap)").WaitForText("Tap \"Verification Details\"");
 			Tap(phone, "Verification Details").WaitForText("| Negative | Ravi Kumar | TeleVerification");
 			phone.Do($"tap {Ids(phone, "Tap \"officer1 | Verification Date").Last()}").WaitForPage<FIApprovalViewPage>();
@@ -138,7 +139,7 @@ namespace CRMApp.Tests
 			var task = NewTask(9002);
 			using var phone = FIList(task);
 			Tap(phone, "Tap \"# 1005").WaitForText("Residence verified?");
-			Answer(phone, "Positive", "NA", "Quiet street").Do("tap btnCreate", "alert Yes", "alert Ok").WaitForPage<InvestigationListPage>();
+			Submit(Answer(phone, "Positive", "NA", "Quiet street"));
 			phone.Do($"tap {Ids(phone, "Label \"View\"")[1]}").WaitForPage<ContactViewPage>();
 			phone.WaitForText("Button \"FI\"");
 			Tap(phone, "Button \"FI\"").WaitForPage<CustomerViewFIPage>();
@@ -241,12 +242,15 @@ namespace CRMApp.Tests
 		}
 
 		// G6: another branch is chosen by IFSC; the penny drop passes and the customer's bank account is updated.
+		[Fact]
 		public void ApproveABankAccountUpdate()
 		{
 			var task = NewTask(9010);
 			Keeping("customers", 1002, () =>
 			{
 				using var phone = BankUpdate(task);
+				phone.Do("type strAutoComplete SBIN0001234");
+				Assert.True(phone.WaitFor(() => phone.Shown.Contains("suggestions: State Bank of India - Anna Nagar (SBIN0001234)\n")), phone.Shown);
 				phone.Do("pick strAutoComplete SBIN0001234", "type accNo 30012345678", "type accName Senthil M", "pick accountType Current Account");
 				Tap(phone, "Button \"Approve\"");
 				Assert.Equal("Bank Details Updated Successfully", phone.WaitForAlert().Message);
@@ -520,6 +524,14 @@ namespace CRMApp.Tests
 			phone.Do("pick pkrFIResult " + result);
 			foreach (var id in Ids(phone, "Picker \"Select\"")) phone.Do($"pick {id} {answer}");
 			return phone.Do($"type {IdOf(phone, "Editor")} {remark}");
+		}
+
+		// Sends the FI and goes back to the task's applicants.
+		static void Submit(PhoneSession phone)
+		{
+			phone.Do("tap btnCreate", "alert Yes");
+			Assert.Equal("Details submitted successfully", phone.WaitForAlert().Message);
+			phone.Do("alert Ok").WaitForPage<InvestigationListPage>();
 		}
 
 		static PhoneSession OpenTask(PhoneSession phone, string tile, JObject task)
