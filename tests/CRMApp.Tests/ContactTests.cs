@@ -6,6 +6,8 @@ using CRMApp.Views;
 using CRMApp.Views.ContactViewDetails;
 using CRMApp.Views.CRM;
 using CRMApp.Views.DetailViewContact;
+using Newtonsoft.Json.Linq;
+using Xamarin.Forms.StandIn;
 using Xunit;
 using static CRMApp.Tests.SignInTests;
 
@@ -110,6 +112,43 @@ namespace CRMApp.Tests
 			finally { CRMApp.UtilityComponents.AppConstants.IsDetailView = false; }
 		}
 
+		// C15 (via H3): a contact sent back for repair runs the wizard in edit mode; UpdateContact keeps its address and KYC, stores the changes and the new PAN copy.
+		[Fact]
+		public void EditAContact()
+		{
+			var S = PhoneSession.Store;
+			var c = (JObject)S.Find("customers", 1004).DeepClone();
+			c["FirstName"] = "Ganesh"; c["StatusId"] = 3; c["CustomerId"] = S.NextId("customers"); S.Add("customers", c);
+			var t = (JObject)S.Find("tasks", 9013).DeepClone();
+			t["TaskDataId"] = 0; t["EntityId"] = c["CustomerId"]; t["TaskStatusId"] = 3; S.Add("tasks", t);
+			try
+			{
+				using var phone = SignedInAt("Tap \"Repair Tasks\"");
+				phone.Do($"tap {IdOf(phone, "Tap \"Contact Repair\"")}").Do($"tap {IdOf(phone, $"Tap \"#{c["CustomerId"]}")}").WaitForPage<CreateCustomerDetailsPage>();
+				phone.WaitForText("Entry [Ganesh] (First Name*) (disabled)");
+				Fill(phone, "(Annual Income*)=400000", "(Major Dependents*)=1", "(Minor Dependents*)=0", "Picker \"Select Occupation\"=Salaried");
+				phone.Do($"photo {Face()}", $"tap {IdOf(phone, "Button \"Capture\"")}").Do($"tap {IdOf(phone, "Button \"Camera\"")}").WaitForText("Image Stream");
+				Next<EmploymentDetailsPage>(phone);
+				Fill(phone, "Picker \"Select Employment\"=Salaried");
+				Next<ContactDetailsPage>(phone);
+				Fill(phone, "(Email)=ganesh@example.com");
+				Next<AddressDetailsPage>(phone);
+				phone.WaitForText("Entry [22, Usman Road] (Address Line 1*) (disabled)");
+				Next<BusinessAddressDetails>(phone); Next<CustomerBankDetailsPage>(phone); Next<ContactReferences>(phone); Next<KYCDetails>(phone); Next<CustomerOtherDetails>(phone);
+				Fill(phone, "Picker \"ResidenceType*\"=Own", "(Duration of stay (months)*)=36", "Picker \"Select Area Type*\"=Urban");
+				Next<KYCUploadDocuments>(phone);
+				phone.Do($"photo {Face()}", $"tap {IdOf(phone, "Tap Image File: camera.png")}").WaitForPage<MultipleDocsUploadPage>();
+				phone.Do("tap bthCapture", "alert No").WaitForText("Tap Image Stream");
+				phone.Do("tap btnSave", "alert Yes").WaitForPage<KYCUploadDocuments>();
+				phone.Do($"tap {IdOf(phone, "Button \"Finish\"")}", "alert Yes");
+				Assert.Equal("Contact Updated Successfully", phone.WaitForAlert().Message);
+				Assert.Equal(("ganesh@example.com", 400000m, "22, Usman Road", "DEFPK4567N", 2), ((string)c["Email"], (decimal)c["AnnualIncome"], (string)c["AddressLine1"], (string)c["PanCard"], (int)c["StatusId"]));
+				Assert.Contains(c["lstCustomerDocuments"], d => (int)d["DocumentTypeId"] == 3);
+				phone.Do("alert Ok").WaitForPage<MainPage>();
+			}
+			finally { CRMApp.UtilityComponents.AppConstants.IsContactEditFromLead = true; }
+		}
+
 		// Sets each "line text=value" field: a Picker is picked, anything else typed into.
 		static void Fill(PhoneSession phone, params string[] fields)
 		{
@@ -183,6 +222,38 @@ namespace CRMApp.Tests
 			Assert.Contains("Business Loan | Borrower | Open | Pending for Approval", shown);
 		}
 
+		// C19: a document of the customer opens at the URL the backend gives for it.
+		[Fact]
+		public void ViewCustomerDocuments()
+		{
+			var S = PhoneSession.Store;
+			var id = S.NextId("customers");
+			var doc = S.SaveFile(System.Convert.ToBase64String(File.ReadAllBytes(Face())), "Ration_Card.jpg", 9, id, 19);
+			S.Add("customers", new JObject { ["CustomerId"] = id, ["FirstName"] = "Revathi", ["LastName"] = "Das", ["Gender"] = 1, ["ContactNumber"] = 9840055555, ["StatusId"] = 0, ["CentreId"] = 1, ["StateId"] = 24,
+				["lstCustomerDocuments"] = new JArray(new JObject { ["UploadDocumentId"] = doc["UploadDocumentId"], ["DocumentName"] = "Ration_Card.jpg", ["DocumentTypeId"] = 9 }) });
+			var open = Host.OpenUri;
+			System.Uri opened = null;
+			try
+			{
+				Host.OpenUri = u => opened = u;
+				using var phone = ContactView("Revathi", id);
+				phone.Do($"tap {IdOf(phone, "Button \"Documents\"")}").WaitForPage<CustomerDocumentPage>();
+				phone.Do($"tap {IdOf(phone, "Tap \"Document Name | Document Type | Ration_Card.jpg")}");
+				Assert.True(phone.WaitFor(() => opened != null));
+				Assert.EndsWith($"/files/{doc["UploadDocumentId"]}", opened.ToString());
+			}
+			finally { Host.OpenUri = open; }
+		}
+
+		// C21: the loans the lender booked for the customer.
+		[Fact]
+		public void ViewLoanHistory()
+		{
+			using var phone = ContactView();
+			phone.Do($"tap {IdOf(phone, "Button \"Loan History\"")}").WaitForPage<LoanHistoryPage>();
+			phone.WaitForText("150000 | PL/CHN/2022/0042 | Loan Type | Cust Type | Pending EMIs | Loan Status | Personal Loan | Borrower | 0 | Completed");
+		}
+
 		// A photo for the camera: a small PNG.
 		static string Face()
 		{
@@ -218,12 +289,12 @@ namespace CRMApp.Tests
 			return phone.Do($"tap {IdOf(phone, tile)}");
 		}
 
-		// Opens customer #1001 (Lakshmi) from the contact search.
-		static PhoneSession ContactView()
+		// Opens a customer (default #1001, Lakshmi) from the contact search.
+		static PhoneSession ContactView(string name = "Lakshmi", long id = 1001)
 		{
 			var phone = SignedInAt("Tap \"Contacts\"");
-			phone.Do($"tap {IdOf(phone, "Tap \"Search Contact\"")}").Do("type firstName Lakshmi", "tap searchContactBtn");
-			phone.Do($"tap {IdOf(phone, "Tap \"# 1001")}").WaitForPage<ContactViewPage>();
+			phone.Do($"tap {IdOf(phone, "Tap \"Search Contact\"")}").Do($"type firstName {name}", "tap searchContactBtn");
+			phone.Do($"tap {IdOf(phone, $"Tap \"# {id}")}").WaitForPage<ContactViewPage>();
 			phone.WaitForText("Button \"Lead History\"");
 			return phone;
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CRMApp.Views;
 using CRMApp.Views.CRM;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms.StandIn;
 using Xunit;
 using static CRMApp.Tests.SignInTests;
@@ -78,14 +79,35 @@ namespace CRMApp.Tests
 			finally { fathima["StatusId"] = 0; }
 		}
 
-		// E7 (first step): "Make Contact" on an enquiry opens the contacts hub.
+		// E7: "Make Contact" leads through the contact search to the contact, whose "Make Lead" maps it to the enquiry and opens the lead form filled from the enquiry.
 		[Fact]
 		public void MakeContactFromEnquiry()
 		{
-			using var phone = Enquiries();
-			phone.Do($"tap {IdOf(phone, "Tap \"Ganesh")}").WaitForText("Name : Ganesh");
-			Assert.Contains("Monthly turnover (Rs) | 150000", phone.Shown);
-			phone.Do($"tap {IdOf(phone, "Button \"Make Contact\"")}").WaitForPage<ContactsMainPage>();
+			var S = PhoneSession.Store;
+			JObject enq, cust;
+			lock (S)
+			{
+				enq = (JObject)S.Find("enquiries", 1).DeepClone();
+				enq["EnquiryId"] = 0; enq["Name"] = "Kumaran"; enq["LoanAmount"] = 275000; enq["LoanSegmentId"] = 2; enq["ProductCategoryId"] = 2; enq["LeadType"] = 1;
+				S.Add("enquiries", enq);
+				cust = (JObject)S.Find("customers", 1005).DeepClone();
+				cust["CustomerId"] = 0; cust["FirstName"] = "Kavitha";
+				S.Add("customers", cust);
+			}
+			try
+			{
+				using var phone = Enquiries();
+				phone.Do($"tap {IdOf(phone, "Tap \"Kumaran")}").WaitForText("Name : Kumaran");
+				phone.WaitForText("Monthly turnover (Rs) | 150000");
+				phone.Do($"tap {IdOf(phone, "Button \"Make Contact\"")}").WaitForPage<ContactsMainPage>();
+				phone.Do($"tap {IdOf(phone, "Tap \"Search Contact\"")}").Do("type firstName Kavitha", "tap searchContactBtn");
+				phone.Do($"tap {IdOf(phone, $"Tap \"# {cust["CustomerId"]}")}").WaitForPage<ContactViewPage>();
+				phone.Do($"tap {IdOf(phone, "Button \"Make Lead\"")}").WaitForPage<LeadCreationPage>();
+				foreach (var f in new[] { "Entry [275000] (Proposed Amount*)", "Product Category*\" = Working Capital", "Loan Segment*\" = Trading", "Lead Status*\" = Cold" }) phone.WaitForText(f);
+				Assert.Equal((long)cust["CustomerId"], (long)enq["CustomerId"]);
+				Assert.Equal((long)enq["EnquiryId"], (long)cust["EnquiryId"]);
+			}
+			finally { lock (S) { enq.Remove(); cust.Remove(); } }
 		}
 
 		static PhoneSession Enquiries()

@@ -104,7 +104,9 @@ namespace CrmServer
                 c["StatusId"] = old["StatusId"]; c["CreatedBy"] = old["CreatedBy"]; c["EnquiryId"] = old["EnquiryId"] ?? c["EnquiryId"];
                 var repair = S.Rows("tasks").LastOrDefault(t => (int)t["EntityType"] == 8 && (long)t["EntityId"] == id && (int)t["TaskStatusId"] == 3);
                 if (repair != null) { repair["TaskStatusId"] = 0; repair["TaskInitiatedOn"] = Store.Now; c["StatusId"] = 2; }
-                foreach (var p in c.Properties().ToList()) old[p.Name] = p.Value;
+                // null = not sent; without an address line the stored address stays (the wizard shows it read-only on edit)
+                var kept = string.IsNullOrEmpty(Store.Text(c["AddressLine1"])) ? AddressFields : Array.Empty<string>();
+                foreach (var p in c.Properties().Where(x => x.Value.Type != JTokenType.Null && !kept.Contains(x.Name)).ToList()) old[p.Name] = p.Value;
                 return Answer(old, null);
             }
             c["CreatedBy"] = Me["UserId"]; c["CreatedOn"] = Store.Now;
@@ -123,8 +125,8 @@ namespace CrmServer
         static JObject DocMeta(JObject d) => new JObject { ["UploadDocumentId"] = d["UploadDocumentId"], ["EntityId"] = d["EntityId"], ["EntityTypeId"] = d["EntityTypeId"],
             ["DocumentName"] = d["DocumentName"], ["StatusId"] = 0, ["DocumentProofTypeId"] = 0, ["DocumentTypeId"] = d["DocumentTypeId"], ["UploadDate"] = d["UploadDate"], ["UploadedBy"] = d["UploadedBy"] };
 
-        JObject AddressOf(JObject c) => c == null ? null : Merge(Store.Pick(c, "AddressId", "AddressLine1", "AddressLine2", "Area", "Town", "Postcode", "StateId", "Landmark", "PoliceStation", "PostOfficeId", "Taluka"),
-            new JObject { ["StatusId"] = 0 });
+        static readonly string[] AddressFields = { "AddressId", "AddressLine1", "AddressLine2", "Area", "Town", "Postcode", "StateId", "Landmark", "PoliceStation", "PostOfficeId", "Taluka" };
+        JObject AddressOf(JObject c) => c == null ? null : Merge(Store.Pick(c, AddressFields), new JObject { ["StatusId"] = 0 });
 
         // The stored CustomerModal plus what the backend derives (photo URL, centres, tags, audits, notes, histories).
         JObject CustomerView(JObject c, bool details)
