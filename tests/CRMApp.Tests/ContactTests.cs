@@ -255,7 +255,7 @@ namespace CRMApp.Tests
 		}
 
 		// A photo for the camera: a small PNG.
-		static string Face()
+		internal static string Face()
 		{
 			using var bmp = new SKBitmap(8, 8);
 			bmp.Erase(SKColors.Peru);

@@ -56,6 +56,13 @@ namespace CRMApp.Tests
 		[Fact]
 		public void AddExistingContactAsBorrower()
 		{
+			var seed = PhoneSession.Store.Where("leadCustomers", "LeadDetailId", 5003).ToList();
+			try { AddExisting(); }
+			finally { lock (PhoneSession.Store) foreach (var r in PhoneSession.Store.Where("leadCustomers", "LeadDetailId", 5003).Except(seed).ToList()) r.Remove(); }
+		}
+
+		static void AddExisting()
+		{
 			using var phone = DraftLead();
 			phone.Do($"pick {IdOf(phone, "Product Category*")} 0", $"type {IdOf(phone, "(Comfortable EMI*)")} 5000").Do($"tap {IdOf(phone, "Button \"Next\"")}", "alert Yes");
 			phone.WaitForPage<LeadBorrowersListPage>();
@@ -119,6 +126,87 @@ namespace CRMApp.Tests
 			phone.Do("alert Ok");
 			Assert.IsType<LeadCreationPage>(phone.Page);
 			Assert.Equal(75000m, (decimal)PhoneSession.Store.Find("leads", 5003)["LoanAmount"]);
+		}
+
+		// D5: a business-loan draft goes from the guarantors' Save to the vehicle asset form; the asset is stored and D11 follows.
+		[Fact]
+		public void AddAVehicleAsset() => KeepingDraft(() =>
+		{
+			using var phone = Product("Business Loan", "Unsecured Loan", "Term Loan", "Kirana", "Vyapar Plus");
+			phone.WaitForPage<AssetPage>();
+			phone.Do("type strAutoComplete TN01XY9999", $"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Manufacture Year*)")} 2023", $"type {IdOf(phone, "(Invoice Amount*)")} 85000")
+				.Do($"pick {IdOf(phone, "Vehicle Type*")} Two Wheeler").Do($"pick {IdOf(phone, "Vehicle Make*")} Hero").Do($"pick {IdOf(phone, "Vehicle Class*")} Passion")
+				.Do($"pick {IdOf(phone, "Vehicle Variant*")} Passion Pro", "tap btnCreateLead", "alert Yes").WaitForPage<LeadOtherDetailsPage>();
+			var a = Assert.Single(PhoneSession.Store.Where("assets", "LeadDetailId", 5003));
+			Assert.True((string)a["RegistrationNo"] == "TN01XY9999" && (int)a["VehicleClassVariantId"] == 3 && (int)a["MfgYear"] == 2023);
+		});
+
+		// D7: a property-loan draft opens the property asset form; the details and the captured Sale Deed reach the backend, then D11.
+		[Fact]
+		public void AddAPropertyAssetWithDocuments() => KeepingDraft(() =>
+		{
+			using var phone = Product("Property Loan", "Secured Loan", "Loan Against Property", "LAP", "Griha Suvidha");
+			phone.WaitForPage<PropertyLeadAssetPage>();
+			phone.Do($"type {IdOf(phone, "(Owner Name*)")} Lakshmi").Do($"pick {IdOf(phone, "Ownership*")} Single").Do($"type {IdOf(phone, "(Ownership %*)")} 100", $"type {IdOf(phone, "(Value*)")} 2500000");
+			foreach (var side in new[] { "East", "West", "North", "South" }) phone.Do($"type {IdOf(phone, $"({side}*)")} Road");
+			phone.Do($"type {IdOf(phone, "(Pincode*)")} 600040").WaitForText("Entry [Chennai] (City*)");
+			phone.Do($"type {IdOf(phone, "(Address Line1*)")} 12 Main Road", $"type {IdOf(phone, "(Address Line2*)")} 2nd Street", $"type {IdOf(phone, "(Area*)")} Anna Nagar")
+				.Do($"pick {IdOf(phone, "Location*")} Urban").Do($"pick {IdOf(phone, "Picker \"Document Type\"")} Sale Deed", $"photo {ContactTests.Face()}", $"tap {IdOf(phone, "Button \"Capture\"")}")
+				.Do($"tap {IdOf(phone, "Button \"Camera\"")}").WaitForText("Image Stream");
+			phone.Do($"tap {IdOf(phone, "Button \"Save\"")}", "alert Yes").WaitForPage<LeadOtherDetailsPage>();
+			var p = PhoneSession.Store.Find("leads", 5003)["Property"];
+			Assert.Equal(2500000m, (decimal)p["Value"]);
+			Assert.Contains(PhoneSession.Store.Where("documents", "EntityId", 5003), d => (int)d["DocumentTypeId"] == 18);
+		});
+
+		// D8 + D9 + D10: a secured loan's income leads to its securities; a collateral is added, edited and viewed; the backend keeps it.
+		[Fact]
+		public void ListAddEditAndViewLeadSecurities() => KeepingDraft(() =>
+		{
+			using var phone = Product("Vehicle Loan", "Secured Loan", "Equipment Finance", "Two Wheeler Loan", "Wheels Easy", p => p.Do($"pick {IdOf(p, "Source Type*")} Customer").Do($"pick {IdOf(p, "Source Name*")} Walk-in Customer").Do($"pick {IdOf(p, "Dealer Name")} Raj Motors"));
+			phone.WaitForPage<IncomePage>();
+			phone.Do("gps 13.08 80.27").Do($"pick {IdOf(phone, "Borrower Profile*")} Salaried").Do($"type {IdOf(phone, "(Pincode*)")} 600040").WaitForText("Entry [Chennai] (City*)");
+			phone.Do($"type {IdOf(phone, "(Address Line1*)")} 12 Main Road", $"type {IdOf(phone, "(Area*)")} Anna Nagar", $"tap {IdOf(phone, "Button \"Next\"")}", "alert Yes").WaitForPage<LeadSecurityPage>();
+			phone.Do($"tap {IdOf(phone, "Button \"Save\"")}");
+			Assert.Equal("Please add atleast one security", phone.WaitForAlert().Message);
+			phone.Do("alert Ok", "tap btnAddSecurity").WaitForPage<LeadCollateralCreationPage>();
+			phone.Do($"pick {IdOf(phone, "Collateral Type*")} Debtors").Do($"pick {IdOf(phone, "Category Type*")} Book Debts").Do($"pick {IdOf(phone, "Ownership*")} Single")
+				.Do($"type {IdOf(phone, "(Ownership %*)")} 100", $"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Value*)")} 150000", $"tap {IdOf(phone, "Button \"ADD\"")}");
+			phone.WaitForText("Lakshmi | Debtors | Book Debts");
+			phone.Do($"tap {IdOf(phone, "Label \"Edit\"")}").WaitForText("Entry [150000.0] (Value*)");
+			phone.Do($"type {IdOf(phone, "(Value*)")} 175000", $"tap {IdOf(phone, "Button \"UPDATE\"")}").WaitForPage<LeadSecurityPage>();
+			var c = Assert.Single(PhoneSession.Store.Where("collaterals", "LeadDetailId", 5003));
+			Assert.Equal(175000m, (decimal)c["objCollateralDetails"]["Value"]);
+			phone.Do($"tap {IdOf(phone, "Tap \"# ")}").WaitForPage<CollateralViewPage>();
+			phone.WaitForText("Owner Name : Lakshmi");
+		});
+
+		// The draft lead 5003 saved as the product, its borrowers and guarantors kept: the page after the guarantors is shown.
+		static PhoneSession Product(string product, string loanType, string category, string segment, string scheme, Action<PhoneSession> more = null)
+		{
+			var phone = DraftLead();
+			phone.Do($"pick {IdOf(phone, "Product Type*")} {product}").Do($"pick {IdOf(phone, "Loan Type*")} {loanType}").Do($"pick {IdOf(phone, "Product Category*")} {category}")
+				.Do($"pick {IdOf(phone, "Loan Segment*")} {segment}").Do($"pick {IdOf(phone, "Picker \"Scheme\"")} {scheme}").Do($"type {IdOf(phone, "(Comfortable EMI*)")} 5000");
+			more?.Invoke(phone);
+			phone.Do($"tap {IdOf(phone, "Button \"Next\"")}", "alert Yes").WaitForPage<LeadBorrowersListPage>();
+			phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes").WaitForText("== LeadBorrowersListPage \"Guarantors\"");
+			return phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes");
+		}
+
+		// Runs the test, then gives lead 5003 back as it was, without the assets and collaterals the test added.
+		static void KeepingDraft(Action test)
+		{
+			var S = PhoneSession.Store;
+			var before = S.Find("leads", 5003).DeepClone();
+			try { test(); }
+			finally
+			{
+				lock (S)
+				{
+					S.Find("leads", 5003).Replace(before);
+					foreach (var c in new[] { "assets", "collaterals" }) foreach (var r in S.Where(c, "LeadDetailId", 5003).ToList()) r.Remove();
+				}
+			}
 		}
 
 		// Signs in, creates the PIN, opens the Leads tile and lists the leads of the status.

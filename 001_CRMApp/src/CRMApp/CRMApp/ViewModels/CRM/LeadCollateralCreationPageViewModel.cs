@@ -2130,9 +2130,9 @@ namespace CRMApp.ViewModels.CRM
             var ownership = CollateralItem.DecrCollateralDetails.OwnerShipPercentage;
             Ownership = Convert.ToString(CollateralItem.DecrCollateralDetails.OwnerShipPercentage);
             OwnerOfPropertyindex = (int)CollateralItem.DecrCollateralDetails.OwnerOfProperty-1;
-            PropertyBearingNumber = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.PropBearingNo;
-            Measuring = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Measuring;
-            BoundedValues = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails.Bounded;
+            PropertyBearingNumber = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails?.PropBearingNo;
+            Measuring = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails?.Measuring;
+            BoundedValues = CollateralItem.DecrCollateralDetails.objCollateralPropertyDetails?.Bounded;
             if (CollateralItem?.DecrCollateralDetails?.objCollateralPropertyDetails?.lstCollateralPropertyOwner is not null)
 			{
 				if (CollateralItem?.DecrCollateralDetails?.objCollateralPropertyDetails?.lstCollateralPropertyOwner?.Count > 0)
