@@ -35,6 +35,7 @@ namespace CRMApp.Tests
 		{
 			using var phone = SignedInAt("Tap \"Contacts\"");
 			phone.Do($"tap {IdOf(phone, "Tap \"Add Contacts\"")}").WaitForPage<CreateContactPage>();
+			phone.WaitForText("Picker \"Select City*\""); // the country's address form has replaced the default one
 			phone.Do($"pick {IdOf(phone, "Picker \"Centre*\"")} Anna Nagar", $"pick {IdOf(phone, "Picker \"Salutation*\"")} Ms", $"pick {IdOf(phone, "Picker \"Gender*\"")} Female")
 				.Do($"type {IdOf(phone, "(First Name*)")} Kavya", $"type {IdOf(phone, "(Last Name*)")} Iyer", "date dtDOB 1994-03-05", $"type {IdOf(phone, "(Care Of*)")} Iyer R", "type entMobile 9876501234")
 				.Do($"pick {IdOf(phone, "Picker \"Select State*\"")} Tamil Nadu").Do($"pick {IdOf(phone, "Picker \"Select City*\"")} Chennai")
@@ -85,6 +86,7 @@ namespace CRMApp.Tests
 				Next<ContactDetailsPage>(phone);
 				phone.Do("type entMobile 9876505678");
 				Next<AddressDetailsPage>(phone);
+				phone.WaitForText("Picker \"Select City*\"");
 				Fill(phone, "Picker \"Select State*\"=Tamil Nadu");
 				Fill(phone, "Picker \"Select City*\"=Chennai");
 				Fill(phone, "Picker \"Select Area\"=0", "(Address Line 1*)=7 Lake Road", "(PIN Code*)=600040", "Picker \"Correspondence Address\"=Present Address");
