@@ -1,5 +1,6 @@
 // Stand-in for the phone: what its screen shows of the app, as text, and the user's touches on it.
 using System;
+using System.Threading;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -188,7 +189,16 @@ namespace CRMApp.Phone
 			throw new ArgumentException($"nothing with id {id} on the screen");
 		}
 
+		// A command is input on the main thread: what its handlers await comes back to the main loop, as on the device.
 		public static void Do(string line)
+		{
+			var previous = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(Host.Loop);
+			try { Run(line); }
+			finally { SynchronizationContext.SetSynchronizationContext(previous); }
+		}
+
+		static void Run(string line)
 		{
 			var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return;
