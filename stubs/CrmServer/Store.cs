@@ -2,6 +2,7 @@
 using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using SkiaSharp;
 
 namespace CrmServer
 {
@@ -68,9 +69,24 @@ namespace CrmServer
         // Stores an uploaded file (base64) and returns its document record.
         public JObject SaveFile(string base64, string name, int docType, long entityId, int entityType)
         {
-            var bytes = Convert.FromBase64String(base64.Contains(',') ? base64[(base64.IndexOf(',') + 1)..] : base64);
             return Add("documents", new JObject { ["DocumentName"] = name ?? "document.jpg", ["DocumentTypeId"] = docType, ["EntityId"] = entityId,
-                ["EntityTypeId"] = entityType, ["StatusId"] = 0, ["UploadDate"] = Now, ["UploadedBy"] = (long)Me["UserId"], ["Data"] = Convert.ToBase64String(bytes) });
+                ["EntityTypeId"] = entityType, ["StatusId"] = 0, ["UploadDate"] = Now, ["UploadedBy"] = (long)Me["UserId"], ["Data"] = Convert.ToBase64String(Bytes(base64)) });
+        }
+
+        static byte[] Bytes(string base64) => Convert.FromBase64String(base64.Contains(',') ? base64[(base64.IndexOf(',') + 1)..] : base64);
+
+        // The pictures of one document (the app names it .pdf): a PDF with a page per picture, as base64.
+        public static string Pdf(IEnumerable<string> pictures)
+        {
+            var ms = new MemoryStream();
+            using (var doc = SKDocument.CreatePdf(ms))
+                foreach (var p in pictures)
+                {
+                    using var bmp = SKBitmap.Decode(Bytes(p));
+                    doc.BeginPage(bmp.Width, bmp.Height).DrawBitmap(bmp, 0, 0);
+                    doc.EndPage();
+                }
+            return Convert.ToBase64String(ms.ToArray());
         }
 
         public string FileUrl(long id) => $"{BaseUrl}/files/{id}";

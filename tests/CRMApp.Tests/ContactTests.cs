@@ -49,6 +49,10 @@ namespace CRMApp.Tests
 			var c = PhoneSession.Store.Find("customers", id);
 			Assert.Equal("Kavya", (string)c["FirstName"]);
 			Assert.Equal("9876501234", (string)c["ContactNumber"]);
+			phone.Do("alert Ok").WaitForPage<MainPage>();
+			phone.Do($"tap {IdOf(phone, "Tap \"Contacts\"")}").Do($"tap {IdOf(phone, "Tap \"Search Contact\"")}").Do("type firstName Kavya", "tap searchContactBtn");
+			phone.Do($"tap {IdOf(phone, $"Tap \"# {id}")}").WaitForPage<ContactViewPage>();
+			phone.WaitForText("Kavya  Iyer");
 		}
 
 		// C3: scanning the Aadhaar barcode of a known customer offers to view that customer.
@@ -103,12 +107,14 @@ namespace CRMApp.Tests
 				Next<KYCUploadDocuments>(phone);
 				phone.Do($"photo {Face()}", $"tap {IdOf(phone, "Tap Image File: camera.png")}").WaitForPage<MultipleDocsUploadPage>();
 				phone.Do("tap bthCapture", "alert No").WaitForText("Tap Image Stream");
-				phone.Do("tap btnSave", "alert Yes").WaitForPage<KYCUploadDocuments>();
+				phone.Do($"photo {Face()}", "tap bthCapture", "alert No", "tap btnSave", "alert Yes").WaitForPage<KYCUploadDocuments>();
 				phone.Do($"tap {IdOf(phone, "Button \"Finish\"")}", "alert Yes");
 				var id = long.Parse(phone.WaitForAlert().Message.Replace("Contact Created Successfully with ID ", ""));
 				var c = PhoneSession.Store.Find("customers", id);
 				Assert.Equal("Meera", (string)c["FirstName"]);
 				Assert.Equal("567890123456", (string)c["AadharCard"]);
+				var pdf = System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String((string)PhoneSession.Store.Rows("documents").Last(d => (long)d["EntityId"] == id)["Data"]));
+				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(pdf, @"/Type /Page\b").Count);
 				phone.Do("alert Ok").WaitForPage<MainPage>();
 			}
 			finally { CRMApp.UtilityComponents.AppConstants.IsDetailView = false; }
@@ -220,8 +226,8 @@ namespace CRMApp.Tests
 		{
 			using var phone = ContactView();
 			phone.Do($"tap {IdOf(phone, "Button \"Lead History\"")}").WaitForPage<LeadHistoryPage>();
-			var shown = phone.WaitForText("Personal Loan | Borrower | Open | Draft");
-			Assert.Contains("Business Loan | Borrower | Open | Pending for Approval", shown);
+			var shown = phone.WaitForText("# 5003 | LoanType | BorrowerType | LoanStatus | LeadStatus | Personal Loan | Borrower | Open | Draft");
+			Assert.Contains("# 5001 | LoanType | BorrowerType | LoanStatus | LeadStatus | Business Loan | Borrower | Pending Approvals | Pending for Approval", shown);
 		}
 
 		// C19: a document of the customer opens at the URL the backend gives for it.

@@ -48,8 +48,12 @@ namespace CRMApp.Tests
 			var lead = PhoneSession.Store.Find("leads", 5003);
 			Assert.Equal(4500m, (decimal)lead["ComfortableEMI"]);
 			Assert.Equal(2, (int)lead["ProductCategoryId"]);
+			Assert.Equal(new[] { 3, 4 }, lead["LeadTags"].Select(t => (int)t));   // the draft's two tags, once each
 			phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes").WaitForText("== LeadBorrowersListPage \"Guarantors\"");
 			phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes").WaitForPage<IncomePage>();
+			phone.Do($"pick {IdOf(phone, "Borrower Profile*")} Business").Do($"tap {IdOf(phone, "Button \"Add Personal Reference\"")}")
+				.Do($"type {IdOf(phone, "(Name*)")} Mohan Das", $"type {IdOf(phone, "(Address*)")} 3 Hill Road", $"pick {IdOf(phone, "Picker \"State*\"")} Karnataka")
+				.Do($"type {IdOf(phone, "(Phone No*)")} 9840077777", $"type {IdOf(phone, "(Known Since*)")} 5 years", $"pick {IdOf(phone, "Picker \"Relation\"")} Husband", $"tap {IdOf(phone, "Button \"Save\"")}", "alert ok").WaitForText("Label \"Mohan Das\"");
 		}
 
 		// D4: "Existing" searches the contacts; a tap adds the contact to the lead as a borrower.
@@ -92,19 +96,19 @@ namespace CRMApp.Tests
 				Assert.Equal("Owned", (string)lead["entityUDF"]["UDF2"]);
 				Assert.Equal("Good customer", (string)lead["entityUDF"]["UDF3"]);
 			}
-			finally { lead["StatusId"] = 3; }
+			finally { lead["StatusId"] = 3; lead.Remove("entityUDF"); }
 		}
 
-		// D11 rule + D12: remarks are asked for before submitting; the cross cancels the draft, which the backend deletes.
+		// D11 rule + D12: the form's required answers are asked for before submitting; the cross cancels the draft, which the backend deletes.
 		[Fact]
-		public void OtherDetailsAsksRemarksAndCancelDeletesDraft()
+		public void OtherDetailsAsksRequiredAnswersAndCancelDeletesDraft()
 		{
 			var lead = PhoneSession.Store.Find("leads", 5003);
 			try
 			{
 				using var phone = OtherDetails();
 				phone.Do($"tap {IdOf(phone, "Button \"Submit\"")}");
-				Assert.Equal("Please Provide Remarks", phone.WaitForAlert().Message);
+				Assert.Equal("Please Provide Years in business", phone.WaitForAlert().Message);
 				phone.Do("alert Ok").Do($"tap {IdOf(phone, "ToolbarItem \"File: cross.png\"")}");
 				Assert.Equal("Are you sure.You want to cancel the lead?", phone.WaitForAlert().Message);
 				phone.Do("alert Yes");
@@ -134,6 +138,7 @@ namespace CRMApp.Tests
 		{
 			using var phone = Product("Business Loan", "Unsecured Loan", "Term Loan", "Kirana", "Vyapar Plus");
 			phone.WaitForPage<AssetPage>();
+			phone.Do("type strAutoComplete TN59").WaitForText("TN59AB1234");   // a vehicle the backend knows, suggested as the plate is typed
 			phone.Do("type strAutoComplete TN01XY9999", $"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Manufacture Year*)")} 2023", $"type {IdOf(phone, "(Invoice Amount*)")} 85000")
 				.Do($"pick {IdOf(phone, "Vehicle Type*")} Two Wheeler").Do($"pick {IdOf(phone, "Vehicle Make*")} Hero").Do($"pick {IdOf(phone, "Vehicle Class*")} Passion")
 				.Do($"pick {IdOf(phone, "Vehicle Variant*")} Passion Pro", "tap btnCreateLead", "alert Yes").WaitForPage<LeadOtherDetailsPage>();

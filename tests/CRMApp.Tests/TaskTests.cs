@@ -199,6 +199,12 @@ namespace CRMApp.Tests
 			phone.WaitForText("Lakshmi Narayanan | 9840012345 | Female");
 			Assert.Contains("Anitha Kumar | 9841112233 | Female", phone.Shown);
 			Tap(phone, "Button \"Approve\"");
+			Assert.Equal("Failed to approve Task", phone.WaitForAlert().Message);   // its mandatory bank statement isn't uploaded yet
+			phone.Do("alert Ok");
+			Tap(phone, "Lakshmi Narayanan").WaitForPage<BulkDocumentsUpload>();
+			AddPhoto(phone, 0);
+			Tap(phone, "Upload Documents").Do("alert Ok").WaitForPage<BulkDocCustomers>();
+			Tap(phone, "Button \"Approve\"");
 			Assert.Equal("Task Approved Successfully", phone.WaitForAlert().Message);
 			phone.Do("alert Ok").WaitForPage<MainPage>();
 			Assert.Equal(1, (int)task["TaskStatusId"]);
@@ -238,6 +244,7 @@ namespace CRMApp.Tests
 			Assert.Equal("PDD Task Approved Successfully.", phone.WaitForAlert().Message);
 			phone.Do("alert Ok").WaitForPage<PDDTasks>();
 			Assert.Equal(1, (int)task["TaskStatusId"]);
+			Assert.Equal(2, (long)S.Rows("documents").Last()["TaskDataId"]);   // the sanction letter is tied to the lead's vehicle
 			Assert.Equal(before + 1, S.Rows("documents").Count());
 		}
 
@@ -460,6 +467,21 @@ namespace CRMApp.Tests
 			phone.Do("alert Ok");
 			Assert.Equal(0, (int)task["TaskStatusId"]);
 			Assert.Equal(bankNo, (string)S.Find("customers", 1002)["BankNo"]);
+			S.Org["PennyDropSetting"]["StatusId"] = "Deleted";   // the organisation's setting decides whether the penny drop runs
+			try
+			{
+				Keeping("customers", 1002, () =>
+				{
+					phone.Do("back", "back");   // the task is opened again, with the setting as it is now
+					Tap(phone, $"Tap \"# {task["WorkflowDataId"]} |").WaitForPage<BankUpdateCustomers>();
+					Tap(phone, "Senthil Murugan").WaitForPage<BankUpdateApproval>();
+					phone.WaitForText("suggestions: State Bank of India - Anna Nagar (SBIN0001234)");
+					phone.Do("type accName Ramesh Babu");
+					Tap(phone, "Button \"Approve\"");
+					Assert.Equal("Bank Details Updated Successfully", phone.WaitForAlert().Message);
+				});
+			}
+			finally { S.Org["PennyDropSetting"]["StatusId"] = "Active"; }
 		}
 
 		// A short code is refused in the app, a wrong one by the backend; the customer stays unverified and the task can't be approved.

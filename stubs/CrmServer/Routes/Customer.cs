@@ -93,8 +93,7 @@ namespace CrmServer
                 var files = (d["lstUploadFile"] as JArray)?.Select(x => (string)x).Where(x => !string.IsNullOrEmpty(x)).ToList() ?? new List<string>();
                 if (Store.Text(d["UploadFile"]) is string one) files.Add(one);
                 if (files.Count == 0) continue;
-                JObject first = null;
-                foreach (var f in files) first ??= S.SaveFile(f, Store.Text(d["DocumentName"]), (int?)d["DocumentTypeId"] ?? 6, id, 19);
+                var first = S.SaveFile(files.Count > 1 ? Store.Pdf(files) : files[0], Store.Text(d["DocumentName"]), (int?)d["DocumentTypeId"] ?? 6, id, 19);
                 docs.Where(x => (int)x["DocumentTypeId"] == ((int?)d["DocumentTypeId"] ?? 6)).ToList().ForEach(x => x.Remove());
                 docs.Add(DocMeta(first));
             }
@@ -153,9 +152,10 @@ namespace CrmServer
                 ["TVRResult"] = a["FIResult"], ["TVRDate"] = a["FIDate"], ["CreatedBy"] = a["CreatedBy"], ["TVRAuthority"] = a["FIAuthority"], ["TVRRemarks"] = a["FIRemarks"],
                 ["QuestionSetAnswerId"] = a["QuestionSetAnswerId"], ["TaskDataId"] = a["TaskDataId"], ["VerificationTypeId"] = 2, ["objUserProfile"] = By(a) }));
             o["lstLeadHistoryModel"] = Arr(S.Where("leadCustomers", "CustomerId", id).Select(lc => (lc, l: S.Find("leads", (long)lc["LeadDetailId"]))).Where(x => x.l != null && (int)x.l["StatusId"] != 99)
-                .Select(x => new JObject { ["LeadDetailId"] = x.l["LeadDetailId"], ["LoanTypeId"] = x.l["ProductTypeId"], ["LoanNo"] = "", ["LoanAmount"] = x.l["LoanAmount"],
+                .Select(x => new JObject { ["LeadDetailId"] = x.l["LeadDetailId"], ["LoanTypeId"] = x.l["ProductTypeId"], ["LoanNo"] = (string)x.l["LeadDetailId"], ["LoanAmount"] = x.l["LoanAmount"],
+                    ["LoanStatus"] = (int)x.l["StatusId"] switch { 1 => 3, 2 => 4, 4 => 1, _ => 0 },   // FinanceStatus: pending approvals, rejected, completed, open
                     ["LeadStatus"] = x.l["StatusId"], ["CustomerTypeId"] = x.lc["BorrowerTypeId"], ["OrderType"] = x.lc["OrderTypeId"] ?? 1 }));
-            o["lstCustomerhistory"] = c["lstCustomerhistory"] ?? new JArray();   // loans the lender booked for this customer
+            if ((o["lstCustomerhistory"]?.Type ?? JTokenType.Null) == JTokenType.Null) o["lstCustomerhistory"] = new JArray();   // loans the lender booked for this customer
             return o;
         }
 

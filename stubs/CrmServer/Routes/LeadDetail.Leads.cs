@@ -19,7 +19,7 @@ namespace CrmServer
                 var data = Store.Pick(inp, "ProductTypeId", "AssetDetailId", "LoanTypeId", "LoanCategoryId", "LoanSegmentId", "LoanAmount", "LoanTenure", "LeadOwnerId",
                     "LeadSourceId", "LeadSourceDetailId", "ConditionStatusId", "FollowUpOn", "OrganizationId", "CompanyRoleId", "SchemeId", "CentreId", "DealerId",
                     "LeadTags", "objLeadJSONViewModal", "SubSegmentId", "ProductCategoryId", "PurposeofLoan", "ComfortableEMI", "location");
-                if (lead != null) lead.Merge(data);
+                if (lead != null) lead.Merge(data, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                 else
                 {
                     data["StatusId"] = 3; data["CreatedOn"] = Store.Now; data["CreatedBy"] = Me["UserId"];
@@ -89,7 +89,7 @@ namespace CrmServer
                 S.Upsert("assets", row);
                 return LeadOther(S.Find("leads", id));
             });
-            Get("LeadDetail/GetVehicleByRegistrationNumber", q => Arr(S.Rows("assets").Where(a => Plate(a["RegistrationNo"]) == Plate(q.Str("RegistrationNumber")) && Plate(a["RegistrationNo"]) != "")));
+            Get("LeadDetail/GetVehicleByRegistrationNumber", q => Arr(S.Rows("assets").Where(a => Plate(q.Str("RegistrationNumber")) != "" && Plate(a["RegistrationNo"]).Contains(Plate(q.Str("RegistrationNumber"))))));
 
             // Income, property, collateral
             Post("LeadDetail/SaveLoanIncome", b =>
@@ -147,8 +147,8 @@ namespace CrmServer
                 l["entityUDF"] = u;
                 if ((bool?)b["isSubmit"] == true)
                 {
-                    var form = S.Rows("udfForms").Select(f => f["Fields"]).FirstOrDefault();
-                    var missing = form?.FirstOrDefault(f => (int?)f["IsRequired"] == 1 && string.IsNullOrWhiteSpace((string)u[(string)f["UDFType"]]));
+                    var form = S.Find("udfForms", (long?)b["entityUDF"]?["EntityUDFFormId"] ?? 0)?["Fields"];
+                    var missing = form?.FirstOrDefault(f => (int?)f["IsRequired"] == 0 && string.IsNullOrWhiteSpace((string)u[(string)f["UDFType"]]));
                     if (missing != null) throw new Fail($"{missing["Label"]} is required");
                     var repair = S.Rows("tasks").FirstOrDefault(t => (int)t["EntityType"] == 7 && (long)t["EntityId"] == (long)l["LeadDetailId"] && (int)t["TaskStatusId"] == 3);
                     if (repair != null) { repair["TaskStatusId"] = 0; repair["TaskInitiatedOn"] = Store.Now; }
@@ -168,6 +168,7 @@ namespace CrmServer
                 if (S.Find("leads", (long?)b["LeadDetailId"] ?? 0) == null) return false;
                 var r = Store.Pick((JObject)b, "LeadReferenceId", "LeadDetailId", "Order", "DataJSON", "StatusId", "ReferenceType");
                 r["objLeadDetailReferenceBuyerPayload"] = b["BuyerData"]; r["objLeadDetailReferenceSupplierPayload"] = b["SupplierData"]; r["objLeadDetailReferencePersonalPayload"] = b["PersonalData"];
+                if (r["objLeadDetailReferencePersonalPayload"] is JObject p) p["PersonalVerification"] = (int?)p["PersonalVerification"] ?? 0;   // a column that is never null
                 r["Name"] = Store.Text(b["Name"]) ?? Store.Text(b["BuyerData"]?["NameofBuyer"]) ?? Store.Text(b["SupplierData"]?["NameofSupplier"]) ?? Store.Text(b["PersonalData"]?["NameofPersonalReference"]);
                 S.Upsert("references", r);
                 return true;

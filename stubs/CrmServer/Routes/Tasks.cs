@@ -86,7 +86,7 @@ namespace CrmServer
                     ["GenderName"] = (int?)c["Gender"] == 1 ? "Female" : "Male", ["strCustomerId"] = $"# {c["CustomerId"]}", ["AccountType"] = bank["AccountType"] ?? 0,
                     ["AccountNo"] = bank["AccountNo"], ["BankAccountName"] = bank["BankAccountName"], ["BankId"] = bd?["BankId"] ?? 0, ["BankDetailId"] = bd?["BankDetailId"],
                     ["BranchName"] = bd?["BranchName"], ["IFSCCode"] = bd?["IFSCCode"], ["lstBankDetailViewModel"] = bd == null ? new JArray() : new JArray(BankDetails(bd)),
-                    ["PennyDropSettingData"] = new JObject { ["StatusId"] = "Active" }
+                    ["PennyDropSettingData"] = S.Org["PennyDropSetting"]
                 };
             });
             Post("LeadDetail/ApprovalCustomerBankUpdateTask", b =>
@@ -113,7 +113,8 @@ namespace CrmServer
             });
             Get("Workflow/GetPDDDocumentsTask", q => new JObject
             {
-                ["lstbulkDocViewModels"] = Arr(Pending(t => (int)t["TaskTypeId"] is 13 or 14).Select(t => { var v = TaskView(t); v["strInitiatedOn"] = v["InitiatedOn"]; v["strWorkflowDataId"] = $"# {t["WorkflowDataId"]}"; return v; })),
+                ["lstbulkDocViewModels"] = Arr(Pending(t => (int)t["TaskTypeId"] is 13 or 14).Select(t => { var v = TaskView(t); v["strInitiatedOn"] = v["InitiatedOn"]; v["strWorkflowDataId"] = $"# {t["WorkflowDataId"]}";
+                    v["VehicleId"] = S.Rows("assets").FirstOrDefault(a => (long)a["LeadDetailId"] == (long)t["EntityId"])?["VehicleId"]; return v; })),
                 ["lstPDDDocuments"] = S.Org["PDDDocuments"], ["lstPreDocuments"] = S.Org["PreDocuments"]
             });
             Get("Workflow/CompletePDDDocumentsTask", q =>
@@ -146,6 +147,7 @@ namespace CrmServer
         {
             var o = Store.Pick(t, "TaskDataId", "TaskTypeId", "WorkflowDataId", "EntityId", "EntityType", "TaskInitiatedOn", "lstTaskDocuments", "Comments");
             var et = (int)t["EntityType"];
+            foreach (JObject d in o["lstTaskDocuments"] ?? new JArray()) d["TaskId"] = t["TaskDataId"];   // what is uploaded for them is tied to the task
             o["TaskId"] = t["TaskId"] ?? t["TaskTypeId"]; o["WorkflowId"] = et; o["WorkflowTypeId"] = et; o["CreatedOn"] = t["TaskInitiatedOn"]; o["WorkflowStaus"] = t["TaskStatusId"];
             o["WorkflowDesc"] = S.Data["workflows"][et.ToString()]; o["TaskDesc"] = S.Data["taskTypes"][(string)t["TaskTypeId"]];
             o["InitiatedOn"] = Store.Date(t["TaskInitiatedOn"])?.ToString("dd-MM-yyyy");

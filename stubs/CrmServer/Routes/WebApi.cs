@@ -43,6 +43,8 @@ namespace CrmServer
             var t = S.Find("tasks", taskDataId);
             if (t == null || (int)t["TaskStatusId"] != 0) return false;
             if ((int)t["TaskTypeId"] is 22 or 23 && FIList(t).Any(f => ((int?)f["FIResult"] ?? 0) == 0)) return false;
+            if ((t["lstTaskDocuments"] ?? new JArray()).Any(req => (string)req["IsDocumentMandatory"] == "Yes"
+                && !S.Rows("documents").Any(d => (long?)d["TaskDataId"] == taskDataId && (int)d["DocumentTypeId"] == (int)req["DocumentType"]))) return false;
             CloseTask(t, 1, "Approved");
             return true;
         }
