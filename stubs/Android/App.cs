@@ -1,11 +1,14 @@
-// Stand-in for Android (Android.App, Android.Content, Android.OS, Android.Net, Android.Provider): contexts, the activity
-// lifecycle, intents answered by the device (the host's Host.Photos), the content resolver and the device id.
+// Stand-in for Android (Android.App, Android.Content, Android.Content.PM, Android.OS, Android.Net, Android.Provider): contexts,
+// the activity lifecycle, intents answered by the device (the host's Host.Photos), the content resolver, the installed package
+// and the device id.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Android.Content;
+using Android.Content.PM;
 using Android.Content.Res;
 using Android.OS;
 using Android.Views;
@@ -20,8 +23,12 @@ namespace Android.Content
 		static readonly Resources SharedResources = new Resources();
 		static readonly ContentResolver SharedResolver = new ContentResolver();
 		static readonly InputMethodManager Ime = new InputMethodManager();
+		// the app's package: the assembly of the activity the system started
+		internal static System.Reflection.Assembly Package;
 
 		public Resources Resources => SharedResources;
+		public string PackageName => Package?.GetName().Name;
+		public PackageManager PackageManager { get; } = new PackageManager();
 		public ContentResolver ContentResolver => SharedResolver;
 		public Java.Lang.Object GetSystemService(string name) => name == InputMethodService ? Ime : null;
 		public void StartActivity(Type type) => Android.App.Activity.Launch(type);
@@ -59,6 +66,26 @@ namespace Android.Content
 		public Intent PutExtra(string name, bool value) { Extras[name] = value; return this; }
 		public static Intent CreateChooser(Intent target, string title) =>
 			new Intent(ActionChooser) { Extras = { [ExtraIntent] = target, [ExtraTitle] = title } };
+	}
+}
+
+namespace Android.Content.PM
+{
+	public enum PackageInfoFlags { }
+
+	public class PackageInfo : Java.Lang.Object
+	{
+		public string VersionName { get; internal set; }
+	}
+
+	public class PackageManager : Java.Lang.Object
+	{
+		// An installed package is an assembly loaded here; its version name is the assembly's version (the csproj's <Version>).
+		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+		{
+			var package = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == packageName);
+			return new PackageInfo { VersionName = package.GetCustomAttributes(false).OfType<System.Reflection.AssemblyInformationalVersionAttribute>().FirstOrDefault()?.InformationalVersion.Split('+')[0] };
+		}
 	}
 }
 
@@ -162,6 +189,7 @@ namespace Android.App
 		// The system starts an activity: create, start, resume (on the calling thread, which should be the main loop).
 		internal static void Launch(Type type)
 		{
+			Package = type.Assembly;
 			var activity = (Activity)Activator.CreateInstance(type);
 			activity.OnCreate(null);
 			activity.OnStart();

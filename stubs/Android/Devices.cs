@@ -38,7 +38,7 @@ namespace Android.Bluetooth
 	public class BluetoothAdapter : Java.Lang.Object
 	{
 		public static BluetoothAdapter DefaultAdapter { get; } = new BluetoothAdapter();
-		// the devices paired with this phone (the host pairs one by adding it)
+		// the devices paired with this phone (the phone's `pair NAME ADDRESS` adds one)
 		public ICollection<BluetoothDevice> BondedDevices { get; } = new List<BluetoothDevice>();
 	}
 

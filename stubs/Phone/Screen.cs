@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Android.Bluetooth;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.StandIn;
@@ -203,6 +204,9 @@ namespace CRMApp.Phone
 			var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return;
 			string Arg(int i) => words.Length > i ? words[i] : throw new ArgumentException($"{words[0]}: missing argument");
+			// an open alert is modal: the screen behind it takes no input until it is answered
+			if (Host.CurrentAlert != null && !(words[0].Equals("alert", StringComparison.OrdinalIgnoreCase) || words[0].Equals("show", StringComparison.OrdinalIgnoreCase)))
+				throw new InvalidOperationException($"{words[0]}: an alert is open, answer it first");
 			switch (words[0].ToLowerInvariant())
 			{
 				case "tap": Tap(Arg(1)); break;
@@ -233,6 +237,10 @@ namespace CRMApp.Phone
 					Host.Longitude = double.Parse(Arg(2), CultureInfo.InvariantCulture);
 					break;
 				case "finger": lock (Host.Fingerprints) Host.Fingerprints.Enqueue(Arg(1) == "ok"); break;
+				case "pair":
+					var address = Arg(2).Split(' ').Last();
+					BluetoothAdapter.DefaultAdapter.BondedDevices.Add(new BluetoothDevice((words[1] + " " + words[2])[..^address.Length].Trim(), address));
+					break;
 				case "show": break;
 				default: throw new ArgumentException($"unknown command {words[0]}");
 			}

@@ -32,6 +32,7 @@ namespace CRMApp.Tests
 			phone.Do("tap 2").WaitForText("Name: Ravi Kumar");
 			Assert.Contains("Mobile: 9876543210", phone.Shown);
 			Assert.Contains("Organisation: Sample Finance Ltd", phone.Shown);
+			Assert.Contains("Ver: 1.0.32", phone.Shown);
 			phone.Do($"tap {IdOf(phone, "Close")}");
 			Assert.DoesNotContain("Name: Ravi Kumar", phone.Shown);
 		}
@@ -110,16 +111,15 @@ namespace CRMApp.Tests
 		[Fact]
 		public void SelectABluetoothPrinter()
 		{
-			var printer = new BluetoothDevice("BT-Printer 58mm", "00:11:22:33:44:55");
-			BluetoothAdapter.DefaultAdapter.BondedDevices.Add(printer);
 			try
 			{
 				using var phone = Home();
-				phone.Do($"tap {IdOf(phone, "Printer Settings")}").WaitForPage<PrinterSettingsPage>();
-				phone.Do($"tap {IdOf(phone, "Label \"BT-Printer 58mm\" (tap)")}").WaitForPage<MainPage>();
-				Assert.Equal("BT-Printer 58mm", AppConstants.BTDevice);
+				phone.Do("pair BT-Printer 58mm 00:11:22:33:44:55", "pair Zebra ZQ320 AC:3F:A4:10:20:30", $"tap {IdOf(phone, "Printer Settings")}").WaitForPage<PrinterSettingsPage>();
+				phone.WaitForText("List (2 rows)");
+				phone.Do($"tap {IdOf(phone, "Label \"Zebra ZQ320\" (tap)")}").WaitForPage<MainPage>();
+				Assert.Equal("Zebra ZQ320", AppConstants.BTDevice);
 			}
-			finally { BluetoothAdapter.DefaultAdapter.BondedDevices.Remove(printer); AppConstants.BTDevice = string.Empty; }
+			finally { BluetoothAdapter.DefaultAdapter.BondedDevices.Clear(); AppConstants.BTDevice = string.Empty; }
 		}
 
 		// B8: the search page filters the centres and hands back the index in the full list.

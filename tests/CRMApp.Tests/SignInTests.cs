@@ -171,6 +171,7 @@ namespace CRMApp.Tests
 			using var phone = SignedIn();
 			phone.Do("tap 3");
 			Assert.Equal("Are you sure you want to logout?", phone.WaitForAlert().Message);
+			Assert.Throws<InvalidOperationException>(() => phone.Do("tap menu"));
 			phone.Do("alert No");
 			Assert.IsType<MainPage>(phone.Page);
 			phone.Do("tap 3", "alert Yes").WaitForPage<LoginNewPage>();

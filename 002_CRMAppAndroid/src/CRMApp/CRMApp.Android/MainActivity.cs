@@ -5,6 +5,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using CRMApp.Droid.DependencyServices;
+using CRMApp.UtilityComponents;
 using Prism;
 using Prism.Ioc;
 
@@ -23,6 +24,7 @@ namespace CRMApp.Droid
             Instance = this;
             base.OnCreate(savedInstanceState);
             global::Xamarin.Forms.Forms.Init(this, savedInstanceState);
+            AppConstants.AppVerName = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
             LoadApplication(new App(new AndroidInitializer()));
         }
 
