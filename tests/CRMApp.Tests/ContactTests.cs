@@ -51,7 +51,7 @@ namespace CRMApp.Tests
 			Assert.Equal("9876501234", (string)c["ContactNumber"]);
 		}
 
-		// C3: scanning the Aadhaar barcode of a known customer offers to view that customer.
+		// C3: scanning the Aadhaar barcode of a known customer offers to view that customer; an unknown card's address fills the country's address form and is saved.
 		[Fact]
 		public void ScanAadhaarFindsTheContact()
 		{
@@ -61,6 +61,15 @@ namespace CRMApp.Tests
 			Assert.Contains("already exists", phone.WaitForAlert().Message);
 			phone.Do("alert Yes").WaitForPage<ContactViewPage>();
 			phone.WaitForText("Lakshmi  Narayanan");
+			card = Aadhaar("<?xml version=\"1.0\" encoding=\"UTF-8\"?><PrintLetterBarcodeData uid=\"876543210987\" name=\"Arjun Das\" gender=\"M\" yob=\"1990\" co=\"S/O Das R\" house=\"12\" street=\"Main Road\" vtc=\"Anna Nagar\" dist=\"Chennai\" state=\"Tamil Nadu\" pc=\"600040\"/>");
+			phone.Do("back").Do($"photo {card}").Do($"tap {IdOf(phone, "Tap \"Scan Aadhar\"")}").WaitForText("Picker \"Select Area\" = Anna Nagar");
+			phone.Do($"pick {IdOf(phone, "Picker \"Centre*\"")} Anna Nagar", "type entMobile 9876512345", "date dtDOB 1990-06-15", $"photo {Face()}", $"tap {IdOf(phone, "Button \"Capture\"")}")
+				.Do($"tap {IdOf(phone, "Button \"Camera\"")}").WaitForText("Image Stream");
+			phone.Do($"tap {IdOf(phone, "Button \"Save\"")}");
+			Assert.Contains("INDIA, 24, Chennai, Anna Nagar, 12, Main Road, 600040", phone.WaitForAlert().Message);
+			phone.Do("alert Yes");
+			var c = PhoneSession.Store.Find("customers", long.Parse(phone.WaitForAlert().Message.Replace("Contact Created Successfully with ID ", "")));
+			Assert.Equal("12, Main Road|Anna Nagar|Chennai|600040|24", string.Join("|", new[] { "AddressLine1", "Area", "Town", "Postcode", "StateId" }.Select(k => (string)c[k])));
 		}
 
 		// C5–C14: with "Detailed data entry" set, menu "Add Contact" runs the 10-step wizard and submits the customer with a KYC image.

@@ -48,7 +48,7 @@ namespace CRMApp.Tests
 			phone.Do($"tap {IdOf(phone, "Button \"New Enquiry\"")}").WaitForPage<EnquiryPage>();
 			phone.Do($"type {IdOf(phone, "(Name*)")} Arun", $"type {IdOf(phone, "(Mobile Number*)")} 9123456789", $"pick {IdOf(phone, "Product Type*")} Business Loan")
 				.Do($"pick {IdOf(phone, "Loan Type*")} Unsecured Loan").Do($"pick {IdOf(phone, "Business Segment*")} Kirana", $"pick {IdOf(phone, "Product Category*")} Term Loan",
-					$"type {IdOf(phone, "(Loan Amount*)")} 300000", $"type {IdOf(phone, "(Comfortable EMI*)")} 8000", $"pick {IdOf(phone, "Lead Source*")} Customer",
+					$"type {IdOf(phone, "(Loan Amount*)")} 300000", $"type {IdOf(phone, "(Comfortable EMI*)")} 8000", $"pick {IdOf(phone, "Lead Source*")} Referral",
 					$"pick {IdOf(phone, "Lead Type*")} Hot", $"tap {IdOf(phone, "Button \"Next\"")}");
 			phone.WaitForPage<QuestionSetPage>();
 			phone.Do($"type {IdOf(phone, "Entry [] ()")} 120000", $"pick {IdOf(phone, "[Retail")} Retail", $"tap {IdOf(phone, "Button \"Save\"")}");
@@ -58,6 +58,14 @@ namespace CRMApp.Tests
 			Assert.Equal("Arun", (string)saved["Name"]);
 			Assert.Equal(300000m, (decimal)saved["LoanAmount"]);
 			Assert.Contains(saved["lstQuestionAnswer"], a => (string)a["Answer"] == "120000");
+			// editing it (Referral: a lead source past gaps in the ids) updates it and keeps its lead source
+			phone.Do("tap menu").Do($"tap {IdOf(phone, "#0  Home").Split(' ')[0]}").Do($"tap {IdOf(phone, "Tap \"Enquiry\"")}").Do($"tap {IdOf(phone, "Tap \"Arun")}").Do($"tap {IdOf(phone, "Button \"Edit\"")}").WaitForText("Lead Source*\" = Referral");
+			phone.Do($"pick {IdOf(phone, "Loan Type*")} Unsecured Loan").Do($"pick {IdOf(phone, "Business Segment*")} Kirana", $"pick {IdOf(phone, "Product Category*")} Term Loan", $"tap {IdOf(phone, "Button \"Next\"")}");
+			phone.WaitForPage<QuestionSetPage>();
+			phone.Do($"type {IdOf(phone, "Entry [] ()")} 130000", $"pick {IdOf(phone, "[Retail")} Retail", $"tap {IdOf(phone, "Button \"Save\"")}");
+			Assert.Equal("Enquiry Updated  Successfully", phone.WaitForAlert().Message);
+			Assert.Same(saved, PhoneSession.Store.Rows("enquiries").Last());
+			Assert.Equal(7, (int)saved["LeadSource"]);
 		}
 
 		// E5 + E6: the enquiry's details and answers are shown; Reject asks, then the backend marks it rejected.

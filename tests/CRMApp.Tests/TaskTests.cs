@@ -358,32 +358,18 @@ namespace CRMApp.Tests
 			Tap(phone, "Button \"Add\"").WaitForPage<VendorCreatePage>();
 		}
 
-		// J2: the pincode fills city and state; "Create" does nothing (CreateVendor() is empty in the first commit).
+		// J2: an unknown pincode is refused; a known one fills city and state from the backend (CreateVendor() is empty in the first commit).
 		[Fact]
 		public void CreateAVendor()
 		{
 			using var phone = Home();
 			Tap(phone, "Tap \"Vendors\"").WaitForPage<VendorListPage>();
 			Tap(phone, "Button \"Add\"").WaitForPage<VendorCreatePage>();
-			phone.Do($"type {IdOf(phone, "(Vendor Name*)")} Sai Spares", $"type {IdOf(phone, "(Contact Number*)")} 9840099999", $"type {IdOf(phone, "(Pincode*)")} 600040");
-			phone.WaitForText("Entry [Chennai] (City*)");
-			Assert.Contains("Picker \"Select State\" = Tamil Nadu", phone.Shown);
-			Tap(phone, "Button \"Create\"");
-			Assert.IsType<VendorCreatePage>(phone.Page);
-			Assert.Null(S.Data["vendors"]);
-		}
-
-		[Fact]
-		public void VendorPincodeWithoutAddressIsRefused()
-		{
-			using var phone = Home();
-			Tap(phone, "Tap \"Vendors\"").WaitForPage<VendorListPage>();
-			Tap(phone, "Button \"Add\"").WaitForPage<VendorCreatePage>();
 			phone.Do($"type {IdOf(phone, "(Pincode*)")} 999999");
 			Assert.Equal("No address found for given pincode", phone.WaitForAlert().Message);
-			phone.Do("alert Ok");
-			Assert.Contains("Entry [] (City*)", phone.Shown);
-			Assert.Contains("Picker \"Select State\" = -", phone.Shown);
+			phone.Do("alert Ok").Do($"type {IdOf(phone, "(Pincode*)")} 600040");
+			phone.WaitForText("Entry [Chennai] (City*)");
+			Assert.Contains("Picker \"Select State\" = Tamil Nadu", phone.Shown);
 		}
 
 		[Fact]

@@ -111,7 +111,11 @@ namespace CRMApp.Views.CRM
                         entry.Placeholder = item.IsRequired == 0 ? item.LabelName + "*" : item.LabelName;
                         if (item.AddressKey == 3)//Pincode
                         {
-                            item.userAns = entry.Text = "999999";
+                            item.userAns = entry.Text = objContactViewModel.isScanner ? objContactViewModel.PinCode : "999999";
+                        }
+                        else if (item.AddressKey == 0 && objContactViewModel.isScanner)
+                        {
+                            item.userAns = entry.Text = objContactViewModel.Address;
                         }
                         entry.TextChanged += (sender, args) =>
                         {
@@ -159,6 +163,8 @@ namespace CRMApp.Views.CRM
                 var next = PickerOf(item.AddressKey == 7 ? 4 : item.AddressKey == 4 ? 2 : 1);
                 if (next != null)
                     next.ItemsSource = list?.Select(x => x.Name).ToList();
+                if (next != null && list != null && objContactViewModel.isScanner) // the scanned card's state, then town, then area
+                    next.SelectedIndex = list.FindIndex(x => string.Equals(x.Name, item.AddressKey == 7 ? objContactViewModel.States.ElementAtOrDefault(objContactViewModel.StateIndex) : item.AddressKey == 4 ? objContactViewModel.City : objContactViewModel.Area, StringComparison.OrdinalIgnoreCase));
             });
         }
 

@@ -190,8 +190,8 @@ namespace CRMApp.ViewModels
                             ProductCategoryIndex = ProductCategories.IndexOf(lstProductCategories.Where(a => a.ProductCategoryId == enquiryQns.objEnquiry.ProductCategoryId.Value).Select(x => x.Productcategory).FirstOrDefault());
                             LoanAmt = enquiryQns.objEnquiry.LoanAmount.ToString();
                             ComfortableEMI = enquiryQns.objEnquiry.ComfortableEMI.ToString();
-                            SourceTypeIndex = leadSources.ElementAt((int)enquiryQns.objEnquiry.LeadSource).Key;
-                            LeadStatusIndex = leadStatus.ElementAt((int)enquiryQns.objEnquiry.LeadType).Key;
+                            SourceTypeIndex = leadSources.Keys.ToList().IndexOf((int)enquiryQns.objEnquiry.LeadSource);
+                            LeadStatusIndex = leadStatus.Keys.ToList().IndexOf((int)enquiryQns.objEnquiry.LeadType);
                             Followupdate = enquiryQns.objEnquiry.FollowupDate.Value;
                             PinCode = enquiryQns.objEnquiry.PINCode;
                             EnquiryId = enquiryQns.objEnquiry.EnquiryId;
