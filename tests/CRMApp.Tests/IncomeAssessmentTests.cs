@@ -17,7 +17,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void KiranaCAM()
 		{
-			var task = CamTask(1);
+			var task = S.Find("tasks", 9004);
 			using var phone = Segment(task, "KiranaSegmentPage");
 			FillKirana(phone, "4", "200", "1200000", ("Sales Bills", "5000"), ("Sales Bills", "7000"), ("Sales Bills", "9000"));
 			Assert.Equal("Kirana Segment details has been saved", phone.WaitForAlert().Message);
@@ -33,7 +33,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void TradingCAM()
 		{
-			var task = CamTask(2);
+			var task = S.Find("tasks", 9015);
 			using var phone = Segment(task, "TradingSegmentPage");
 			phone.Do($"type {IdOf(phone, "(No Of Employees)")} 2", $"type {IdOf(phone, "(Business Premises)")} 150", $"pick {IdOf(phone, "Picker \"Sales Type\"")} Yearly");
 			phone.Do($"type {IdOf(phone, "(Year)")} 900000");
@@ -57,7 +57,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void ServiceCAM()
 		{
-			var task = CamTask(3);
+			var task = S.Find("tasks", 9016);
 			using var phone = Segment(task, "ServiceSegmentPage");
 			foreach (var (picker, choice) in new[] { ("Type Of Business*", "Salon / Beauty Parlour"), ("Weekly Off Day*", "Tuesday"), ("How Employee Is Paid*", "Monthly"),
 				("Day Of Maximum Customers*", "Sunday"), ("Involved In Trading Business*", "No"), ("Accept Digital Payments*", "Yes"), ("Online Delivery Tied Up*", "No"), ("Register Maintained*", "Yes") })
@@ -80,7 +80,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void ManufacturingCAM()
 		{
-			var task = CamTask(4);
+			var task = S.Find("tasks", 9017);
 			using var phone = Segment(task, "Manufacturing");
 			phone.Do($"type {IdOf(phone, "(Years In Current Business)")} 5", $"type {IdOf(phone, "(Size Of Business)")} 400");
 			phone.Do($"tap {After(phone, "Label \"Products\"", "Button \"Add\"")}");
@@ -111,7 +111,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void LivestockIncomeAssessment()
 		{
-			var task = CamTask(5);
+			var task = S.Find("tasks", 9018);
 			using var phone = Segment(task, "IncomeAssessmentPage");
 			phone.Do($"type {IdOf(phone, "(Monthly Total cost of Cattle Maintainance)")} 4000", $"type {IdOf(phone, "(Monthly Household Expense)")} 9000");
 			foreach (var (kind, lactating) in new[] { ("CrossBreed", 3), ("Buffalo", 2), ("DesiCow", 1) })
@@ -132,7 +132,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void SecuredLoanPropertyVisit()
 		{
-			var task = CamTask(9, 9005);
+			var task = S.Find("tasks", 9022);
 			using var phone = Home();
 			Tap(phone, "Tap \"Approval Tasks\"").WaitForPage<WorkflowTasksCountPage>();
 			Tap(phone, "Secured Loan Visit").WaitForText($"# {task["WorkflowDataId"]} |");
@@ -157,7 +157,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void KiranaSaveNeedsThreeBillsAndABackendThatAccepts()
 		{
-			var task = CamTask(1);
+			var task = S.Find("tasks", 9019);
 			using var phone = Segment(task, "KiranaSegmentPage");
 			FillKirana(phone, "1", "80", "500000", ("Sales Bills", "100"), ("Sales Bills", "200"), ("Purchase Bills", "300"), ("Purchase Bills", "400"));
 			Assert.Equal("Minimum 3 Bills required in Sales or Purchase.", phone.WaitForAlert().Message);
@@ -179,7 +179,7 @@ namespace CRMApp.Tests
 		[Fact]
 		public void LivestockNeedsEachKindOfCattleOnce()
 		{
-			var task = CamTask(5);
+			var task = S.Find("tasks", 9020);
 			using var phone = Segment(task, "IncomeAssessmentPage");
 			phone.Do($"tap {Ids(phone, "Button \"Save\"").Last()}");
 			Assert.Equal("Please enter Cattle Details", phone.WaitForAlert().Message);
@@ -195,19 +195,11 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain(S.Rows("camData"), c => (long)c["LeadDetailId"] == (long)task["EntityId"]);
 		}
 
-		// A new CAM task of a lead whose CAM data is saved opens the saved data's page, filled, whatever the lead's segment says.
+		// A new CAM task of a lead whose CAM data is saved opens the saved data's page, filled, whatever the lead's segment (Trading) says.
 		[Fact]
 		public void SavedCamDataChoosesThePage()
 		{
-			var task = CamTask(1);
-			using (var first = Segment(task, "KiranaSegmentPage"))
-			{
-				FillKirana(first, "6", "300", "800000", ("Sales Bills", "100"), ("Sales Bills", "200"), ("Sales Bills", "300"));
-				first.WaitForAlert(); first.Do("alert ok").WaitForPage<MainPage>();
-			}
-			var again = NewTaskFor(task);
-			lock (S) S.Find("leads", (long)task["EntityId"])["LoanSegmentId"] = 2;
-			using var phone = Segment(again, "KiranaSegmentPage");
+			using var phone = Segment(S.Find("tasks", 9021), "KiranaSegmentPage");
 			phone.WaitForText("Entry [6] (No Of Employees)");
 			Assert.Contains("Entry [300] (Business Premises)", phone.Shown);
 			Assert.Contains("Label \"200.0\"", phone.Shown);
@@ -233,37 +225,6 @@ namespace CRMApp.Tests
 				phone.Do($"type {IdOf(phone, "(Bill Amount*)")} {amount}", $"tap {IdOf(phone, "Button \"Save\"")}").WaitForText($"Label \"{amount}\"");
 			}
 			phone.Do($"tap {Ids(phone, "Button \"Save\"").Last()}");
-		}
-
-		// Another pending task like the given one, for the same lead.
-		static JObject NewTaskFor(JObject task)
-		{
-			lock (S)
-			{
-				var t = (JObject)task.DeepClone();
-				t["TaskDataId"] = 0; t["TaskStatusId"] = 0;
-				t["WorkflowDataId"] = S.Rows("tasks").Max(x => (long)x["WorkflowDataId"]) + 1;
-				return S.Add("tasks", t);
-			}
-		}
-
-		// A lead of the given loan segment (a copy of the seed task's lead with its borrowers) and a new task like the seed (CAM 9004, property visit 9005) for it.
-		static JObject CamTask(long segment, long seed = 9004)
-		{
-			lock (S)
-			{
-				var t = (JObject)S.Find("tasks", seed).DeepClone();
-				var lead = (JObject)S.Find("leads", (long)t["EntityId"]).DeepClone();
-				lead["LeadDetailId"] = 0; lead["LoanSegmentId"] = segment; lead.Remove("Secured");
-				var id = (long)S.Add("leads", lead)["LeadDetailId"];
-				foreach (var lc in S.Where("leadCustomers", "LeadDetailId", (long)t["EntityId"]).ToList())
-				{
-					var c = (JObject)lc.DeepClone(); c["LeadCustomerId"] = 0; c["LeadDetailId"] = id; S.Add("leadCustomers", c);
-				}
-				t["TaskDataId"] = 0; t["EntityId"] = id;
-				t["WorkflowDataId"] = S.Rows("tasks").Max(x => (long)x["WorkflowDataId"]) + 1;
-				return S.Add("tasks", t);
-			}
 		}
 
 		// Home, tile "Approval Tasks", tile "Income Assessment", then the task's row: the segment's page.

@@ -28,8 +28,11 @@ namespace CRMApp.Tests
 		{
 			using var phone = Home();
 			Tap(phone, "Tap \"FI\"").WaitForPage<TaskTypeSelectionPage>();
-			Assert.Contains("Tap \"Finance\"", phone.Shown);
-			Assert.Contains("Tap \"CAM\"", phone.Shown);
+			foreach (var (choice, workflow) in new[] { ("Finance", 7018), ("CAM", 7019) })
+			{
+				Tap(phone, $"Tap \"{choice}\"").WaitForText($"# {workflow} |");
+				phone.Do("back").WaitForPage<TaskTypeSelectionPage>();
+			}
 			Tap(phone, "Tap \"Lead\"").WaitForPage<TaskTodoListPage>();
 			phone.WaitForText($"List ({Pending(t => (int)t["EntityType"] == 7 && (int)t["TaskTypeId"] is 22 or 23)} rows)");
 			Assert.DoesNotContain("| Approval Task |", phone.Shown);
@@ -294,6 +297,7 @@ namespace CRMApp.Tests
 			{
 				Tap(phone, tile).WaitForPage<TaskTodoListPage>();
 				int n = Pending(t => (int)t["EntityType"] == type && (int)t["TaskTypeId"] is 11 or 21 or 102);
+				Assert.NotEqual(0, n);
 				phone.WaitForText($"List ({n} rows)");
 				Assert.Equal(n, phone.Shown.Split('\n').Count(l => l.Contains("Tap \"#") && l.Contains(workflow)));
 				phone.Do("back").WaitForPage<WorkflowTasksCountPage>();
