@@ -66,6 +66,7 @@ namespace CRMApp.Tests
 			Assert.Equal("Enquiry Updated  Successfully", phone.WaitForAlert().Message);
 			Assert.Same(saved, PhoneSession.Store.Rows("enquiries").Last());
 			Assert.Equal(7, (int)saved["LeadSource"]);
+			Assert.DoesNotContain(saved["lstQuestionAnswer"], a => (string)a["Answer"] == "120000");   // the new answers replace the old
 		}
 
 		// E5 + E6: the enquiry's details and answers are shown; Reject asks, then the backend marks it rejected.

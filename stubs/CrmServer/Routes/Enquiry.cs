@@ -19,7 +19,7 @@ namespace CrmServer
                 row["QuestionSetsId"] = b["QuestionSetsId"]; row["lstQuestionAnswer"] = b["lstQuestionAnswer"] ?? new JArray(); row["Location"] = b["Location"];
                 var old = S.Find("enquiries", (long?)e["EnquiryId"] ?? 0);
                 if (old == null) { row["EnquiryId"] = 0; row["StatusId"] = 0; row["CreatedBy"] = Me["UserId"]; row["CreatedOn"] = Store.Now; S.Add("enquiries", row); }
-                else { row["StatusId"] = old["StatusId"]; row["CreatedBy"] = old["CreatedBy"]; row["CreatedOn"] = old["CreatedOn"]; old.Merge(row); row = old; }
+                else { row["StatusId"] = old["StatusId"]; row["CreatedBy"] = old["CreatedBy"]; row["CreatedOn"] = old["CreatedOn"]; old.Merge(row, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace }); row = old; }
                 return EnquiryDetails(row);
             });
             Get("LeadDetail/GetAllEnquiries", q => Arr(S.Rows("enquiries").Where(e => (int)e["StatusId"] == 0).Select(EnquiryView)));
