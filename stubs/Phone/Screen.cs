@@ -205,7 +205,7 @@ namespace CRMApp.Phone
 			if (words.Length == 0) return;
 			string Arg(int i) => words.Length > i ? words[i] : throw new ArgumentException($"{words[0]}: missing argument");
 			// an open alert is modal: the screen behind it takes no input until it is answered
-			if (Host.CurrentAlert != null && !(words[0].Equals("alert", StringComparison.OrdinalIgnoreCase) || words[0].Equals("show", StringComparison.OrdinalIgnoreCase)))
+			if (Host.CurrentAlert != null && words[0].ToLowerInvariant() is not ("alert" or "show"))
 				throw new InvalidOperationException($"{words[0]}: an alert is open, answer it first");
 			switch (words[0].ToLowerInvariant())
 			{
