@@ -132,18 +132,18 @@ namespace CRMApp.Tests
 			Assert.Equal(75000m, (decimal)PhoneSession.Store.Find("leads", 5003)["LoanAmount"]);
 		}
 
-		// D5: a business-loan draft goes from the guarantors' Save to the vehicle asset form; the asset is stored and D11 follows.
+		// D5: a business-loan draft goes from the guarantors' Save to the vehicle asset form; a suggested vehicle fills it, is stored on this lead and D11 follows.
 		[Fact]
 		public void AddAVehicleAsset() => KeepingDraft(() =>
 		{
 			using var phone = Product("Business Loan", "Unsecured Loan", "Term Loan", "Kirana", "Vyapar Plus");
 			phone.WaitForPage<AssetPage>();
 			phone.Do("type strAutoComplete TN59").WaitForText("TN59AB1234");   // a vehicle the backend knows, suggested as the plate is typed
-			phone.Do("type strAutoComplete TN01XY9999", $"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Manufacture Year*)")} 2023", $"type {IdOf(phone, "(Invoice Amount*)")} 85000")
-				.Do($"pick {IdOf(phone, "Vehicle Type*")} Two Wheeler").Do($"pick {IdOf(phone, "Vehicle Make*")} Hero").Do($"pick {IdOf(phone, "Vehicle Class*")} Passion")
-				.Do($"pick {IdOf(phone, "Vehicle Variant*")} Passion Pro", "tap btnCreateLead", "alert Yes").WaitForPage<LeadOtherDetailsPage>();
+			phone.Do("pick strAutoComplete TN59AB1234").WaitForText("Entry [Senthil Murugan] (Owner Name*)");
+			phone.WaitForText("Picker \"Vehicle Make*\" = Hero");
+			phone.Do($"pick {IdOf(phone, "Vehicle Class*")} Passion").Do($"pick {IdOf(phone, "Vehicle Variant*")} Passion Pro", "tap btnCreateLead", "alert Yes").WaitForPage<LeadOtherDetailsPage>();
 			var a = Assert.Single(PhoneSession.Store.Where("assets", "LeadDetailId", 5003));
-			Assert.True((string)a["RegistrationNo"] == "TN01XY9999" && (int)a["VehicleClassVariantId"] == 3 && (int)a["MfgYear"] == 2023);
+			Assert.True((string)a["RegistrationNo"] == "TN59AB1234" && (int)a["VehicleClassVariantId"] == 3 && (int)a["MfgYear"] == 2024);
 		});
 
 		// D7: a property-loan draft opens the property asset form; the details and the captured Sale Deed reach the backend, then D11.

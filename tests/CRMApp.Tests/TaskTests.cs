@@ -22,17 +22,25 @@ namespace CRMApp.Tests
 
 		static TaskTests() => File.WriteAllBytes(Photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAICAIAAABLbSncAAAAEUlEQVR4nGM4kWKEFTEMLQkAVkZXgTy9n4kAAAAASUVORK5CYII="));
 
-		// F1
+		// F1: a Finance or CAM task lists the customer it is for, and is approved only once that customer's FI is recorded.
 		[Fact]
 		public void ChooseTheFITaskType()
 		{
 			using var phone = Home();
-			Tap(phone, "Tap \"FI\"").WaitForPage<TaskTypeSelectionPage>();
-			foreach (var (choice, workflow) in new[] { ("Finance", 7018), ("CAM", 7019) })
+			foreach (var (choice, seed, customer) in new[] { ("Finance", 9024L, "Senthil Murugan"), ("CAM", 9025L, "Anitha Kumar") })
 			{
-				Tap(phone, $"Tap \"{choice}\"").WaitForText($"# {workflow} |");
-				phone.Do("back").WaitForPage<TaskTypeSelectionPage>();
+				var task = NewTask(seed);
+				Tap(phone, "Tap \"FI\"").WaitForPage<TaskTypeSelectionPage>();
+				OpenTask(phone, $"Tap \"{choice}\"", task).WaitForText($"{customer} | Borrower | View | Pending");
+				Tap(phone, "Button \"Approve\"");
+				Assert.Equal("one or more customers FI is pending", phone.WaitForAlert().Message);
+				phone.Do("alert Ok", $"tap {IdOf(phone, $"Tap \"# {task["EntityId"]}")}").WaitForPage<FIApprovalPage>();
+				Submit(Answer(phone, "Positive", "Yes", "Seen"));
+				Tap(phone, "Button \"Approve\"").Do("alert Yes");
+				Assert.Equal("Task Approved Successfully", phone.WaitForAlert().Message);
+				phone.Do("alert Ok").WaitForPage<MainPage>();
 			}
+			Tap(phone, "Tap \"FI\"").WaitForPage<TaskTypeSelectionPage>();
 			Tap(phone, "Tap \"Lead\"").WaitForPage<TaskTodoListPage>();
 			phone.WaitForText($"List ({Pending(t => (int)t["EntityType"] == 7 && (int)t["TaskTypeId"] is 22 or 23)} rows)");
 			Assert.DoesNotContain("| Approval Task |", phone.Shown);

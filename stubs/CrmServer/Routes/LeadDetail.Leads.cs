@@ -81,9 +81,8 @@ namespace CrmServer
             });
             Post("LeadDetail/SaveLoanAsset", b =>
             {
-                var a = (JObject)b; var id = (long?)a["LeadDetailId"] ?? 0; var reg = Plate(a["RegistrationNo"]);
+                var a = (JObject)b; var id = (long?)a["LeadDetailId"] ?? 0;
                 if (S.Find("leads", id) == null) return new JObject { ["ErrorMessage"] = "Lead not found" };
-                if (reg != "" && S.Rows("assets").Any(x => (long)x["LeadDetailId"] != id && Plate(x["RegistrationNo"]) == reg)) return new JObject { ["ErrorMessage"] = "This vehicle is already financed under another lead" };
                 var row = Store.Pick(a, "LeadDetailId", "LoanTypeId", "VehicleTypeId", "VehicleMakeId", "VehicleClassId", "VehicleClassVariantId", "MfgYear", "OwnerName", "RegistrationNo", "DateOfReg", "InvoiceAmount");
                 row["VehicleId"] = S.Rows("assets").FirstOrDefault(x => (long)x["LeadDetailId"] == id)?["VehicleId"] ?? 0;
                 S.Upsert("assets", row);

@@ -159,8 +159,9 @@ namespace CrmServer
             return o;
         }
 
-        // FIListModel rows: one per applicant of the task's lead, with this task's result if any.
-        IEnumerable<JObject> FIList(JObject t) => S.Where("leadCustomers", "LeadDetailId", (long)t["EntityId"]).Select(lc =>
+        // FIListModel rows: one per applicant of the task's lead (or the customer a non-lead task is for), with this task's result if any.
+        IEnumerable<JObject> FIList(JObject t) => ((int)t["EntityType"] == 7 ? S.Where("leadCustomers", "LeadDetailId", (long)t["EntityId"])
+            : new[] { new JObject { ["CustomerId"] = t["EntityId"], ["BorrowerTypeId"] = 0 } }).Select(lc =>
         {
             var c = S.Find("customers", (long)lc["CustomerId"]);
             var a = S.Rows("fiAudits").FirstOrDefault(x => (long)x["TaskDataId"] == (long)t["TaskDataId"] && (long)x["EntityId"] == (long)lc["CustomerId"]);
