@@ -203,7 +203,7 @@ namespace Xamarin.Forms
 		{
 			if (property.CoerceValue == null) return;
 			var s = GetSlot(property, true);
-			StoreValue(property, s, property.CoerceValue(this, GetValue(property)), s.FromStyle);
+			StoreValue(property, s, property.CoerceValue(this, GetValue(property)), s.FromStyle, true);   // as Xamarin.Forms: a coerced value reaches a two-way source
 		}
 
 		public void SetBinding(BindableProperty targetProperty, BindingBase binding) => SetBindingCore(targetProperty, binding, false);

@@ -76,7 +76,8 @@ namespace CRMApp.Tests
 			Assert.Equal("12, Main Road|Anna Nagar|Chennai|600040|24", string.Join("|", new[] { "AddressLine1", "Area", "Town", "Postcode", "StateId" }.Select(k => (string)c[k])));
 		}
 
-		// C5–C14: with "Detailed data entry" set, menu "Add Contact" runs the 10-step wizard and submits the customer with a KYC image.
+		// C5–C14: with "Detailed data entry" set, menu "Add Contact" opens the 10-step wizard; scanning an unknown Aadhaar card runs it with the card's
+		// details and address, and submits the customer with a KYC image.
 		[Fact]
 		public void CreateContactWithWizard()
 		{
@@ -89,9 +90,11 @@ namespace CRMApp.Tests
 				phone.Do("type npin1 1", "type npin2 2", "type npin3 3", "type npin4 4", "type cpin1 1", "type cpin2 2", "type cpin3 3", "type cpin4 4", "tap pncrtebtn", "alert Ok");
 				phone.WaitForPage<MainPage>();
 				phone.Do("tap menu").Do($"tap {IdOf(phone, "Add Contact").Split(' ')[0]}").WaitForPage<CreateCustomerDetailsPage>();
-				Fill(phone, "Picker \"Centre*\"=Anna Nagar", "Picker \"Salutation*\"=Ms", "Picker \"Gender*\"=Female", "(First Name*)=Meera", "(Last Name*)=Iyer", "(Care Of*)=Iyer R",
-					"Picker \"Relation\"=Father", "(Annual Income*)=300000", "Picker \"Marital Status\"=Single", "(Major Dependents*)=1", "(Minor Dependents*)=0", "Picker \"Select Occupation\"=Salaried");
-				phone.Do("date dtDOB 1994-03-05", $"photo {Face()}", $"tap {IdOf(phone, "Button \"Capture\"")}").Do($"tap {IdOf(phone, "Button \"Camera\"")}").WaitForText("Image Stream");
+				phone.Do("tap menu").Do($"tap {IdOf(phone, "#0  Home").Split(' ')[0]}").Do($"tap {IdOf(phone, "Tap \"Contacts\"")}").Do($"photo {Aadhaar("<?xml version=\"1.0\" encoding=\"UTF-8\"?>"
+					+ "<PrintLetterBarcodeData uid=\"567890123456\" name=\"Meera Iyer\" gender=\"F\" yob=\"1994\" co=\"D/O Iyer R\" house=\"7\" street=\"Lake Road\" loc=\"Kilpauk\" vtc=\"T Nagar\" dist=\"Chennai\" state=\"Tamil Nadu\" pc=\"600017\"/>")}")
+					.Do($"tap {IdOf(phone, "Tap \"Scan Aadhar\"")}").WaitForText("Entry [Iyer R] (Care Of*) (disabled)");
+				Fill(phone, "Picker \"Centre*\"=Anna Nagar", "Picker \"Relation\"=Father", "(Annual Income*)=300000", "Picker \"Marital Status\"=Single", "(Major Dependents*)=1", "(Minor Dependents*)=0", "Picker \"Select Occupation\"=Salaried");
+				phone.Do($"photo {Face()}", $"tap {IdOf(phone, "Button \"Capture\"")}").Do($"tap {IdOf(phone, "Button \"Camera\"")}").WaitForText("Image Stream");
 				phone.Do($"tap {IdOf(phone, "Button \"Next\"")}").WaitForPage<EmploymentDetailsPage>();
 				Fill(phone, "Picker \"Select Employment\"=Salaried");
 				Fill(phone, "(Monthly Income)=25000", "(Other Monthly Income)=5000");
@@ -99,10 +102,8 @@ namespace CRMApp.Tests
 				Next<ContactDetailsPage>(phone);
 				phone.Do("type entMobile 9876505678");
 				Next<AddressDetailsPage>(phone);
-				phone.WaitForText("Picker \"Select City*\"");
-				Fill(phone, "Picker \"Select State*\"=Tamil Nadu");
-				Fill(phone, "Picker \"Select City*\"=Chennai");
-				Fill(phone, "Picker \"Select Area\"=0", "(Address Line 1*)=7 Lake Road", "(PIN Code*)=600040", "Picker \"Correspondence Address\"=Present Address");
+				phone.WaitForText("Picker \"Select Area\" = T Nagar");
+				Fill(phone, "Picker \"Correspondence Address\"=Present Address");
 				Next<BusinessAddressDetails>(phone);
 				Next<CustomerBankDetailsPage>(phone);
 				phone.Do("type strAutoComplete SBIN0001234").WaitForText("suggestions: State Bank");
@@ -110,7 +111,7 @@ namespace CRMApp.Tests
 				phone.Do("pick accountType Savings Account", "type accNo 123456789012", "type accName Meera Iyer");
 				Next<ContactReferences>(phone);
 				Next<KYCDetails>(phone);
-				Fill(phone, "(Aadhaar Number)=567890123456", "(PAN Number)=CDEPK5678M");
+				Fill(phone, "(PAN Number)=CDEPK5678M");
 				Next<CustomerOtherDetails>(phone);
 				Fill(phone, "Picker \"ResidenceType*\"=Own", "(Duration of stay (months)*)=24", "Picker \"Select Area Type*\"=Urban");
 				Next<KYCUploadDocuments>(phone);
@@ -121,7 +122,7 @@ namespace CRMApp.Tests
 				var id = long.Parse(phone.WaitForAlert().Message.Replace("Contact Created Successfully with ID ", ""));
 				var c = PhoneSession.Store.Find("customers", id);
 				Assert.Equal("Meera", (string)c["FirstName"]);
-				Assert.Equal("567890123456", (string)c["AadharCard"]);
+				Assert.Equal("567890123456|7, Lake Road, Kilpauk|T Nagar|Chennai|600017|24", string.Join("|", new[] { "AadharCard", "AddressLine1", "Area", "Town", "Postcode", "StateId" }.Select(k => (string)c[k])));
 				var pdf = System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String((string)PhoneSession.Store.Rows("documents").Last(d => (long)d["EntityId"] == id)["Data"]));
 				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(pdf, @"/Type /Page\b").Count);
 				phone.Do("alert Ok").WaitForPage<MainPage>();

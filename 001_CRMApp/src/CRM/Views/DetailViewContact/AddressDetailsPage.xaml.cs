@@ -200,7 +200,11 @@ namespace CRMApp.Views.DetailViewContact
                         UDFentry.Placeholder = item.IsRequired == 0 ? item.LabelName + "*" : item.LabelName;
                         if (item.AddressKey == (int)Address.POBox)
                         {
-                            item.userAns = UDFentry.Text = "999999";
+                            item.userAns = UDFentry.Text = objContactViewModel.scanData?.apc ?? "999999";
+                        }
+                        else if (item.AddressKey == (int)Address.MainAddress && objContactViewModel.scanData != null)
+                        {
+                            item.userAns = UDFentry.Text = objContactViewModel.PresentAddress;
                         }
                         UDFentry.TextChanged += (sender, e) =>
                         {
@@ -229,6 +233,13 @@ namespace CRMApp.Views.DetailViewContact
                             UDFentry.IsEnabled = false;
                         }
                     }
+                }
+                var scan = objContactViewModel.scanData;
+                if (scan != null) // the scanned card's state, then town, then area
+                {
+                    Statepicker.SelectedIndex = objContactViewModel.lstCountryStates.FindIndex(x => string.Equals(x.Name, scan.astate, StringComparison.OrdinalIgnoreCase));
+                    townpicker.SelectedIndex = objContactViewModel.lstCountryTowns.FindIndex(x => string.Equals(x.Name, scan.adist, StringComparison.OrdinalIgnoreCase));
+                    areapicker.SelectedIndex = objContactViewModel.lstCountryAreas.FindIndex(x => string.Equals(x.Name, scan.avtc, StringComparison.OrdinalIgnoreCase));
                 }
                 CountryAddrUdf.Children.Add(gd);
             }
