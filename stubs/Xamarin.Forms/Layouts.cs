@@ -63,6 +63,9 @@ namespace Xamarin.Forms
 		protected override void InsertItem(int index, T item)
 		{
 			if (item == null) throw new ArgumentNullException(nameof(item));
+			var former = _owner is Layout ? (item.Parent as Layout)?.ViewChildren as IList : null;   // a view given to a layout leaves the layout it was in
+			if (former == this && IndexOf(item) < index) index--;
+			former?.Remove(item);
 			base.InsertItem(index, item);
 			_owner.AddLogicalChild(item, index);
 			_added?.Invoke(item);

@@ -184,6 +184,7 @@ namespace CRMApp.Tests
 				using var phone = Approvals();
 				OpenTask(phone, "Lead Approval Tasks", task).WaitForPage<TaskTodoViewPage>();
 				phone.WaitForText("KYC documents verified?*");
+				Assert.Single(phone.Shown.Split('\n'), l => l.Contains("KYC documents verified?*"));
 				Tap(phone, "camera.png").WaitForPage<FIDocuments>();
 				Tap(phone, "plus.png").Do($"photo {Photo}");
 				phone.Do($"tap {Before(phone, "Label \"Camera\"")}").WaitForAlert();
