@@ -208,7 +208,7 @@ namespace CRMApp.ViewModels
                 }
                 if (objBankUpdateCustomer != null)
                 {
-                    BankSearch = objBankUpdateCustomer.lstBankDetailViewModel?.FirstOrDefault().BankName;
+                    BankSearch = objBankUpdateCustomer.lstBankDetailViewModel?.FirstOrDefault()?.BankName;
                     if (!String.IsNullOrEmpty(BankSearch) && BankSearch.Length != 1)
                         MessagingCenter.Send(this, "Bank");
                     AcntTypeIndex = (int)objBankUpdateCustomer.AccountType;
