@@ -134,7 +134,8 @@ namespace CRMApp.ViewModels
                         var list1 = JsonConvert.DeserializeObject<List<MultipleUserModel>>(Application.Current.Properties["MultiUserList"].ToString());
                         list1.RemoveAll(r => r.UserId == objuserModel.UserId);
                         var nextUser = list1.Where(r => r.UserId != objuserModel.UserId).FirstOrDefault();
-                        nextUser.IsDefault = true;
+                        if (!list1.Any(r => r.IsDefault))
+                            nextUser.IsDefault = true;
                         Application.Current.Properties["MultiUserList"] = JsonConvert.SerializeObject(list1);
                         UsersList = new ObservableCollection<MultipleUserModel>(JsonConvert.DeserializeObject<List<MultipleUserModel>>(Application.Current.Properties["MultiUserList"].ToString()));
                         if (UsersList.Count < 3)
