@@ -317,7 +317,9 @@ namespace CRMApp.ViewModels
                             await Application.Current.MainPage.DisplayAlert("", outcomemodel.ErrorMessage, "ok");
                             OTPCompleteTaskVisible = true;
                             OTPVerifyTaskvisible = false;
+                            IsLoading = false;
                             BindData();
+                            return;
                         }
                         else
                         {
