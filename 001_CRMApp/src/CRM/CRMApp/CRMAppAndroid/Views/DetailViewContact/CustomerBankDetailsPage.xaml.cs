@@ -79,6 +79,13 @@ namespace CRMApp.Views.DetailViewContact
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            strAutoComplete.TextChanged -= RadAutoCompleteView_TextChanged;
+            strAutoComplete.TextChanged += RadAutoCompleteView_TextChanged;
+        }
+
         protected override void OnDisappearing()
         {
             strAutoComplete.TextChanged -= RadAutoCompleteView_TextChanged;
