@@ -87,6 +87,8 @@ namespace CRMApp.ViewModels
                     customerId = 0;
                 }
             }
+            try
+            {
             if (customerId > 0)
             {
                 var response = await CRMCalls.GetNotesById(customerId, 15);
@@ -102,6 +104,10 @@ namespace CRMApp.ViewModels
                 {
                     lstLeadNotes = JsonConvert.DeserializeObject<List<LeadNotes>>(response);
                 }
+            }
+            }
+            catch (Exception)
+            {
             }
         }
         private async void LogOut()
