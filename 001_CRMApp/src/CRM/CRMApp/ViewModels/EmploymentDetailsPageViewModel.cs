@@ -602,10 +602,13 @@ namespace CRMApp.ViewModels
                         navigationParams.Add("IsFromEnquiry", isfromenquiry);
                         navigationParams.Add("EnquiryDetails", enquirydetails); 
                     }
-                    AppConstants.customerData.EmploymentType = model.EmploymentType;
-                    AppConstants.customerData.Occupation = WorkDetails;
-                    AppConstants.customerData.objPLAssetDetail = model.objPLAssetDetail;
-                    AppConstants.customerData.objPLAssetDetail.PLOrganizationBorrower = model.objPLAssetDetail.PLOrganizationBorrower;
+                    if (AppConstants.customerData != null)
+                    {
+                        AppConstants.customerData.EmploymentType = model.EmploymentType;
+                        AppConstants.customerData.Occupation = WorkDetails;
+                        AppConstants.customerData.objPLAssetDetail = model.objPLAssetDetail;
+                        AppConstants.customerData.objPLAssetDetail.PLOrganizationBorrower = model.objPLAssetDetail.PLOrganizationBorrower;
+                    }
                     IsLeave = true;
                     navigationParams.Add("Regex", lstValidations);
                     await _navigationService.NavigateAsync(nameof(Views.DetailViewContact.ContactDetailsPage), navigationParams);
