@@ -121,8 +121,11 @@ namespace CRMApp.Views.DetailViewContact
                             Statepicker.SelectedIndexChanged += (s, e) =>
                             {
                                 string resJsonAddress = null;
-                                item.userAns = objContactViewModel.lstCountryStates.Where(x => x.Name.Equals(Statepicker.SelectedItem.ToString(), StringComparison.InvariantCultureIgnoreCase))?.FirstOrDefault().Id;
-                                resJsonAddress = CRMCalls.GetCountryAddrAreas(-1, int.Parse(objContactViewModel.lstCountryStates?.Where(x => x.Name.Equals(Statepicker.SelectedItem.ToString(), StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault().Id), "");
+                                var selectedState = Statepicker.SelectedItem == null ? null : objContactViewModel.lstCountryStates?.FirstOrDefault(x => x.Name.Equals(Statepicker.SelectedItem.ToString(), StringComparison.InvariantCultureIgnoreCase));
+                                if (selectedState == null)
+                                    return;
+                                item.userAns = selectedState.Id;
+                                resJsonAddress = CRMCalls.GetCountryAddrAreas(-1, int.Parse(selectedState.Id), "");
                                 if (resJsonAddress != null)
                                 {
                                     objContactViewModel.lstCountryTowns = JsonConvert.DeserializeObject<List<AddrDDl>>(resJsonAddress);
@@ -153,6 +156,8 @@ namespace CRMApp.Views.DetailViewContact
                             townpicker.SelectedIndexChanged += (s, e) =>
                             {
                                 string resJsonAddress = null;
+                                if (townpicker.SelectedItem == null)
+                                    return;
                                 item.userAns = townpicker.SelectedItem.ToString();
                                 resJsonAddress = CRMCalls.GetCountryAddrAreas(-1, -1, townpicker.SelectedItem.ToString());
                                 if (resJsonAddress != null)
@@ -238,14 +243,15 @@ namespace CRMApp.Views.DetailViewContact
                 if (scan != null) // the scanned card's state, then town, then area
                 {
                     Statepicker.SelectedIndex = objContactViewModel.lstCountryStates.FindIndex(x => string.Equals(x.Name, scan.astate, StringComparison.OrdinalIgnoreCase));
-                    townpicker.SelectedIndex = objContactViewModel.lstCountryTowns.FindIndex(x => string.Equals(x.Name, scan.adist, StringComparison.OrdinalIgnoreCase));
-                    areapicker.SelectedIndex = objContactViewModel.lstCountryAreas.FindIndex(x => string.Equals(x.Name, scan.avtc, StringComparison.OrdinalIgnoreCase));
+                    townpicker.SelectedIndex = objContactViewModel.lstCountryTowns?.FindIndex(x => string.Equals(x.Name, scan.adist, StringComparison.OrdinalIgnoreCase)) ?? -1;
+                    areapicker.SelectedIndex = objContactViewModel.lstCountryAreas?.FindIndex(x => string.Equals(x.Name, scan.avtc, StringComparison.OrdinalIgnoreCase)) ?? -1;
                 }
                 CountryAddrUdf.Children.Add(gd);
             }
             catch (Exception ex)
             {
                 objContactViewModel.IsLoading = false;
+                DisplayAlert("Information", "Oops!Something went wrong.Please try again later.", "ok");
             }
         }
         protected override void OnDisappearing()
