@@ -219,7 +219,7 @@ namespace CRMApp.Views.CRM
                                         Format = "dd-MM-yyyy",
                                         Style = Application.Current.Resources["BasicDatePickerStyle"] as Style
                                     };
-                                    item.UserAnswer = DateTime.Now.Date.ToString("dd-MM-yyyy");
+                                    if (string.IsNullOrEmpty(item.UserAnswer)) item.UserAnswer = DateTime.Now.Date.ToString("dd-MM-yyyy");
 
                                     gd.Children.Add(dtpicker, 1, sectionall.IndexOf(item));
                                     dtpicker.Date = item.UserAnswer == null ? DateTime.Now : DateTime.ParseExact(item.UserAnswer, "dd-MM-yyyy", CultureInfo.InvariantCulture).Date;
