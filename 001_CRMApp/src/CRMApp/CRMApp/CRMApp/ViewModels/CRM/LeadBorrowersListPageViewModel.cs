@@ -296,6 +296,8 @@ namespace CRMApp.ViewModels.CRM
                             var data = AdrObj.PrintLetterBarcodeData;
                             Device.BeginInvokeOnMainThread(async () =>
                             {
+                                try
+                                {
                                 await App.Current.MainPage.Navigation.PopAsync();
 
                                 IsLoading = true;
@@ -329,11 +331,22 @@ namespace CRMApp.ViewModels.CRM
                                         IsLoading = false;
                                     }
 
-
+                                }
+                                catch (Exception ex)
+                                {
+                                    IsLoading = false;
+                                    Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
+                                }
                             });
                         }
                         catch (Exception E)
                         {
+                            Microsoft.AppCenter.Crashes.Crashes.TrackError(E);
+                            Device.BeginInvokeOnMainThread(async () =>
+                            {
+                                await App.Current.MainPage.Navigation.PopAsync();
+                                await App.Current.MainPage.DisplayAlert("", "Unable to read the scanned code", "Ok");
+                            });
                         }
                     };
                     await App.Current.MainPage.Navigation.PushAsync(scanPage);
