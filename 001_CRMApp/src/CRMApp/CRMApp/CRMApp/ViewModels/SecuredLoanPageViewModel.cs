@@ -609,6 +609,7 @@ namespace CRMApp.ViewModels
                     };
                     Crashes.TrackError(tp, eventProperties);
                     IsLoading = false;
+                    await Application.Current.MainPage.DisplayAlert("Information", "Oops!Something went wrong.Please try again later.", "ok");
                 }
             }
             else
