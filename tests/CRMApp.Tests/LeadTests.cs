@@ -175,8 +175,10 @@ namespace CRMApp.Tests
 			phone.Do($"tap {IdOf(phone, "Button \"Save\"")}");
 			Assert.Equal("Please add atleast one security", phone.WaitForAlert().Message);
 			phone.Do("alert Ok", "tap btnAddSecurity").WaitForPage<LeadCollateralCreationPage>();
-			phone.Do($"pick {IdOf(phone, "Collateral Type*")} Debtors").Do($"pick {IdOf(phone, "Category Type*")} Book Debts").Do($"pick {IdOf(phone, "Ownership*")} Single")
-				.Do($"type {IdOf(phone, "(Ownership %*)")} 100", $"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Value*)")} 150000", $"tap {IdOf(phone, "Button \"ADD\"")}");
+			phone.Do($"pick {IdOf(phone, "Collateral Type*")} Debtors").Do($"pick {IdOf(phone, "Category Type*")} Book Debts").Do($"pick {IdOf(phone, "Ownership*")} Partnership")
+				.Do($"type {IdOf(phone, "(Owner Name*)")} Lakshmi", $"type {IdOf(phone, "(Value*)")} 150000", $"tap {IdOf(phone, "Button \"ADD\"")}");
+			Assert.Equal("Please enter Property Owner1 Name", phone.WaitForAlert().Message);   // a partnership needs its co-owners
+			phone.Do("alert Ok").Do($"pick {IdOf(phone, "Ownership*")} Single").Do($"type {IdOf(phone, "(Ownership %*)")} 100", $"tap {IdOf(phone, "Button \"ADD\"")}");
 			phone.WaitForText("Lakshmi | Debtors | Book Debts");
 			phone.Do($"tap {IdOf(phone, "Label \"Edit\"")}").WaitForText("Entry [150000.0] (Value*)");
 			phone.Do($"type {IdOf(phone, "(Value*)")} 175000", $"tap {IdOf(phone, "Button \"UPDATE\"")}").WaitForPage<LeadSecurityPage>();

@@ -1488,7 +1488,7 @@ namespace CRMApp.ViewModels.CRM
 
                     if (OwnershipIndex == 0 || IsPartnerShip)
 					{
-						if (IsPartnerShip && OwnershipIndex == 0)
+						if (IsPartnerShip && OwnershipIndex == 1)
 						{
 							if (string.IsNullOrEmpty(PropertyOwnerName1))
 							{
