@@ -92,12 +92,19 @@ namespace CRMApp.Tests
 		[Fact]
 		public void MakeContactFromEnquiry()
 		{
+			MakeLeadFromEnquiry(e => { e["LoanSegmentId"] = 2; e["ProductCategoryId"] = 2; }, "Product Category*\" = Working Capital", "Loan Segment*\" = Trading");
+			// an enquiry for another product fills the form with that product's segments and schemes
+			MakeLeadFromEnquiry(e => { e["ProductTypeId"] = 1; e["LoanTypeId"] = 5; e["LoanSegmentId"] = 7; e["ProductCategoryId"] = 4; }, "Loan Segment*\" = Two Wheeler Loan", "Picker \"Scheme\" = -  [Wheels Easy]");
+		}
+
+		static void MakeLeadFromEnquiry(Action<JObject> product, params string[] shown)
+		{
 			var S = PhoneSession.Store;
 			JObject enq, cust;
 			lock (S)
 			{
 				enq = (JObject)S.Find("enquiries", 1).DeepClone();
-				enq["EnquiryId"] = 0; enq["Name"] = "Kumaran"; enq["LoanAmount"] = 275000; enq["LoanSegmentId"] = 2; enq["ProductCategoryId"] = 2; enq["LeadType"] = 1;
+				enq["EnquiryId"] = 0; enq["Name"] = "Kumaran"; enq["LoanAmount"] = 275000; enq["LeadType"] = 1; product(enq);
 				S.Add("enquiries", enq);
 				cust = (JObject)S.Find("customers", 1005).DeepClone();
 				cust["CustomerId"] = 0; cust["FirstName"] = "Kavitha";
@@ -112,7 +119,7 @@ namespace CRMApp.Tests
 				phone.Do($"tap {IdOf(phone, "Tap \"Search Contact\"")}").Do("type firstName Kavitha", "tap searchContactBtn");
 				phone.Do($"tap {IdOf(phone, $"Tap \"# {cust["CustomerId"]}")}").WaitForPage<ContactViewPage>();
 				phone.Do($"tap {IdOf(phone, "Button \"Make Lead\"")}").WaitForPage<LeadCreationPage>();
-				foreach (var f in new[] { "Entry [275000] (Proposed Amount*)", "Product Category*\" = Working Capital", "Loan Segment*\" = Trading", "Lead Status*\" = Cold" }) phone.WaitForText(f);
+				foreach (var f in shown.Append("Entry [275000] (Proposed Amount*)").Append("Lead Status*\" = Cold")) phone.WaitForText(f);
 				Assert.Equal((long)cust["CustomerId"], (long)enq["CustomerId"]);
 				Assert.Equal((long)enq["EnquiryId"], (long)cust["EnquiryId"]);
 			}

@@ -504,9 +504,18 @@ namespace CRMApp.ViewModels.CRM
         {
             try
             {
-                JObject VendorsResponse = JObject.Parse(await CRMCalls.GetVendorsLeadSource());
-                leadSources = JsonConvert.DeserializeObject<Dictionary<int, string>>(VendorsResponse.ToString());
-                SourceTypes = new ObservableCollection<string>(leadSources.Select(a => a.Value));
+                try
+                {
+                    JObject VendorsResponse = JObject.Parse(await CRMCalls.GetVendorsLeadSource());
+                    leadSources = JsonConvert.DeserializeObject<Dictionary<int, string>>(VendorsResponse.ToString());
+                    SourceTypes = new ObservableCollection<string>(leadSources.Select(a => a.Value));
+                }
+                catch (Exception vendorEx)
+                {
+                    Crashes.TrackError(vendorEx);
+                    leadSources = new Dictionary<int, string>();
+                    SourceTypes = new ObservableCollection<string>();
+                }
 
                 if (SourceTypes.Count == 0)
                 {
@@ -810,7 +819,7 @@ namespace CRMApp.ViewModels.CRM
                     }
                     try
                     {
-                        if (int.Parse(LoanAmount) <= 0)
+                        if (decimal.Parse(LoanAmount) <= 0)
                         {
                             await Application.Current.MainPage.DisplayAlert("", "Proposed Amount should be greater than Zero", "Ok");
                             IsLoading = false;
@@ -935,8 +944,8 @@ namespace CRMApp.ViewModels.CRM
                             LoanDetailsJson.SubSegmentId = lstLoanSubsegments[LoanSubSegmentIndex].SubSegmentId;
                         if (ProductCategoryIndex >= 0 && lstProductCategories.Count > 0)
                         {
-                            lstProductCategories = lstProductCategories.Where(i => (int)i.LoanType == loanTypes.ElementAt(LoanTypeIndex).Key).ToList();
-                            LoanDetailsJson.ProductCategoryId = lstProductCategories[ProductCategoryIndex].ProductCategoryId;
+                            var filteredCategories = lstProductCategories.Where(i => (int)i.LoanType == loanTypes.ElementAt(LoanTypeIndex).Key).ToList();
+                            LoanDetailsJson.ProductCategoryId = filteredCategories[ProductCategoryIndex].ProductCategoryId;
 
                         }
                         LoanDetailsJson.PurposeofLoan = lstPurposeOfLoans[LoanPurposesIndex].PurposeOfLoanId;
@@ -1483,7 +1492,7 @@ namespace CRMApp.ViewModels.CRM
         {
             try
             {
-                string GetLoanTypesResp = await CRMCalls.GetLoanTypesByProduct(4);
+                string GetLoanTypesResp = await CRMCalls.GetLoanTypesByProduct(objEnquiries.ProductTypeId);
                 if (GetLoanTypesResp != null)
                 {
                     JObject LoanTypesResp = JObject.Parse(GetLoanTypesResp);
@@ -1503,7 +1512,7 @@ namespace CRMApp.ViewModels.CRM
         {
             try
             {
-                JArray schemeTypesResp = JArray.Parse(await CRMCalls.GetSchemeTypesByProductType(4, AppConstants.loginModel.CompanyRoles[BranchIndex].CompanyRoleId));
+                JArray schemeTypesResp = JArray.Parse(await CRMCalls.GetSchemeTypesByProductType(objEnquiries.ProductTypeId, AppConstants.loginModel.CompanyRoles[BranchIndex].CompanyRoleId));
                 if (schemeTypes != null)
                 {
                     schemeemodel = JsonConvert.DeserializeObject<List<SchemeModel>>(schemeTypesResp.ToString());
