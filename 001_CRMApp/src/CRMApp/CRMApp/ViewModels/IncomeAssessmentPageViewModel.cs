@@ -951,6 +951,7 @@ namespace CRMApp.ViewModels
                 catch (System.Exception ex)
                 {
                     IsLoading = false;
+                    await Application.Current.MainPage.DisplayAlert("Alert", "Oops!Something went wrong.Please try again later.", "ok");
                 }
             }
             IsLoading = false;
@@ -1311,12 +1312,12 @@ namespace CRMApp.ViewModels
                     {
                         if (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO != null)
                         {
-                            SoldMilkIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.IsMilkSold - 1;
+                            SoldMilkIndex = ((int?)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.IsMilkSold - 1) ?? SoldMilkIndex;
                             MonthlyCstOfMaintain = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.TotalCattleMaintenance != null ? objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.TotalCattleMaintenance.ToString() : string.Empty;
                             MonthlyHouseholdExpense = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.MonthlyHouseholdExpense != null ? objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.MonthlyHouseholdExpense.ToString() : string.Empty;
-                            this.lstcattleDetailDTOs = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.lstCattleDetailDTOs;
-                            this.lstLiveStockAdditionalIncomeDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objLiveStockAdditionalIncomeDTOs;
-                            this.lstExpenseAssessmentDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.lstExpenseAssessmentDTOs;
+                            this.lstcattleDetailDTOs = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objCattleStockDTO?.lstCattleDetailDTOs ?? new ObservableCollection<CattleDetailDTO>();
+                            this.lstLiveStockAdditionalIncomeDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objLiveStockAdditionalIncomeDTOs ?? new ObservableCollection<LiveStockAdditionalIncomeDTO>();
+                            this.lstExpenseAssessmentDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.lstExpenseAssessmentDTOs ?? new ObservableCollection<ExpenseAssessmentDTO>();
                             if (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objLiveStockSavingDetailDTOs != null)
                             {
                                 fdAmount = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objLiveStockSavingDetailDTOs?.SingleOrDefault(i => i.SavingDetail == enumSavingDetailTypes.FD) != null ? objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMLiveStockDTO?.objLiveStockSavingDetailDTOs?.SingleOrDefault(i => i.SavingDetail == enumSavingDetailTypes.FD)?.Amount.ToString() : string.Empty;
