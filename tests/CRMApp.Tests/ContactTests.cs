@@ -111,6 +111,13 @@ namespace CRMApp.Tests
 				phone.Do("pick accountType Savings Account", "type accNo 123456789012", "type accName Meera Iyer");
 				Next<ContactReferences>(phone);
 				Next<KYCDetails>(phone);
+				Fill(phone, "(PAN Number)=ABCPL1234K");   // Lakshmi's PAN: viewing her contact doesn't let the copy through
+				phone.WaitForAlert();
+				phone.Do("alert Yes").WaitForPage<ContactViewPage>();
+				phone.Do("back").WaitForPage<KYCDetails>();
+				phone.Do($"tap {IdOf(phone, "Button \"Next\"")}");
+				Assert.Equal("A customer with this PAN Number already exists", phone.WaitForAlert().Message);
+				phone.Do("alert Ok");
 				Fill(phone, "(PAN Number)=CDEPK5678M");
 				Next<CustomerOtherDetails>(phone);
 				Fill(phone, "Picker \"ResidenceType*\"=Own", "(Duration of stay (months)*)=24", "Picker \"Select Area Type*\"=Urban");

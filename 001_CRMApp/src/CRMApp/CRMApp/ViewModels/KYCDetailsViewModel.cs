@@ -663,7 +663,7 @@ namespace CRMApp.ViewModels
                                 DuplicatePan = true;
                                 if (Ischeck)
                                 {
-                                    DuplicatePan = false;
+                                    DuplicatePan = true;
                                     NavigationParameters parameterView = new NavigationParameters();
                                     parameterView.Add("ContactId", data.CustomerId);
                                     await _navigationService.NavigateAsync("ContactViewPage", parameterView);
