@@ -519,7 +519,8 @@ namespace CRMApp.ViewModels
                 if (lstBusinessInventoryParticular.Count > 0)
                 {
                     var wIndex = lstBusinessInventoryParticular.IndexOf(wPItem);
-                    lstBusinessInventoryParticular.RemoveAt(wIndex);
+                    if (wIndex >= 0)
+                        lstBusinessInventoryParticular.RemoveAt(wIndex);
                 }
             }
         }
