@@ -21,34 +21,34 @@ namespace CRMApp.ViewModels
                     objLeadDetailCAMVMDTO = parameters["camdata"] as LeadDetailCAMVMDTO;
                     if (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO != null)
                     {
-                        BusinessIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.TypeOfBusiness;
+                        BusinessIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.TypeOfBusiness).GetValueOrDefault();
                         BusPremiseSize = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.SizeofBusinessPremise == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.SizeofBusinessPremise.ToString();
                         WorkingHours = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.WorkingHours;
                         WorkingDays = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.WorkingDaysperWeek == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.WorkingDaysperWeek.ToString();
-                        WeeklyOffDay = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.WeeklyOffDay;
+                        WeeklyOffDay = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.WeeklyOffDay).GetValueOrDefault();
                         NoOfEmployees = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.Employees == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.Employees.ToString();
                         NoOfOwnerFamilyMem = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfOwnerFamily == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfOwnerFamily.ToString();
-                        PaymentIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.EmployeePaid;
+                        PaymentIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.EmployeePaid).GetValueOrDefault();
                         NoOfChairs = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfchairs == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfchairs.ToString();
                         NoOfTables = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfTables == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfTables.ToString();
                         NoOfMachines = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfMachines == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfMachines.ToString();
                         AvgCustPerDay = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfCustPerDay == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfCustPerDay.ToString();
                         CustSpendAmt = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.AmtSpendByCust == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.AmtSpendByCust.ToString();
-                        MaxCustVisit = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.MaxNoOfCustDay;
+                        MaxCustVisit = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.MaxNoOfCustDay).GetValueOrDefault();
                         CustPerDay = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfCust == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfCust.ToString();
-                        BusTradingIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enTradingBusiness;
+                        BusTradingIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enTradingBusiness).GetValueOrDefault();
                         spOrSonSalary = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objIncomeAssessmentSerivceDTO?.RelativesSalary == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objIncomeAssessmentSerivceDTO?.RelativesSalary.ToString();
 
                         if (IsEatery)
                         {
                             CyclindersPerMonth = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.NoOfCylinders).GetValueOrDefault();
-                            CyclinderIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enumCylinderSize;
+                            CyclinderIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enumCylinderSize).GetValueOrDefault();
                             CoalsPerDay = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.CoalsPerDay).GetValueOrDefault();
                         }
 
-                        DailyRegisterIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enRegisterMaintenance;
-                        DigitPaymentIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enumDigitalPayments;
-                        DeliveryIndex = (int)objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enOnlineDelivery;
+                        DailyRegisterIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enRegisterMaintenance).GetValueOrDefault();
+                        DigitPaymentIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enumDigitalPayments).GetValueOrDefault();
+                        DeliveryIndex = (int)(objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objFieldObservationServiceDTO?.enOnlineDelivery).GetValueOrDefault();
                         lstAssessmentServiceDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.lstAssessmentServiceDTO;
                         lstIncomeEstimationServiceDTO = objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.lstIncomeEstimationServiceDTO;
                         salary = (objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objIncomeAssessmentSerivceDTO?.Salary == null) ? string.Empty : objLeadDetailCAMVMDTO?.objLeadDetailCAM?.objLeadDetailCAMDataDTO?.objCAMServiceDTO?.objIncomeAssessmentSerivceDTO?.Salary.ToString();
