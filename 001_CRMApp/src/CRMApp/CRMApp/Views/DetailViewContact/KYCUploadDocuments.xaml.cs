@@ -271,7 +271,7 @@ namespace CRMApp.Views.DetailViewContact
                                     await objUploadDocs._navigationService.NavigateAsync("myapp:///NavigationPage/HomePage");
                                     AppConstants.customerData = null;
                                 }
-                                if (!AppConstants.IsContactEditFromLead)
+                                else if (!AppConstants.IsContactEditFromLead)
                                 {
                                     await Application.Current.MainPage.DisplayAlert("", "Contact Updated Successfully", "Ok");
                                     await objUploadDocs._navigationService.NavigateAsync("myapp:///NavigationPage/HomePage");
