@@ -217,7 +217,7 @@ namespace CRMApp.Views
                                 gd.Children.Add(dp, 1, item.IndexOf(questionsList));
                                 dp.DateSelected += (s, e) =>
                                 {
-                                    questionsList.UserAnswer = Convert.ToString(dp.Date.Date);
+                                    questionsList.UserAnswer = dp.Date.Date.ToString("dd-MM-yyyy");
                                 };
 
                             }
