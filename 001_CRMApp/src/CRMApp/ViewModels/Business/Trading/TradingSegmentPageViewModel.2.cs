@@ -194,12 +194,22 @@ namespace CRMApp.ViewModels
             var loantypes = lstTradingFixedDTO.SingleOrDefault(x => x.UniqueLoanTypeId == UniqueLoanTypeId);
             if (loantypes != null)
             {
+                int emi = 0, loanAmount = 0, emiLeft = 0, outstanding = 0, tenure = 0;
+                if ((!string.IsNullOrEmpty(TBusEMI) && !int.TryParse(TBusEMI, out emi))
+                    || (!string.IsNullOrEmpty(TBusLoanAmount) && !int.TryParse(TBusLoanAmount, out loanAmount))
+                    || (!string.IsNullOrEmpty(TBusEMILeft) && !int.TryParse(TBusEMILeft, out emiLeft))
+                    || (!string.IsNullOrEmpty(TBusOutstandingAmount) && !int.TryParse(TBusOutstandingAmount, out outstanding))
+                    || (!string.IsNullOrEmpty(TBusTenure) && !int.TryParse(TBusTenure, out tenure)))
+                {
+                    Application.Current.MainPage.DisplayAlert("Alert", "Please enter valid numeric values.", "OK");
+                    return;
+                }
                 loantypes.LoanType = (enumLoanTypes)(LoanTypeIndex + 1);
-                loantypes.TradingFixedOblTypesDTO.EMI = !string.IsNullOrEmpty(TBusEMI) ? int.Parse(TBusEMI) : 0;
-                loantypes.TradingFixedOblTypesDTO.LoanAmount = !string.IsNullOrEmpty(TBusLoanAmount) ? int.Parse(TBusLoanAmount) : 0;
-                loantypes.TradingFixedOblTypesDTO.NoOfLeftEMI = !string.IsNullOrEmpty(TBusEMILeft) ? int.Parse(TBusEMILeft) : 0;
-                loantypes.TradingFixedOblTypesDTO.OutstandingAmount = !string.IsNullOrEmpty(TBusOutstandingAmount) ? int.Parse(TBusOutstandingAmount) : 0;
-                loantypes.TradingFixedOblTypesDTO.Tenure = !string.IsNullOrEmpty(TBusTenure) ? int.Parse(TBusTenure) : 0;
+                loantypes.TradingFixedOblTypesDTO.EMI = emi;
+                loantypes.TradingFixedOblTypesDTO.LoanAmount = loanAmount;
+                loantypes.TradingFixedOblTypesDTO.NoOfLeftEMI = emiLeft;
+                loantypes.TradingFixedOblTypesDTO.OutstandingAmount = outstanding;
+                loantypes.TradingFixedOblTypesDTO.Tenure = tenure;
                 lstTradingFixedDTO[lstTradingFixedDTO.IndexOf(loantypes)] = loantypes;
             }
             CloseUpdateLoanTypeCommandData();
