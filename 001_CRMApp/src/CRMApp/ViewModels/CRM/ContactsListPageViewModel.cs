@@ -419,10 +419,13 @@ namespace CRMApp.ViewModels.CRM
                 if (!string.IsNullOrEmpty(json1))
                 {
                     JArray json = JArray.Parse(json1);
-                    contacts = JsonConvert.DeserializeObject<ObservableCollection<ContactsList>>(json.ToString());
+                    var page = JsonConvert.DeserializeObject<ObservableCollection<ContactsList>>(json.ToString());
+                    if (offset == 0)
+                        contacts.Clear();
 
-                    foreach (ContactsList item in contacts)
+                    foreach (ContactsList item in page)
                     {
+                        contacts.Add(item);
                         contactsSource.Add(item);
                     }
                     offset += offsetLimit;
@@ -567,7 +570,8 @@ namespace CRMApp.ViewModels.CRM
 
         private void BindContacts()
         {
-            contactsSource = new ObservableCollection<ContactsList>(contacts.Where(x => x.ContactNumber.ToString().Contains(SearchString.ToLower()) || x.CustomerId.ToString().Contains(SearchString)));
+            string search = SearchString ?? string.Empty;
+            contactsSource = new ObservableCollection<ContactsList>(contacts.Where(x => x.ContactNumber.ToString().Contains(search.ToLower()) || x.CustomerId.ToString().Contains(search)));
         }
 
         public void OnNavigatedFrom(INavigationParameters parameters)
