@@ -473,6 +473,8 @@ namespace CRMApp.ViewModels.CRM
                 optionsLayout = false;
                 SearchLayout = true;
                 Title = "Lead Repairs";
+                try
+                {
                 string respo = await CRMCalls.GetLeads(offset, offsetLimit, branchnotselected, 0, 5);
                 if (!string.IsNullOrEmpty(respo))
                 {
@@ -483,6 +485,16 @@ namespace CRMApp.ViewModels.CRM
                     {
                         Leads.Add(j);
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    var attributes = new Dictionary<string, string> {
+
+                                        { "LeadListPageViewModel", "GetLeads" },
+
+                                    };
+                    Crashes.TrackError(ex, attributes);
                 }
                 offset = offset + offsetLimit;
                 MessagingCenter.Send<LeadListPageViewModel>(this, "Remove");
