@@ -76,9 +76,9 @@ namespace CRMApp.ViewModels.CRM
         void SearchTasks(object obj)
         {
             if (fromBankUpdate)
-                LeadTaskTodos = new ObservableCollection<LeadTaskTodoModel>(filteredList.Where(x => x.WorkflowDataId.ToString().Contains(SearchString)));
+                LeadTaskTodos = new ObservableCollection<LeadTaskTodoModel>(filteredList.Where(x => x.WorkflowDataId.ToString().Contains(SearchString ?? string.Empty)));
             else
-                LeadTaskTodos = new ObservableCollection<LeadTaskTodoModel>(filteredList.Where(x => x.CustomerName.ToLower().Contains(SearchString.ToLower().ToString())));
+                LeadTaskTodos = new ObservableCollection<LeadTaskTodoModel>(filteredList.Where(x => x.CustomerName.ToLower().Contains((SearchString ?? string.Empty).ToLower().ToString())));
         }
         private bool fromBulkDoc;
         private bool fromBankUpdate;
@@ -305,7 +305,7 @@ namespace CRMApp.ViewModels.CRM
             var segment = await CRMCalls.GetSegmentByLeadDetailId(leadTaskTodoModel.EntityId);
             if (segment != null)
             {
-                var segName = JsonConvert.DeserializeObject<string>(segment.ToString()).ToLower().Replace(" ", "");
+                var segName = JsonConvert.DeserializeObject<string>(segment.ToString())?.ToLower().Replace(" ", "");
                 if (segName == "service")
                 {
                     await _navigationService.NavigateAsync("ServiceSegmentPage", navparamsFI);
