@@ -211,6 +211,7 @@ namespace CRMApp.ViewModels
                 {
                     var stream = file.GetStream();
 
+                    data.SetLength(0);
                     file.GetStream().CopyTo(data);
                     file.Dispose();
                     var bytes = data.ToArray();
