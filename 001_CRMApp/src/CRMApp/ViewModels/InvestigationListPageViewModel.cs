@@ -288,6 +288,10 @@ namespace CRMApp.ViewModels
         public async void CompleteBulkFi()
         {
 
+            if (fiList == null)
+            {
+                return;
+            }
             if (fiList.Count(a => a.FIResult == null || a.FIResult == 0) > 0)
             {
                 await Application.Current.MainPage.DisplayAlert("Source Cloud", "one or more customers FI is pending", "Ok");
