@@ -328,12 +328,22 @@ namespace CRMApp.ViewModels
                 var loantypes = lstKiranaFixedDTO.SingleOrDefault(x => x.UniqueLoanTypeId == UniqueLoanTypeId);
                 if (loantypes != null)
                 {
+                    int emi = 0, loanAmount = 0, emiLeft = 0, outstanding = 0, tenure = 0;
+                    if ((!string.IsNullOrEmpty(kBusEMI) && !int.TryParse(kBusEMI, out emi))
+                        || (!string.IsNullOrEmpty(kBusLoanAmount) && !int.TryParse(kBusLoanAmount, out loanAmount))
+                        || (!string.IsNullOrEmpty(kBusEMILeft) && !int.TryParse(kBusEMILeft, out emiLeft))
+                        || (!string.IsNullOrEmpty(kBusOutstandingAmount) && !int.TryParse(kBusOutstandingAmount, out outstanding))
+                        || (!string.IsNullOrEmpty(kBusTenure) && !int.TryParse(kBusTenure, out tenure)))
+                    {
+                        Application.Current.MainPage.DisplayAlert("Alert", "Please enter valid numeric values.", "OK");
+                        return;
+                    }
                     loantypes.LoanType = (enumLoanTypes)(LoanTypeIndex + 1);
-                    loantypes.KiranaFixedOblTypesDTO.EMI = !string.IsNullOrEmpty(kBusEMI) ? int.Parse(kBusEMI) : 0;
-                    loantypes.KiranaFixedOblTypesDTO.LoanAmount = !string.IsNullOrEmpty(kBusLoanAmount) ? int.Parse(kBusLoanAmount) : 0;
-                    loantypes.KiranaFixedOblTypesDTO.NoOfLeftEMI = !string.IsNullOrEmpty(kBusEMILeft) ? int.Parse(kBusEMILeft) : 0;
-                    loantypes.KiranaFixedOblTypesDTO.OutstandingAmount = !string.IsNullOrEmpty(kBusOutstandingAmount) ? int.Parse(kBusOutstandingAmount) : 0;
-                    loantypes.KiranaFixedOblTypesDTO.Tenure = !string.IsNullOrEmpty(kBusTenure) ? int.Parse(kBusTenure) : 0;
+                    loantypes.KiranaFixedOblTypesDTO.EMI = emi;
+                    loantypes.KiranaFixedOblTypesDTO.LoanAmount = loanAmount;
+                    loantypes.KiranaFixedOblTypesDTO.NoOfLeftEMI = emiLeft;
+                    loantypes.KiranaFixedOblTypesDTO.OutstandingAmount = outstanding;
+                    loantypes.KiranaFixedOblTypesDTO.Tenure = tenure;
                 }
                 var index = lstKiranaFixedDTO.IndexOf(loantypes);
                 lstKiranaFixedDTO[index] = loantypes;
