@@ -224,6 +224,7 @@ namespace CRMApp.ViewModels {
                 };
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(ex, dictionary);
                 this.IsLoading = false;
+                await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Information", "Oops!Something went wrong.Please try again later.", "ok");
             }
         }
 
@@ -553,6 +554,7 @@ namespace CRMApp.ViewModels {
 
                 var objSemiFinishedDTO = new CRMApp.Models.CRM.SemiFinishedDataDTO();
                 this.SemiFinishedGuidId = System.Guid.NewGuid();
+                objSemiFinishedDTO.SemiFinishedGuidId = this.SemiFinishedGuidId;
                 objSemiFinishedDTO.ParticularType = this.SemiParticular;
                 objSemiFinishedDTO.Quantity = !string.IsNullOrEmpty(this.SemiQuantity) ? System.Convert.ToInt32(this.SemiQuantity) : 0;
                 objSemiFinishedDTO.Purchase = !string.IsNullOrEmpty(this.SemiPurchase) ? System.Convert.ToInt32(this.SemiPurchase) : 0;
