@@ -323,9 +323,11 @@ namespace CRMApp.ViewModels
                 {
                     particular = currentProduct.ProductType;
                     var Id = currentProduct.ManufacturingProductId;
+                    var prodQunt = !String.IsNullOrEmpty(ProdQuantity) ? Convert.ToInt32(ProdQuantity) : 0;
+                    var salePrice = !String.IsNullOrEmpty(SalePricePerUnt) ? Convert.ToDecimal(SalePricePerUnt) : 0;
                     currentProduct.ProductType = ProductName;
-                    currentProduct.ProdQunt = !String.IsNullOrEmpty(ProdQuantity) ? Convert.ToInt32(ProdQuantity) : 0;
-                    currentProduct.SalePricePerUnt = !String.IsNullOrEmpty(SalePricePerUnt) ? Convert.ToDecimal(SalePricePerUnt) : 0; ;
+                    currentProduct.ProdQunt = prodQunt;
+                    currentProduct.SalePricePerUnt = salePrice;
                 }
                 var producttIndex = LstManufacturingProductDTO.IndexOf(currentProduct);
                 LstManufacturingProductDTO[producttIndex] = currentProduct;
@@ -358,6 +360,7 @@ namespace CRMApp.ViewModels
                 };
                 Crashes.TrackError(ex, properties);
                 IsLoading = false;
+                await App.Current.MainPage.DisplayAlert("Alert", "Please enter valid product details", "Ok");
             }
         }
 
