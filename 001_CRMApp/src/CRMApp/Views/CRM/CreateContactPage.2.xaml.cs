@@ -197,6 +197,8 @@ namespace CRMApp.Views.CRM
                             Header = item.UDF.Name,
                             RequiredColor = Color.Red
                         };
+                        if (Countrypicker == null)
+                        {
                         Countrypicker = (view as BorderPicker);
                         Countrypicker.SelectedIndexChanged += (s, e) =>
                         {
@@ -209,6 +211,9 @@ namespace CRMApp.Views.CRM
                                 Statepicker.ItemsSource = objContactViewModel.lstCountryStates?.Select(x => x.Name).ToList();
                             }
                         };
+                        }
+                        else if (Statepicker == null)
+                        {
                         Statepicker = (view as BorderPicker);
                         Statepicker.SelectedIndexChanged += (s, e) =>
                         {
@@ -221,6 +226,9 @@ namespace CRMApp.Views.CRM
                                 (townpicker).ItemsSource = objContactViewModel.lstCountryTowns?.Select(x => x.Name).ToList();
                             }
                         };
+                        }
+                        else if (townpicker == null)
+                        {
                         townpicker = (view as BorderPicker);
                         townpicker.SelectedIndexChanged += (s, e) =>
                         {
@@ -233,11 +241,15 @@ namespace CRMApp.Views.CRM
                                 (areapicker).ItemsSource = objContactViewModel.lstCountryAreas.Select(x => x.Name).ToList();
                             }
                         };
+                        }
+                        else if (areapicker == null)
+                        {
                         areapicker = (view as BorderPicker);
                         areapicker.SelectedIndexChanged += (s, e) =>
                         {
                             item.userAns = (areapicker.SelectedItem).ToString();
                         };
+                        }
                         (view as BorderPicker).ItemsSource = item.DataOptions;
                         countryInputLayout.Children.Add(view);
                         break;
