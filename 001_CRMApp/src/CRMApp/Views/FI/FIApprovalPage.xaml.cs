@@ -106,11 +106,12 @@ namespace CRMApp.Views
                                         FontSize = 14
                                     };
                                     lstPckr.Title = "Select";
+                                    List<string> pckrAns = new List<string>(Ans);
                                     if (k.QuestionText.ToLower().Replace(" ", "") == "istractoravailable?")
                                     {
-                                        Ans.RemoveAt(2);
+                                        pckrAns.RemoveAt(2);
                                     }
-                                    lstPckr.ItemsSource = Ans;
+                                    lstPckr.ItemsSource = pckrAns;
                                     lstPckr.Style = (Style)Application.Current.Resources["BasicPickerStyle"];
                                     gd.Children.Add(lstPckr, 1, section.IndexOf(k));
                                     lstPckr.SelectedIndexChanged += (s, e) =>
@@ -185,7 +186,7 @@ namespace CRMApp.Views
                                     gd.Children.Add(bdrDp, 1, section.IndexOf(k));
                                     bdrDp.DateSelected += (s, e) =>
                                     {
-                                        k.UserAnswer = Convert.ToString(bdrDp.Date.Date);
+                                        k.UserAnswer = bdrDp.Date.Date.ToString("dd-MM-yyyy");
                                     };
                                 }
 
