@@ -261,6 +261,11 @@ namespace CRMApp.Views.CRM
 
                                         SaveAnswers();
                                     }
+                                    else
+                                    {
+                                        item.UserAns = null;
+                                        SaveAnswers();
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
