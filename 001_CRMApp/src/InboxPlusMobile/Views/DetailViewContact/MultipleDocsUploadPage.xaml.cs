@@ -171,7 +171,11 @@ namespace CRMApp.Views.DetailViewContact
 
             }
             catch (Exception)
-            { }
+            {
+                if (multiFlex.Children.Count > lstMultiDocs.Count)
+                    multiFlex.Children.RemoveAt(multiFlex.Children.Count - 1);
+                await App.Current.MainPage.DisplayAlert("", "Unable to add image", "Ok");
+            }
             streamData.Dispose();
             this.data.Dispose();
         }
