@@ -474,6 +474,8 @@ namespace CRMApp.ViewModels
                         };
 
                     Crashes.TrackError(ex, attributes);
+
+                    await Prism.PrismApplicationBase.Current.MainPage.DisplayAlert("Alert", "Please check the entered values and try again.", "ok");
                 }
             }
             else
