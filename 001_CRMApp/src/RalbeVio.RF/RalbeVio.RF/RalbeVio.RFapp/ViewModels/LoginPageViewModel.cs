@@ -215,6 +215,8 @@ namespace CRMApp.ViewModels
                             AppConstants.BaseUrl = AppConstants.ClientUrlLive + AppConstants.ClientCode.Trim() + "/api/";
                         }
                     }
+                    try
+                    {
                     var loginresponse = await CRMCalls.Login(Username, Password,AppConstants.IMEI);
                     if (loginresponse != null)
                     {
@@ -237,6 +239,13 @@ namespace CRMApp.ViewModels
                     }
                     else
                     {
+                        await Application.Current.MainPage.DisplayAlert("RalbeVio!", "Sorry, we couldn't reach our servers, please try again later", "Ok");
+                    }
+                    }
+                    catch (Exception e)
+                    {
+                        Dictionary<string, string> properties = new Dictionary<string, string> { { "LoginPageViewModel", "Login" } };
+                        Crashes.TrackError(e, properties);
                         await Application.Current.MainPage.DisplayAlert("RalbeVio!", "Sorry, we couldn't reach our servers, please try again later", "Ok");
                     }
                 }
