@@ -11,7 +11,7 @@ namespace CRMApp.ServiceCalls
         {
             try
             {
-                return await restService.GetRequestRawAsync(AppConstants.BaseUrl + "WebApi/Login?username=" + username + "&password=" + password + "&imei=" + imei);
+                return await restService.GetRequestRawAsync(AppConstants.BaseUrl + "WebApi/Login?username=" + Uri.EscapeDataString(username ?? "") + "&password=" + Uri.EscapeDataString(password ?? "") + "&imei=" + Uri.EscapeDataString(imei ?? ""));
             }
             catch (Exception ex)
             {
@@ -907,7 +907,7 @@ namespace CRMApp.ServiceCalls
         {
             try
             {
-                return await restService.GetRequestRawAsync($"{AppConstants.BaseUrl}Workflow/CompletePDDDocumentsTask?TaskDataId=" + TaskDataId + "&Comments=" + Comments);
+                return await restService.GetRequestRawAsync($"{AppConstants.BaseUrl}Workflow/CompletePDDDocumentsTask?TaskDataId=" + TaskDataId + "&Comments=" + Uri.EscapeDataString(Comments ?? ""));
             }
             catch (Exception ex)
             {
