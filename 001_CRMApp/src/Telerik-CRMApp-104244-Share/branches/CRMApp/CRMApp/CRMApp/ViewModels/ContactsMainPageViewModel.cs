@@ -156,6 +156,7 @@ namespace CRMApp.ViewModels
                                 catch (Exception ex)
                                 {
                                     await Prism.PrismApplicationBase.Current.MainPage.DisplayAlert("Oops", "Something went wrong", "ok");
+                                    IsLoading = false;
                                     return;
                                 }
 
@@ -192,6 +193,11 @@ namespace CRMApp.ViewModels
                     var properties = new Dictionary<string, string> {
                                 { "ContactsMainPageViewModel", "GetCustomerByIdentifier" } };
                     Crashes.TrackError(ex, properties);
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await Prism.PrismApplicationBase.Current.MainPage.Navigation.PopAsync();
+                        await Prism.PrismApplicationBase.Current.MainPage.DisplayAlert("Oops", "Something went wrong", "ok");
+                    });
                 }
             };
             await Prism.PrismApplicationBase.Current.MainPage.Navigation.PushAsync(scanPage);
