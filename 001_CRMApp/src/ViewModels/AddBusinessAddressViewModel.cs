@@ -311,6 +311,7 @@ namespace CRMApp.ViewModels
             catch (Exception Ex)
             {
                 IsLoading = false;
+                await Application.Current.MainPage.DisplayAlert("", "Unable to save business address. Please check the details entered", "Ok");
             }
 
 
