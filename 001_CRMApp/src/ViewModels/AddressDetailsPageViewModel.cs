@@ -427,7 +427,7 @@ namespace CRMApp.ViewModels
                                 PresentAddress = AppConstants.customerData.objPermanentAddress.AddressLine1;
                                 PresentAddressLine2 = AppConstants.customerData.objPermanentAddress.AddressLine2;
                                 PresentTaluka = AppConstants.customerData.objPermanentAddress.Taluka;
-                                PresentPostOfficeIndex = AppConstants.customerData.objPermanentAddress.PostOfficeId.Value;
+                                PresentPostOfficeIndex = AppConstants.customerData.objPermanentAddress.PostOfficeId.HasValue ? dictPresentPostOffices.Keys.ToList().IndexOf(AppConstants.customerData.objPermanentAddress.PostOfficeId.Value) : -1;
 
                             }
                         }
@@ -468,7 +468,7 @@ namespace CRMApp.ViewModels
                     }
                     for (int i = 0; i < states.Count; i++)
                     {
-                        if (scanData.astate.ToLower() == states.ElementAt(i).Value.ToLower())
+                        if (scanData.astate?.ToLower() == states.ElementAt(i).Value.ToLower())
                         {
                             PresentStateIndex = i;
                             StateEnable = false;
@@ -527,7 +527,7 @@ namespace CRMApp.ViewModels
                             LandMark = _editObject.Landmark;
                             PoliceStation = _editObject.PoliceStation;
                             Taluka = _editObject.Taluka;
-                            PostOfficeIndex = _editObject.PostOfficeId.Value;
+                            PostOfficeIndex = _editObject.PostOfficeId.HasValue ? dictPostOffices.Keys.ToList().IndexOf(_editObject.PostOfficeId.Value) : -1;
                             if (_editObject.objPermanentAddress != null)
                             {
                                 PresentStateIndex = states.Keys.ToList().IndexOf(_editObject.objPermanentAddress.StateId);
@@ -539,7 +539,7 @@ namespace CRMApp.ViewModels
                                 PresentAddress = _editObject.objPermanentAddress.AddressLine1;
                                 PresentAddressLine2 = _editObject.objPermanentAddress.AddressLine2;
                                 PresentTaluka = _editObject.objPermanentAddress.Taluka;
-                                PresentPostOfficeIndex = _editObject.objPermanentAddress.PostOfficeId.Value;
+                                PresentPostOfficeIndex = _editObject.objPermanentAddress.PostOfficeId.HasValue ? dictPresentPostOffices.Keys.ToList().IndexOf(_editObject.objPermanentAddress.PostOfficeId.Value) : -1;
                             }
                             CorrespondenceIndex = _editObject.CustomerDetail?.CorrespondenceAddressId.HasValue == true ? _editObject.CustomerDetail.CorrespondenceAddressId.Value : -1;
                         }
@@ -793,7 +793,7 @@ namespace CRMApp.ViewModels
                         if (isEdit && _editObject != null)
                         {
                             objModel.AddressId = _editObject.AddressId;
-                            objModel.objPermanentAddress.AddressId = _editObject.objPermanentAddress.AddressId;
+                            objModel.objPermanentAddress.AddressId = _editObject.objPermanentAddress?.AddressId ?? 0;
                         }
                         else 
                         {
