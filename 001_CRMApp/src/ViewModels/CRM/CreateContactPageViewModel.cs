@@ -386,6 +386,7 @@ namespace CRMApp.ViewModels.CRM
         {
             if (IsLoading)
                 return;
+            if (lstValidations == null || lstValidations.Count == 0) { Alert("Unable to load validations, please try again later"); return; }
             if (CenterIndex == -1) { Alert("Please select center"); return; }
             if (SalIndex == -1) { Alert("Please select salutation"); return; }
             if (GenderIndex == -1) { Alert("Please select gender"); return; }
