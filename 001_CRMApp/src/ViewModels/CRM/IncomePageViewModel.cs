@@ -289,6 +289,7 @@ namespace CRMApp.ViewModels.CRM
                 }
 
                 MemoryStream theMemStream = new MemoryStream();
+                ITRdoc = new PDFImages();
                 file.GetStream().CopyTo(theMemStream);
                 ITRdoc.Images = Convert.ToBase64String(DependencyService.Get<IMediaService>().ResizeImageBasedOnMegaPixels(theMemStream.ToArray()));
                 ITRdoc.msArray = theMemStream.ToArray();
@@ -339,6 +340,7 @@ namespace CRMApp.ViewModels.CRM
                     return;
 
                 MemoryStream theMemStream = new MemoryStream();
+                ITRdoc = new PDFImages();
                 file.GetStream().CopyTo(theMemStream);
                 ITRdoc.Images = Convert.ToBase64String(DependencyService.Get<IMediaService>().ResizeImageBasedOnMegaPixels(theMemStream.ToArray()));
                 ITRdoc.msArray = theMemStream.ToArray();
