@@ -651,16 +651,12 @@ namespace CRMApp.ViewModels
 
                     if (file == null)
                         return;
-                    Doc1ImageSource = ImageSource.FromStream(() =>
-                    {
-                        var stream = file.GetStream();
-                        file.GetStream().CopyTo(data);
-                        file.Dispose();
-                        var imageData = data.ToArray();
-                        Doc1String = Convert.ToBase64String(DependencyService.Get<IMediaService>().ResizeImageBasedOnMegaPixels(imageData));
-                        data.Dispose();
-                        return stream;
-                    });
+                    file.GetStream().CopyTo(data);
+                    file.Dispose();
+                    var imageData = data.ToArray();
+                    Doc1String = Convert.ToBase64String(DependencyService.Get<IMediaService>().ResizeImageBasedOnMegaPixels(imageData));
+                    data.Dispose();
+                    Doc1ImageSource = ImageSource.FromStream(() => new MemoryStream(imageData));
                 }
                 else if (isDoc2)
                 {
@@ -792,6 +788,7 @@ namespace CRMApp.ViewModels
                 if (answer == true)
                 {
                     Doc1ImageSource = ImageSource.FromFile("");
+                    Doc1String = null;
                 }
             }
         }
