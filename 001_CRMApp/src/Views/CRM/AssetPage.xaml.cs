@@ -82,6 +82,20 @@ namespace CRMApp.Views.CRM
             AssetPage.assetPageViewModel.RegistrationNumber = e.NewTextValue ?? "";
         }
 
+        protected override void OnAppearing()
+        {
+            try
+            {
+                this.strAutoComplete.TextChanged -= strAutoComplete_TextChanged;
+                this.strAutoComplete.TextChanged += strAutoComplete_TextChanged;
+                base.OnAppearing();
+            }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex, new Dictionary<string, string> { { "AssetPage", "Fails to  Appear" } });
+            }
+        }
+
         protected override void OnDisappearing()
         {
             try
