@@ -429,6 +429,9 @@ namespace CRMApp.Tests
 			var task = NewTask(9001, t => t["lstTaskDocuments"] = JArray.Parse("[{\"DocumentType\": 5, \"IsDocumentMandatory\": \"Yes\"}]"));
 			using var phone = Approvals();
 			OpenTask(phone, "Lead Approval Tasks", task).WaitForText("KYC documents verified?*");
+			Tap(phone, "Button \"Approve\"");
+			Assert.Equal("Please upload documents", phone.WaitForAlert().Message);   // the yes/no question left at NA is answered
+			phone.Do("alert Ok");
 			phone.Do($"pick {IdOf(phone, "Picker \"Select\"")} Yes");
 			Tap(phone, "Button \"Approve\"");
 			Assert.Equal("Please upload documents", phone.WaitForAlert().Message);

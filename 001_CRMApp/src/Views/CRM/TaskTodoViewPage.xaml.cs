@@ -189,6 +189,7 @@ namespace CRMApp.Views.CRM
                             var str = "Yes,No,NA";
                             picker.ItemsSource = str.Split(',').ToList();
                             picker.SelectedIndex = 2;
+                            item.UserAnswer = "3";
                             picker.Style = (Style)Application.Current.Resources["BasicPickerStyle"];
                             gd.Children.Add(picker, 1, lstUdfQuestions.IndexOf(item));
                             picker.SelectedIndexChanged += ((s, e) =>
@@ -240,7 +241,8 @@ namespace CRMApp.Views.CRM
                             });
                         }
 
-                        stkSubLayout.Children.Add(gd);
+                        if (!stkSubLayout.Children.Contains(gd))
+                            stkSubLayout.Children.Add(gd);
                     }
 
                 }
@@ -439,6 +441,7 @@ namespace CRMApp.Views.CRM
                         if (answer)
                         {
                             UploadedDoc.Source = ImageSource.FromFile("");
+                            item.UploadFile = null;
                         }
                     });
 
