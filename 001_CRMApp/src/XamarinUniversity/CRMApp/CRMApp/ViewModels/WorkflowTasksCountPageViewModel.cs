@@ -290,6 +290,7 @@ namespace CRMApp.ViewModels
             }
             catch (Exception)
             {
+                IsLoading = false;
             }
         }
     }
