@@ -307,7 +307,7 @@ namespace CRMApp.ViewModels
 
                     var strEnqSetting = await CRMCalls.GetEnquirySettings(products.ElementAt(ProductIndex).Key, loanTypes.ElementAt(LoanIndex).Key, segmentId, AppConstants.loginModel.orgId);
 
-                    lstProductCategories = lstProductCategories.Where(i => (int)i.LoanType == loanTypes.ElementAt(LoanIndex).Key).ToList<ProductCategory>();
+                    var filteredProductCategories = lstProductCategories.Where(i => (int)i.LoanType == loanTypes.ElementAt(LoanIndex).Key).ToList<ProductCategory>();
 
                     // for condition checking enquiry setting is available for selected type
                     if (strEnqSetting != null)
@@ -318,7 +318,7 @@ namespace CRMApp.ViewModels
                             Remarks = Remarks,
                             LoanTypeId = loanTypes.ElementAt(LoanIndex).Key,
                             LoanSegmentId = segmentId,
-                            ProductCategoryId = lstProductCategories[ProductCategoryIndex].ProductCategoryId,
+                            ProductCategoryId = filteredProductCategories[ProductCategoryIndex].ProductCategoryId,
                             Name = UserName,
                             LastName = LastName,
                             Mobile = Convert.ToInt64(MobileNumber),
