@@ -89,6 +89,12 @@ namespace CRMApp.Views
             {
             }
         }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            strAutoComplete.TextChanged -= RadAutoCompleteView_TextChanged;
+            strAutoComplete.TextChanged += RadAutoCompleteView_TextChanged;
+        }
         protected override void OnDisappearing()
         {
             strAutoComplete.TextChanged -= RadAutoCompleteView_TextChanged;
