@@ -41,7 +41,7 @@ namespace CRMApp.Droid.CustomRenderers
             {
                 Control.KeyPress += (object s, Android.Views.View.KeyEventArgs e1) =>
                 {
-                    if (e1.KeyCode == Keycode.Del)
+                    if (e1.KeyCode == Keycode.Del && e1.Event.Action == KeyEventActions.Down)
                     {
                         var control = (Element as PinEntry);
                         control.OnBackspacePressed();
