@@ -51,12 +51,14 @@ namespace CRMApp.Droid.CustomRenderers
             var resImage = (int)typeof(Resource.Drawable).GetField(imageEntryImage).GetValue(null);
             var val = ContextCompat.GetDrawable(Context, resImage);
             var imagebitmap = ((BitmapDrawable)val).Bitmap;
+            var imageWidth = element.ImageWidth;
+            var imageHeight = element.ImageHeight;
             if ((int)Android.OS.Build.VERSION.SdkInt >= 28)
             {
-                element.ImageWidth = element.ImageWidth / 2;
-                element.ImageHeight = element.ImageHeight / 2;
+                imageWidth = imageWidth / 2;
+                imageHeight = imageHeight / 2;
             }
-            return new BitmapDrawable(Resources, Bitmap.CreateScaledBitmap(imagebitmap, element.ImageWidth * 2, element.ImageHeight * 2, true));
+            return new BitmapDrawable(Resources, Bitmap.CreateScaledBitmap(imagebitmap, imageWidth * 2, imageHeight * 2, true));
         }
     }
 }
