@@ -115,6 +115,7 @@ namespace Android.OS
 	public class Bundle : Java.Lang.Object { }
 	public interface IBinder { }
 	public class Binder : Java.Lang.Object, IBinder { }
+	public class Handler : Java.Lang.Object { }
 
 	public enum BuildVersionCodes { P = 28 }
 

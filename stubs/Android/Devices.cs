@@ -94,7 +94,7 @@ namespace Android.Support.V4.Hardware.Fingerprint
 		public static FingerprintManagerCompat From(Context context) => new FingerprintManagerCompat();
 
 		// The sensor listens until cancelled; each finger the host puts on it (Host.Fingerprints) is recognised or not.
-		public void Authenticate(CancellationSignal cancel, AuthenticationCallback callback) =>
+		public void Authenticate(CryptoObject crypto, int flags, CancellationSignal cancel, AuthenticationCallback callback, Android.OS.Handler handler) =>
 			Xamarin.Forms.Device.StartTimer(TimeSpan.FromMilliseconds(100), () =>
 			{
 				if (cancel.IsCanceled) return false;
@@ -104,6 +104,8 @@ namespace Android.Support.V4.Hardware.Fingerprint
 				if (finger == false) callback.OnAuthenticationFailed();
 				return true;
 			});
+
+		public class CryptoObject : Java.Lang.Object { }
 
 		public class AuthenticationResult : Java.Lang.Object { }
 

@@ -42,7 +42,7 @@ namespace CRMApp.Droid.DependencyServices
         {
             CancelCipher();
             cancellation = new CancellationSignal();
-            FingerprintManagerCompat.From(Forms.Context).Authenticate(cancellation, new Callback());
+            FingerprintManagerCompat.From(Forms.Context).Authenticate(null, 0, cancellation, new Callback(), null);
         }
 
         public void CancelCipher()
