@@ -87,7 +87,8 @@ namespace CRMApp.Droid.DependencyServices
                 }
                 updatedBitmap = Bitmap.CreateScaledBitmap(originalImage, (int)actwidth, (int)actheight, true);
 
-                originalImage.Recycle();
+                if (updatedBitmap != originalImage)
+                    originalImage.Recycle();
                 using (MemoryStream ms = new MemoryStream())
                 {
                     updatedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 60, ms);
@@ -140,6 +141,10 @@ namespace CRMApp.Droid.DependencyServices
                 {
                     actwidth = width;
                 }
+
+                float scale = Math.Min(actheight / height, actwidth / width);
+                actheight = height * scale;
+                actwidth = width * scale;
 
                 if (height <= 2560 && width <= 1920)
                 {
@@ -204,10 +209,15 @@ namespace CRMApp.Droid.DependencyServices
                     intent.SetAction(Intent.ActionGetContent);
                     ((Activity)MainActivity.Instance).StartActivityForResult(Intent.CreateChooser(intent, "Select photo"), OPENGALLERYCODE);
                 }
+                else
+                {
+                    MainActivity.Instance.PickMultiImages.TrySetResult(null);
+                }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                MainActivity.Instance.PickMultiImages.TrySetResult(null);
             }
             var multiImagePath = await MainActivity.Instance.PickMultiImages.Task;
             return multiImagePath;
