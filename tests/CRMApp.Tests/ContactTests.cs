@@ -15,7 +15,7 @@ namespace CRMApp.Tests
 {
 	public class ContactTests
 	{
-		// C1 + C2: the Contacts tile opens the hub; Search Contact finds a customer of the backend by first name.
+		// The Contacts tile opens the hub; Search Contact finds a customer of the backend by first name.
 		[Fact]
 		public void OpenContactsHubAndSearchContacts()
 		{
@@ -29,7 +29,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Lakshmi Narayanan | 9840012345 | Chennai", shown);
 		}
 
-		// C4: the quick form (hub "Add Contacts") with a camera photo creates the customer on the backend.
+		// The quick form (hub "Add Contacts") with a camera photo creates the customer on the backend.
 		[Fact]
 		public void CreateContactQuickForm()
 		{
@@ -55,7 +55,7 @@ namespace CRMApp.Tests
 			phone.WaitForText("Kavya  Iyer");
 		}
 
-		// C3: scanning the Aadhaar barcode of a known customer offers to view that customer; an unknown card's address fills the country's address form and is saved.
+		// Scanning the Aadhaar barcode of a known customer offers to view that customer; an unknown card's address fills the country's address form and is saved.
 		[Fact]
 		public void ScanAadhaarFindsTheContact()
 		{
@@ -76,7 +76,7 @@ namespace CRMApp.Tests
 			Assert.Equal("12, Main Road|Anna Nagar|Chennai|600040|24", string.Join("|", new[] { "AddressLine1", "Area", "Town", "Postcode", "StateId" }.Select(k => (string)c[k])));
 		}
 
-		// C5–C14: with "Detailed data entry" set, menu "Add Contact" opens the 10-step wizard; scanning an unknown Aadhaar card runs it with the card's
+		// With "Detailed data entry" set, menu "Add Contact" opens the 10-step wizard; scanning an unknown Aadhaar card runs it with the card's
 		// details and address, and submits the customer with a KYC image.
 		[Fact]
 		public void CreateContactWithWizard()
@@ -137,7 +137,7 @@ namespace CRMApp.Tests
 			finally { CRMApp.UtilityComponents.AppConstants.IsDetailView = false; }
 		}
 
-		// C15 (via H3): a contact sent back for repair runs the wizard in edit mode; UpdateContact keeps its address and KYC, stores the changes and the new PAN copy.
+		// A contact sent back for repair runs the wizard in edit mode; UpdateContact keeps its address and KYC, stores the changes and the new PAN copy.
 		[Fact]
 		public void EditAContact()
 		{
@@ -186,7 +186,7 @@ namespace CRMApp.Tests
 
 		static void Next<T>(PhoneSession phone) where T : Xamarin.Forms.Page => phone.Do($"tap {IdOf(phone, "Button \"Next\"")}").WaitForPage<T>();
 
-		// C16: a tapped search row opens the 360° view with the backend's details, address and bank.
+		// A tapped search row opens the 360° view with the backend's details, address and bank.
 		[Fact]
 		public void ViewContact()
 		{
@@ -197,7 +197,7 @@ namespace CRMApp.Tests
 			Assert.Contains("SBIN0001234", shown);
 		}
 
-		// C17: the notes of the customer as the backend keeps them.
+		// The notes of the customer as the backend keeps them.
 		[Fact]
 		public void ViewCustomerNotes()
 		{
@@ -206,7 +206,7 @@ namespace CRMApp.Tests
 			phone.WaitForText("Interested in top-up after 6 months | 10-02-2025 | Ravi Kumar");
 		}
 
-		// C18: a note typed on the phone is stored for the customer.
+		// A note typed on the phone is stored for the customer.
 		[Fact]
 		public void AddNoteToCustomer()
 		{
@@ -221,7 +221,7 @@ namespace CRMApp.Tests
 			Assert.Equal("Wants a gold loan", (string)note["NoteInfo"]);
 		}
 
-		// C20: Hit Credit Bureau sends a consent OTP; a wrong OTP is refused, the right one lets the report be generated.
+		// Hit Credit Bureau sends a consent OTP; a wrong OTP is refused, the right one lets the report be generated.
 		[Fact]
 		public void RunCreditCheckWithConsentOtp()
 		{
@@ -237,7 +237,7 @@ namespace CRMApp.Tests
 			phone.Do("alert ok").WaitForText("Button \"Generate Report\"");
 		}
 
-		// C22: the customer's leads with their status.
+		// The customer's leads with their status.
 		[Fact]
 		public void ViewLeadHistory()
 		{
@@ -247,7 +247,7 @@ namespace CRMApp.Tests
 			Assert.Contains("# 5001 | LoanType | BorrowerType | LoanStatus | LeadStatus | Business Loan | Borrower | Pending Approvals | Pending for Approval", shown);
 		}
 
-		// C19: a document of the customer opens at the URL the backend gives for it.
+		// A document of the customer opens at the URL the backend gives for it.
 		[Fact]
 		public void ViewCustomerDocuments()
 		{
@@ -270,7 +270,7 @@ namespace CRMApp.Tests
 			finally { Host.OpenUri = open; }
 		}
 
-		// C21: the loans the lender booked for the customer.
+		// The loans the lender booked for the customer.
 		[Fact]
 		public void ViewLoanHistory()
 		{

@@ -11,7 +11,7 @@ namespace CRMApp.Tests
 {
 	public class EnquiryTests
 	{
-		// E1: the Enquiry tile lists the backend's active enquiries; the filter keeps those of the lead type and follow-up date.
+		// The Enquiry tile lists the backend's active enquiries; the filter keeps those of the lead type and follow-up date.
 		[Fact]
 		public void ListAndFilterEnquiries()
 		{
@@ -23,7 +23,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Ganesh | Lead Type", phone.Shown);
 		}
 
-		// E2: tapping the mobile number dials it.
+		// Tapping the mobile number dials it.
 		[Fact]
 		public void CallTheEnquiryCustomer()
 		{
@@ -40,7 +40,7 @@ namespace CRMApp.Tests
 			finally { Host.OpenUri = open; }
 		}
 
-		// E3 + E4: a new enquiry with its questionnaire is saved to the backend, then the contacts hub opens.
+		// A new enquiry with its questionnaire is saved to the backend, then the contacts hub opens.
 		[Fact]
 		public void CreateEnquiryWithQuestionnaire()
 		{
@@ -69,7 +69,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain(saved["lstQuestionAnswer"], a => (string)a["Answer"] == "120000");   // the new answers replace the old
 		}
 
-		// E5 + E6: the enquiry's details and answers are shown; Reject asks, then the backend marks it rejected.
+		// The enquiry's details and answers are shown; Reject asks, then the backend marks it rejected.
 		[Fact]
 		public void ViewAndRejectEnquiry()
 		{
@@ -88,7 +88,7 @@ namespace CRMApp.Tests
 			finally { fathima["StatusId"] = 0; }
 		}
 
-		// E7: "Make Contact" leads through the contact search to the contact, whose "Make Lead" maps it to the enquiry and opens the lead form filled from the enquiry.
+		// "Make Contact" leads through the contact search to the contact, whose "Make Lead" maps it to the enquiry and opens the lead form filled from the enquiry.
 		[Fact]
 		public void MakeContactFromEnquiry()
 		{

@@ -12,7 +12,7 @@ namespace CRMApp.Tests
 {
 	public class HomeTests
 	{
-		// B1: agent1's menu rights leave out the tiles and side-menu entries officer1 has.
+		// agent1's menu rights leave out the tiles and side-menu entries officer1 has.
 		[Fact]
 		public void HomeTilesFollowMenuRights()
 		{
@@ -24,7 +24,6 @@ namespace CRMApp.Tests
 			phone.Do($"tap {IdOf(phone, "Dashboard")}").WaitForPage<CRMDashbordPage>();
 		}
 
-		// B2
 		[Fact]
 		public void ProfileCardShowsTheSignedInUser()
 		{
@@ -37,7 +36,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain("Name: Ravi Kumar", phone.Shown);
 		}
 
-		// B3: the charts count the backend's leads by status and closed deals by month.
+		// The charts count the backend's leads by status and closed deals by month.
 		[Fact]
 		public void DashboardChartsCountTheLeads()
 		{
@@ -49,7 +48,6 @@ namespace CRMApp.Tests
 			Assert.Contains($"Chart {((Months)closed[0].Month).ToString()} {closed.Count(d => d.Month == closed[0].Month)}", phone.Shown);
 		}
 
-		// B4
 		[Fact]
 		public void TaskCountsComeFromTheBackend()
 		{
@@ -62,7 +60,7 @@ namespace CRMApp.Tests
 			Assert.EndsWith($"Label \"{tasks.Count(t => (int)t["TaskStatusId"] == 3)}\"", lines[j - 1].TrimEnd());
 		}
 
-		// B5: diminishing and flat EMIs match the formulas for 1,00,000 at 12% a year over 12 monthly instalments.
+		// Diminishing and flat EMIs match the formulas for 1,00,000 at 12% a year over 12 monthly instalments.
 		[Fact]
 		public void EmiCalculatorMatchesTheFormula()
 		{
@@ -92,7 +90,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain("EMIAmount", phone.Shown);
 		}
 
-		// B6: turning on detailed data entry makes "Add Contacts" open the detailed customer form.
+		// Turning on detailed data entry makes "Add Contacts" open the detailed customer form.
 		[Fact]
 		public void DetailedDataEntryToggleOpensTheDetailedForm()
 		{
@@ -107,7 +105,7 @@ namespace CRMApp.Tests
 			finally { AppConstants.IsDetailView = false; }
 		}
 
-		// B7: the paired printers are listed; choosing one connects to it and goes back.
+		// The paired printers are listed; choosing one connects to it and goes back.
 		[Fact]
 		public void SelectABluetoothPrinter()
 		{
@@ -122,7 +120,7 @@ namespace CRMApp.Tests
 			finally { BluetoothAdapter.DefaultAdapter.BondedDevices.Clear(); AppConstants.BTDevice = string.Empty; }
 		}
 
-		// B8: the search page filters the centres and hands back the index in the full list.
+		// The search page filters the centres and hands back the index in the full list.
 		[Fact]
 		public void PickerSearchFiltersAndReturnsTheChoice()
 		{

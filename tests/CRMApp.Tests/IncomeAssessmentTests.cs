@@ -8,12 +8,12 @@ using Xunit;
 
 namespace CRMApp.Tests
 {
-	// Credit assessment of a lead's income by its segment (I1-I5) and the secured-loan property visit (I6), reached from the approval tiles.
+	// Credit assessment of a lead's income by its segment and the secured-loan property visit, reached from the approval tiles.
 	public class IncomeAssessmentTests
 	{
 		static Store S => PhoneSession.Store;
 
-		// I1: business figures, the yearly sales and three sales bills; the backend keeps them and closes the CAM task.
+		// Business figures, the yearly sales and three sales bills; the backend keeps them and closes the CAM task.
 		[Fact]
 		public void KiranaCAM()
 		{
@@ -29,7 +29,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// I2: three purchase bills stand for the bills the rule asks (three sales or three purchase bills).
+		// Three purchase bills stand for the bills the rule asks (three sales or three purchase bills).
 		[Fact]
 		public void TradingCAM()
 		{
@@ -53,7 +53,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// I3: the service business's field observation and monthly figures.
+		// The service business's field observation and monthly figures.
 		[Fact]
 		public void ServiceCAM()
 		{
@@ -76,7 +76,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// I4: a product, the raw material it needs and three sales bills.
+		// A product, the raw material it needs and three sales bills.
 		[Fact]
 		public void ManufacturingCAM()
 		{
@@ -107,7 +107,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// I5: the three kinds of cattle with their counts and milk, and the monthly figures.
+		// The three kinds of cattle with their counts and milk, and the monthly figures.
 		[Fact]
 		public void LivestockIncomeAssessment()
 		{
@@ -128,7 +128,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// I6: the property visit report of a secured loan, with the place it was made.
+		// The property visit report of a secured loan, with the place it was made.
 		[Fact]
 		public void SecuredLoanPropertyVisit()
 		{

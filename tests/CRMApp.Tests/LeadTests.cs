@@ -9,7 +9,7 @@ namespace CRMApp.Tests
 {
 	public class LeadTests
 	{
-		// D1: the Leads tile lists the backend's leads of the chosen status.
+		// The Leads tile lists the backend's leads of the chosen status.
 		[Fact]
 		public void ListLeadsByStatus()
 		{
@@ -22,7 +22,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain("# 5002 |", phone.Shown);
 		}
 
-		// D2 + D13: an active lead opens the tabbed details; the borrowers tab and the lead status page show the backend's data.
+		// An active lead opens the tabbed details; the borrowers tab and the lead status page show the backend's data.
 		[Fact]
 		public void ViewLeadDetailsAndStatus()
 		{
@@ -36,7 +36,7 @@ namespace CRMApp.Tests
 			phone.WaitForText("Property Visit Report Task | Pending");
 		}
 
-		// D3 + D4: a draft lead resumes in the creation form, is saved to the backend, then its borrowers and guarantors lists follow.
+		// A draft lead resumes in the creation form, is saved to the backend, then its borrowers and guarantors lists follow.
 		[Fact]
 		public void ResumeDraftLeadThenBorrowersAndGuarantors()
 		{
@@ -56,7 +56,7 @@ namespace CRMApp.Tests
 				.Do($"type {IdOf(phone, "(Phone No*)")} 9840077777", $"type {IdOf(phone, "(Known Since*)")} 5 years", $"pick {IdOf(phone, "Picker \"Relation\"")} Husband", $"tap {IdOf(phone, "Button \"Save\"")}", "alert ok").WaitForText("Label \"Mohan Das\"");
 		}
 
-		// D4: "Existing" searches the contacts; a tap adds the contact to the lead as a borrower.
+		// "Existing" searches the contacts; a tap adds the contact to the lead as a borrower.
 		[Fact]
 		public void AddExistingContactAsBorrower()
 		{
@@ -78,7 +78,7 @@ namespace CRMApp.Tests
 			Assert.Contains(PhoneSession.Store.Where("leadCustomers", "LeadDetailId", 5003), c => (long)c["CustomerId"] == 1002 && (int)c["BorrowerTypeId"] == 0);
 		}
 
-		// D6 + D11: the income details of the saved draft, then the other-details form, are submitted; the lead goes for approval.
+		// The income details of the saved draft, then the other-details form, are submitted; the lead goes for approval.
 		[Fact]
 		public void CaptureIncomeThenSubmitOtherDetails()
 		{
@@ -99,7 +99,7 @@ namespace CRMApp.Tests
 			finally { lead["StatusId"] = 3; lead.Remove("entityUDF"); }
 		}
 
-		// D11 rule + D12: the form's required answers are asked for before submitting; the cross cancels the draft, which the backend deletes.
+		// The other-details form's required answers are asked for before submitting; the cross cancels the draft, which the backend deletes.
 		[Fact]
 		public void OtherDetailsAsksRequiredAnswersAndCancelDeletesDraft()
 		{
@@ -118,7 +118,7 @@ namespace CRMApp.Tests
 			finally { lead["StatusId"] = 3; }
 		}
 
-		// D3 rules: the proposed amount must be above zero and the tenure 1-450 months; nothing is saved until both hold.
+		// The proposed amount must be above zero and the tenure 1-450 months; nothing is saved until both hold.
 		[Fact]
 		public void LeadFormRefusesZeroAmountAndLongTenure()
 		{
@@ -132,7 +132,7 @@ namespace CRMApp.Tests
 			Assert.Equal(75000m, (decimal)PhoneSession.Store.Find("leads", 5003)["LoanAmount"]);
 		}
 
-		// D5: a business-loan draft goes from the guarantors' Save to the vehicle asset form; a suggested vehicle fills it, is stored on this lead and D11 follows.
+		// A business-loan draft goes from the guarantors' Save to the vehicle asset form; a suggested vehicle fills it, is stored on this lead and the other details follow.
 		[Fact]
 		public void AddAVehicleAsset() => KeepingDraft(() =>
 		{
@@ -146,7 +146,7 @@ namespace CRMApp.Tests
 			Assert.True((string)a["RegistrationNo"] == "TN59AB1234" && (int)a["VehicleClassVariantId"] == 3 && (int)a["MfgYear"] == 2024);
 		});
 
-		// D7: a property-loan draft opens the property asset form; the details and the captured Sale Deed reach the backend, then D11.
+		// A property-loan draft opens the property asset form; the details and the captured Sale Deed reach the backend, then the other details.
 		[Fact]
 		public void AddAPropertyAssetWithDocuments() => KeepingDraft(() =>
 		{
@@ -164,7 +164,7 @@ namespace CRMApp.Tests
 			Assert.Contains(PhoneSession.Store.Where("documents", "EntityId", 5003), d => (int)d["DocumentTypeId"] == 18);
 		});
 
-		// D8 + D9 + D10: a secured loan's income leads to its securities; a collateral is added, edited and viewed; the backend keeps it.
+		// A secured loan's income leads to its securities; a collateral is added, edited and viewed; the backend keeps it.
 		[Fact]
 		public void ListAddEditAndViewLeadSecurities() => KeepingDraft(() =>
 		{
@@ -228,7 +228,7 @@ namespace CRMApp.Tests
 			return phone;
 		}
 
-		// The draft lead 5003 saved, its borrowers and guarantors kept, its income filled in (D6): the other-details form is shown.
+		// The draft lead 5003 saved, its borrowers and guarantors kept, its income filled in: the other-details form is shown.
 		static PhoneSession OtherDetails()
 		{
 			var phone = DraftLead();

@@ -14,7 +14,7 @@ namespace CRMApp.Tests
 {
 	public class SignInTests
 	{
-		// A1 + A2: user and password from the backend's data, then a new PIN, reach the home tiles.
+		// User and password from the backend's data, then a new PIN, reach the home tiles.
 		[Fact]
 		public void LogInWithPasswordAndCreatePinReachesHome()
 		{
@@ -39,7 +39,7 @@ namespace CRMApp.Tests
 			Assert.IsType<LoginPage>(phone.Page);
 		}
 
-		// A3: the next launch opens the PIN page; the right PIN signs in again.
+		// The next launch opens the PIN page; the right PIN signs in again.
 		[Fact]
 		public void NextLaunchSignsInWithThePin()
 		{
@@ -58,7 +58,7 @@ namespace CRMApp.Tests
 			phone.WaitForPage<MainPage>();
 		}
 
-		// A4: add a second account behind the PIN, switch to it from the saved list, make it the default and remove the other.
+		// Add a second account behind the PIN, switch to it from the saved list, make it the default and remove the other.
 		[Fact]
 		public void ManageSavedAccounts()
 		{
@@ -94,7 +94,7 @@ namespace CRMApp.Tests
 			Assert.Single(Accounts());
 		}
 
-		// A5: "Forgot pin" forgets every saved account and goes back to the full login.
+		// "Forgot pin" forgets every saved account and goes back to the full login.
 		[Fact]
 		public void ForgetAllAccountsGoesBackToLogin()
 		{
@@ -110,7 +110,7 @@ namespace CRMApp.Tests
 			Assert.Null(Application.Current.Properties["MultiUserList"]);
 		}
 
-		// A6: the gear on the login page sets the client code; an unknown code is refused.
+		// The gear on the login page sets the client code; an unknown code is refused.
 		[Fact]
 		public void SetClientCode()
 		{
@@ -134,7 +134,7 @@ namespace CRMApp.Tests
 			finally { AppConstants.ClientCode = "enterprise"; }
 		}
 
-		// A7 (+ A8 close): a newer version on the backend shows the out-of-date banner; Yes opens the store, No closes the app.
+		// A newer version on the backend shows the out-of-date banner; Yes opens the store, No closes the app.
 		[Fact]
 		public void ExpiredVersionOffersTheStoreOrClosesTheApp()
 		{
@@ -164,7 +164,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain("out of date", phone.Shown);
 		}
 
-		// A8: log out from the home page asks first, then goes to the PIN page.
+		// Log out from the home page asks first, then goes to the PIN page.
 		[Fact]
 		public void LogOutAsksThenGoesToPinPage()
 		{

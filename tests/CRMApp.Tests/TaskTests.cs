@@ -14,7 +14,7 @@ using Xunit;
 
 namespace CRMApp.Tests
 {
-	// Field investigation and tele-verification (F), approval tasks (G), repair tasks (H), vendors (J), contact FI/TVR views (C23, C24).
+	// Field investigation and tele-verification, approval tasks, repair tasks, vendors, contact FI/TVR views.
 	public class TaskTests
 	{
 		static Store S => PhoneSession.Store;
@@ -22,7 +22,7 @@ namespace CRMApp.Tests
 
 		static TaskTests() => File.WriteAllBytes(Photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAICAIAAABLbSncAAAAEUlEQVR4nGM4kWKEFTEMLQkAVkZXgTy9n4kAAAAASUVORK5CYII="));
 
-		// F1: a Finance or CAM task lists the customer it is for, and is approved only once that customer's FI is recorded.
+		// A Finance or CAM task lists the customer it is for, and is approved only once that customer's FI is recorded.
 		[Fact]
 		public void ChooseTheFITaskType()
 		{
@@ -46,7 +46,7 @@ namespace CRMApp.Tests
 			Assert.DoesNotContain("| Approval Task |", phone.Shown);
 		}
 
-		// F2: the lead approval list holds the backend's pending approval tasks; the search box filters it by name.
+		// The lead approval list holds the backend's pending approval tasks; the search box filters it by name.
 		[Fact]
 		public void ListPendingTasks()
 		{
@@ -57,7 +57,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Property Visit Report Task | Senthil Murugan", phone.Shown);
 		}
 
-		// F3: both applicants' FIs are done; the task is approved in one go.
+		// Both applicants' FIs are done; the task is approved in one go.
 		[Fact]
 		public void ReviewATasksFIsAndBulkApproveThem()
 		{
@@ -74,7 +74,6 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// F4
 		[Fact]
 		public void CarryOutAFieldInvestigation()
 		{
@@ -96,7 +95,7 @@ namespace CRMApp.Tests
 			Assert.Equal(new[] { "Yes", "Helpful", "Yes" }, answers.Select(a => (string)a["Answer"]));
 		}
 
-		// F5: a photo taken on the FI documents page goes with the FI.
+		// A photo taken on the FI documents page goes with the FI.
 		[Fact]
 		public void AttachAPhotoToAnFI()
 		{
@@ -114,7 +113,7 @@ namespace CRMApp.Tests
 			Assert.Equal(before + 1, S.Rows("documents").Count(d => (string)d["DocumentName"] == "FI.jpg" && (long)d["EntityId"] == 1005));
 		}
 
-		// F6: the applicant's name opens the verification menu; "Credit Details" shows the bureau checks of that applicant.
+		// The applicant's name opens the verification menu; "Credit Details" shows the bureau checks of that applicant.
 		[Fact]
 		public void TeleVerificationMenuForAnApplicant()
 		{
@@ -128,7 +127,7 @@ namespace CRMApp.Tests
 			Tap(phone, "Verification Details").WaitForPage<TVRDisplayPage>();
 		}
 
-		// C23: a tele-verification done on a task is listed under the applicant's verifications, with its answers.
+		// A tele-verification done on a task is listed under the applicant's verifications, with its answers.
 		[Fact]
 		public void ViewTeleVerificationAnswers()
 		{
@@ -143,7 +142,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Label \"Applicant confirmed loan request?\"", phone.Shown);
 		}
 
-		// C24: the contact's FI button lists its field investigations; a row shows the answers.
+		// The contact's FI button lists its field investigations; a row shows the answers.
 		[Fact]
 		public void ViewFieldInvestigationAudits()
 		{
@@ -162,7 +161,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Label \"NA\"", phone.Shown);
 		}
 
-		// G1: the tiles follow the menu rights; the lead count is the backend's number of pending lead approvals.
+		// The tiles follow the menu rights; the lead count is the backend's number of pending lead approvals.
 		[Fact]
 		public void ApprovalTaskTilesWithCounts()
 		{
@@ -174,7 +173,7 @@ namespace CRMApp.Tests
 			Assert.Equal(Pending(t => (int)t["EntityType"] == 7 && (int)t["TaskTypeId"] is 11 or 21 or 102), vm.LeadCount);
 		}
 
-		// G2: answers, a document photo and approval; the lead moves on.
+		// Answers, a document photo and approval; the lead moves on.
 		[Fact]
 		public void ApproveALeadApprovalTask()
 		{
@@ -201,7 +200,6 @@ namespace CRMApp.Tests
 			});
 		}
 
-		// G3
 		[Fact]
 		public void ApproveABulkDocumentTask()
 		{
@@ -222,7 +220,7 @@ namespace CRMApp.Tests
 			Assert.Equal(1, (int)task["TaskStatusId"]);
 		}
 
-		// G4: a bank statement photo for one applicant of a bulk document task.
+		// A bank statement photo for one applicant of a bulk document task.
 		[Fact]
 		public void UploadBulkDocuments()
 		{
@@ -239,7 +237,7 @@ namespace CRMApp.Tests
 			Assert.Equal(before + 1, S.Rows("documents").Count(d => (long)d["EntityId"] == 1001 && (int)d["DocumentTypeId"] == 5));
 		}
 
-		// G5: the sanction letter of a pre-disbursal task is uploaded, then the task is approved.
+		// The sanction letter of a pre-disbursal task is uploaded, then the task is approved.
 		[Fact]
 		public void PreDisbursalDocumentTask()
 		{
@@ -260,7 +258,7 @@ namespace CRMApp.Tests
 			Assert.Equal(before + 1, S.Rows("documents").Count());
 		}
 
-		// G6: another branch is chosen by IFSC; the penny drop passes and the customer's bank account is updated.
+		// Another branch is chosen by IFSC; the penny drop passes and the customer's bank account is updated.
 		[Fact]
 		public void ApproveABankAccountUpdate()
 		{
@@ -280,7 +278,7 @@ namespace CRMApp.Tests
 			});
 		}
 
-		// G7: each customer of the task confirms the OTP sent to their mobile; then the task is approved.
+		// Each customer of the task confirms the OTP sent to their mobile; then the task is approved.
 		[Fact]
 		public void CompleteACustomerOtpValidationTask()
 		{
@@ -304,7 +302,7 @@ namespace CRMApp.Tests
 			Assert.All(task["lstCustomers"], c => Assert.Equal("Confirmed on call", (string)c["Remarks"]));
 		}
 
-		// G8: the finance, CAM and contact tiles open the pending approvals of those workflows.
+		// The finance, CAM and contact tiles open the pending approvals of those workflows.
 		[Fact]
 		public void FinanceCamAndContactApprovalLists()
 		{
@@ -320,7 +318,6 @@ namespace CRMApp.Tests
 			}
 		}
 
-		// H1
 		[Fact]
 		public void RepairTaskMenu()
 		{
@@ -335,7 +332,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Karthik Subramanian | 9884012345 | Subramanian R | PAN copy is not readable", phone.Shown);
 		}
 
-		// H2: the lead opens in its form with the saved values; the missing ones are filled and the lead saved.
+		// The lead opens in its form with the saved values; the missing ones are filled and the lead saved.
 		[Fact]
 		public void FixALeadSentBackForRepair()
 		{
@@ -355,7 +352,7 @@ namespace CRMApp.Tests
 			});
 		}
 
-		// H3: the contact opens in the customer form with its saved details, the name locked.
+		// The contact opens in the customer form with its saved details, the name locked.
 		[Fact]
 		public void FixAContactSentBackForRepair()
 		{
@@ -368,7 +365,7 @@ namespace CRMApp.Tests
 			Assert.Contains("Date 1988-01-15 (disabled)", phone.Shown);
 		}
 
-		// J1: the list page loads no vendors; "Add" opens the creation form.
+		// The list page loads no vendors; "Add" opens the creation form.
 		[Fact]
 		public void ListVendors()
 		{
@@ -378,7 +375,7 @@ namespace CRMApp.Tests
 			Tap(phone, "Button \"Add\"").WaitForPage<VendorCreatePage>();
 		}
 
-		// J2: an unknown pincode is refused; a known one fills city and state from the backend (CreateVendor() is empty in the first commit).
+		// An unknown pincode is refused; a known one fills city and state from the backend (CreateVendor() is empty in the first commit).
 		[Fact]
 		public void CreateAVendor()
 		{
