@@ -68,22 +68,20 @@ namespace CRMApp.Droid.DependencyServices
                 float actheight = 0;
                 float actwidth = 0;
 
-                int imgOrientatn = originalImage.Height; int imgOrientatn1 = originalImage.Width;
+                int originalHeight = originalImage.Height; int originalWidth = originalImage.Width;
 
                 Bitmap updatedBitmap;
-                if (imgOrientatn > imgOrientatn1)
+                if (originalHeight > originalWidth)
                 {
                     actheight = height;
-                    float ratio = imgOrientatn / height;
-                    float temp = imgOrientatn1 / ratio;
-                    actwidth = temp;
+                    float ratio = originalHeight / height;
+                    actwidth = originalWidth / ratio;
                 }
                 else
                 {
                     actwidth = width;
-                    float ratio = imgOrientatn1 / (width);
-                    float temp = imgOrientatn / ratio;
-                    actheight = temp;
+                    float ratio = originalWidth / (width);
+                    actheight = originalHeight / ratio;
                 }
                 updatedBitmap = Bitmap.CreateScaledBitmap(originalImage, (int)actwidth, (int)actheight, true);
 
