@@ -94,7 +94,7 @@ namespace CRMApp.Tests
 				Assert.Equal(1, (int)lead["StatusId"]);
 				Assert.Contains("Infosys", lead["Income"].ToString());
 				Assert.Equal("Owned", (string)lead["entityUDF"]["UDF2"]);
-				Assert.Equal("Good customer", (string)lead["entityUDF"]["UDF3"]);
+				Assert.Equal("Good customer", (string)lead["entityUDF"]["UDF46"]);
 			}
 			finally { lead["StatusId"] = 3; lead.Remove("entityUDF"); }
 		}

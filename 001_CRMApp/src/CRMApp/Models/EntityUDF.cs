@@ -49,5 +49,10 @@ namespace CRMApp.Models.CRM
         public string UDF43 { get; set; }
         public string UDF44 { get; set; }
         public string UDF45 { get; set; }
+        public string UDF46 { get; set; }
+        public string UDF47 { get; set; }
+        public string UDF48 { get; set; }
+        public string UDF49 { get; set; }
+        public string UDF50 { get; set; }
     }
 }

@@ -413,19 +413,19 @@ namespace CRMApp.Views.CRM
                                         udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
                                         break;
                                     case "UDF46":
-                                        udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
+                                        udfquestionsAns.entityUDF.UDF46 = item.UserAnswer;
                                         break;
                                     case "UDF47":
-                                        udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
+                                        udfquestionsAns.entityUDF.UDF47 = item.UserAnswer;
                                         break;
                                     case "UDF48":
-                                        udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
+                                        udfquestionsAns.entityUDF.UDF48 = item.UserAnswer;
                                         break;
                                     case "UDF49":
-                                        udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
+                                        udfquestionsAns.entityUDF.UDF49 = item.UserAnswer;
                                         break;
                                     case "UDF50":
-                                        udfquestionsAns.entityUDF.UDF45 = item.UserAnswer;
+                                        udfquestionsAns.entityUDF.UDF50 = item.UserAnswer;
                                         break;
                                 }
                                 if (item.IsRequired == 0 && string.IsNullOrEmpty(item.UserAnswer))
