@@ -36,10 +36,12 @@ namespace CRMApp.Tests
 			phone.WaitForText("Property Visit Report Task | Pending");
 		}
 
-		// A draft lead resumes in the creation form, is saved to the backend, then its borrowers and guarantors lists follow.
+		// A draft lead resumes in the creation form, is saved to the backend, then its borrowers and guarantors lists follow;
+		// its saved income opens with its post office.
 		[Fact]
-		public void ResumeDraftLeadThenBorrowersAndGuarantors()
+		public void ResumeDraftLeadThenBorrowersAndGuarantors() => KeepingDraft(() =>
 		{
+			PhoneSession.Store.Find("leads", 5003)["Income"] = Newtonsoft.Json.Linq.JObject.Parse("{ EmploymentType: 1, PLOrganizationBorrower: { objAddress: { Postcode: '600040', StateId: 24, PostOfficeId: 2 } } }");
 			using var phone = DraftLead();
 			phone.Do($"pick {IdOf(phone, "Product Category*")} Working Capital", $"type {IdOf(phone, "(Comfortable EMI*)")} 4500").Do($"tap {IdOf(phone, "Button \"Next\"")}");
 			Assert.Equal("Are you sure to submit details", phone.WaitForAlert().Message);
@@ -51,10 +53,11 @@ namespace CRMApp.Tests
 			Assert.Equal(new[] { 3, 4 }, lead["LeadTags"].Select(t => (int)t));   // the draft's two tags, once each
 			phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes").WaitForText("== LeadBorrowersListPage \"Guarantors\"");
 			phone.Do($"tap {IdOf(phone, "Button \"Save & Next\"")}", "alert Yes").WaitForPage<IncomePage>();
+			phone.WaitForText("Picker \"Post Office\" = Anna Nagar West S.O");
 			phone.Do($"pick {IdOf(phone, "Borrower Profile*")} Business").Do($"tap {IdOf(phone, "Button \"Add Personal Reference\"")}")
 				.Do($"type {IdOf(phone, "(Name*)")} Mohan Das", $"type {IdOf(phone, "(Address*)")} 3 Hill Road", $"pick {IdOf(phone, "Picker \"State*\"")} Karnataka")
 				.Do($"type {IdOf(phone, "(Phone No*)")} 9840077777", $"type {IdOf(phone, "(Known Since*)")} 5 years", $"pick {IdOf(phone, "Picker \"Relation\"")} Husband", $"tap {IdOf(phone, "Button \"Save\"")}", "alert ok").WaitForText("Label \"Mohan Das\"");
-		}
+		});
 
 		// "Existing" searches the contacts; a tap adds the contact to the lead as a borrower.
 		[Fact]

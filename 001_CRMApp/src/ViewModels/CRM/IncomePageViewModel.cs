@@ -3310,6 +3310,8 @@ namespace CRMApp.ViewModels.CRM
                                     }
                                 }
                                 PostOffices = dictPostOffices.Select(a => a.Value).ToList();
+                                if (PostOfficeIndex == -1)
+                                    PostOfficeIndex = dictPostOffices.Keys.ToList().IndexOf(LeadDetails?.objPLAssetDetail?.PLOrganizationBorrower?.objAddress?.PostOfficeId ?? 0);
                             }
                         }
                     }
@@ -3430,7 +3432,7 @@ namespace CRMApp.ViewModels.CRM
                                         City = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.Town;
                                         Address = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.AddressLine1;
                                         Address2 = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.AddressLine2;
-                                        PostOfficeIndex = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.PostOfficeId;
+                                        PostOfficeIndex = dictPostOffices.Keys.ToList().IndexOf(LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.PostOfficeId ?? 0);
                                         PoliceStation = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.PoliceStation;
                                         Area = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.Area;
                                         PinCode = LeadDetails.objPLAssetDetail.PLOrganizationBorrower.objAddress.Postcode;
