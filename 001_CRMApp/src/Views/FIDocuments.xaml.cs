@@ -178,7 +178,6 @@ namespace CRMApp.Views
                           new MemoryStream(Convert.FromBase64String(item.Images))
                     );
                     gd.Children.Add(docImg, cols, rows);
-                    stk.Children.Add(gd);
                     TapGestureRecognizer singleTap = new TapGestureRecognizer();
                     docImg.GestureRecognizers.Add(singleTap);
                     singleTap.Tapped += async (s, e) =>
@@ -214,6 +213,7 @@ namespace CRMApp.Views
                         rows = rows + 1;
                     }
                 }
+                stk.Children.Add(gd);
 
                 objDocumentsVM.lstImages = lstFIDocImages;
                 stkSubLayout.Children.Add(stk);
