@@ -46,7 +46,7 @@ namespace CRMApp.Droid.CustomRenderers
                     linearGradient = new LinearGradient(0, 0, 0, Height, clrs, null, Shader.TileMode.Mirror);
                     break;
                 case GradientColorStackMode.TopLeftToBottomRight:
-                    linearGradient = new LinearGradient(Width, Height, 0, 0, clrs, null, Shader.TileMode.Mirror);
+                    linearGradient = new LinearGradient(0, 0, Width, Height, clrs, null, Shader.TileMode.Mirror);
                     break;
                 case GradientColorStackMode.BottomLeftToTopRight:
                     linearGradient = new LinearGradient(0, Height, Width, 0, clrs, null, Shader.TileMode.Clamp);
@@ -55,7 +55,7 @@ namespace CRMApp.Droid.CustomRenderers
                     linearGradient = new LinearGradient(Width, 0, 0, Height, clrs, null, Shader.TileMode.Mirror);
                     break;
                 case GradientColorStackMode.BottomRightToTopLeft:
-                    linearGradient = new LinearGradient(0, 0, Width, Height, clrs, null, Shader.TileMode.Mirror);
+                    linearGradient = new LinearGradient(Width, Height, 0, 0, clrs, null, Shader.TileMode.Mirror);
                     break;
             }
             var paint = new Paint
